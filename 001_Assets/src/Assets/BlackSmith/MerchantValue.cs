@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MerchantValue : MonoBehaviour
+{
+	public int coins = 0;
+}

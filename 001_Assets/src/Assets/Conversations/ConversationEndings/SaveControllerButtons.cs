@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SaveControllerButtons : ConversationEnding
+{
+	public ControllerSetup controllerSetup;
+
+	public override void DoEnding()
+	{
+	}
+}

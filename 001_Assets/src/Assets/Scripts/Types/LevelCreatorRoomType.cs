@@ -1,0 +1,5 @@
+[System.Serializable]
+public enum LevelCreatorRoomType {    DrunkenWalk = 1,
+    HomeTown = 2,
+    PoisonTest = 3,
+};

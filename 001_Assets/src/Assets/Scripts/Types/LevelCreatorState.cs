@@ -1,0 +1,4 @@
+[System.Serializable]
+public enum LevelCreatorState {    Idle = 1,
+    CreatingLevel = 2,
+};

@@ -1,0 +1,5 @@
+[System.Serializable]
+public enum LocalCoopSetupInputType {    Keyboard = 1,
+    PlayStation,
+    Xbox,
+};

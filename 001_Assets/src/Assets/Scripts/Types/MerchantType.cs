@@ -1,0 +1,4 @@
+[System.Serializable]
+public enum MerchantType {    Home = 1,
+    Jail,
+};

@@ -1,0 +1,4 @@
+[System.Serializable]
+public enum MonsterExclamationState {    Zooming = 1,
+    Fading,
+};

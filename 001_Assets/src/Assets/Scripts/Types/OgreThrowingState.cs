@@ -1,0 +1,4 @@
+[System.Serializable]
+public enum OgreThrowingState {    WindingUp = 1,
+    Releasing,
+};

@@ -1,0 +1,16 @@
+[System.Serializable]
+public enum PassiveType {    CritChance = 1,
+    ExtraCoins,
+    ExtraHealthDropChance,
+    ExtraSouls,
+    ReducedStunDuration,
+    FireResistance,
+    LightningResistance,
+    PhysicalResistance,
+    PoisonResistance,
+    HealthOnHit,
+    HealthRegen,
+    ResistAll,
+    AcidResistance,
+    HealthOnKill,
+};

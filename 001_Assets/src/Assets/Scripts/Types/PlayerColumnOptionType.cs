@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum PlayerColumnOptionType {    Name = 1,
+    Color,
+    Gender,
+    Skin,
+    Ready,
+};

@@ -1,0 +1,4 @@
+[System.Serializable]
+public enum PlayerGender {    Male = 1,
+    Female,
+};

@@ -1,0 +1,5 @@
+[System.Serializable]
+public enum RhinoCatSpikeProjectileMode {    DirectHoming = 1,
+    RotateHoming,
+    HardAngle,
+};

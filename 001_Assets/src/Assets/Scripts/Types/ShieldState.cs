@@ -1,0 +1,4 @@
+[System.Serializable]
+public enum ShieldState {    Lowered = 0,
+    Raised = 1,
+};

@@ -1,0 +1,6 @@
+[System.Serializable]
+public enum TreasureChestState {    Closed = 1,
+    Opening,
+    Open,
+    Closing,
+};

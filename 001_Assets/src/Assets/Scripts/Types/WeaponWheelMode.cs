@@ -1,0 +1,4 @@
+[System.Serializable]
+public enum WeaponWheelMode {    Normal = 1,
+    Edit,
+};

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class Door : InteractiveObject {
+	public Door sisterDoor;
+	public LevelCreatorRoom roomToCreate;
+}

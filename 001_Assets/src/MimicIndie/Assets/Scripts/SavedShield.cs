@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class SavedShield : SavedWeapon
+{
+
+  public string textID;
+
+}

@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SoulDoorSoul : MonoBehaviour
+{
+
+  public OldMan1 oldMan;
+
+}

@@ -1,0 +1,10 @@
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[System.Serializable]
+public class StarGoingToPosition : MonoBehaviour
+{
+	public StarGoingToPosition()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class NPC : MonoBehaviour {
+	
+	public String npcName;
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class PersistentContainer : MonoBehaviour {
+
+	public virtual void Awake (){
+		DontDestroyOnLoad(gameObject);
+	}
+}

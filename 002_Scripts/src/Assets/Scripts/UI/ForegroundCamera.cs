@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ForegroundCamera : MonoBehaviour {
+	
+
+	public GUITexture redOverlay;
+}
