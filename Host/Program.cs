@@ -1,0 +1,78 @@
+// The start: registers the scenes, loads scene 0 and runs frames at 60 per second of game time.
+// Input comes from standard input, one line a frame or a command; what the player would see is printed.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		public const float FrameTime = 1f / 60f;
+
+		public static int Main(string[] args)
+		{
+			Scenes.Register();
+			var screen = new ScreenPrinter(Console.Out);
+			Engine.LoadScene(0);
+			screen.Print();
+			string line;
+			while (!Finished && (line = Console.ReadLine()) != null)
+			{
+				Run(line.Trim(), screen);
+			}
+			if (Engine.QuitRequested) Console.WriteLine("Application.Quit()");
+			return 0;
+		}
+
+		// Set by a scene that cannot be built, or by Application.Quit().
+		public static bool Finished => Engine.QuitRequested || Scenes.Unbuilt != null;
+
+		static void Run(string line, ScreenPrinter screen)
+		{
+			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			string command = words.Length > 0 ? words[0].ToLowerInvariant() : "";
+			switch (command)
+			{
+				case "":
+					Frames(1, screen);
+					break;
+				case "press":
+					Engine.Press(Key(words[1]));
+					Frames(1, screen);
+					Engine.Release(Key(words[1]));
+					Frames(1, screen);
+					break;
+				case "hold":
+					Engine.Press(Key(words[1]));
+					Frames(words.Length > 2 ? int.Parse(words[2]) : 1, screen);
+					Engine.Release(Key(words[1]));
+					Frames(1, screen);
+					break;
+				case "wait":
+					Frames(words.Length > 1 ? int.Parse(words[1]) : 1, screen);
+					break;
+				case "status":
+					Console.WriteLine(Scenes.Status());
+					break;
+				default:
+					Console.WriteLine("? commands: press KEY | hold KEY N | wait N | status | (empty line: one frame)");
+					break;
+			}
+		}
+
+		static KeyCode Key(string name)
+		{
+			return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+		}
+
+		static void Frames(int count, ScreenPrinter screen)
+		{
+			for (int i = 0; i < count && !Finished; i++)
+			{
+				Engine.Step(FrameTime);
+				screen.Print();
+			}
+		}
+	}
+}

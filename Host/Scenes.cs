@@ -1,0 +1,55 @@
+// The scenes the game loads, built as their scene files would hold them: the game's own
+// components on GameObjects with their fields wired. Art is a blank placeholder (Art.Fill).
+using System;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Scenes
+	{
+		public const string Dungeon = "Dungeon-Day14";
+
+		// The scene that was asked for and is not built yet, if any.
+		public static string Unbuilt;
+
+		public static void Register()
+		{
+			Unbuilt = null;
+			Engine.RegisterScene(0, "Title", BuildTitle);
+			Engine.RegisterScene(1, Dungeon, () => NotBuilt("1 (" + Dungeon + ")"));
+		}
+
+		static void NotBuilt(string scene)
+		{
+			Unbuilt = scene;
+			Console.WriteLine("Scene " + scene + " is not built yet.");
+		}
+
+		public static string Status()
+		{
+			return "scene: " + Engine.CurrentScene;
+		}
+
+		// Scene 0: the title menu, START and EXIT.
+		public static void BuildTitle()
+		{
+			Console.WriteLine("Scene 0 loaded: title");
+			var menu = new GameObject("TitleMenu").AddComponent<TitleMenu>();
+			menu.highlightColor = new Color(1f, 0.8f, 0.2f, 1f);
+			menu.menuOptions = new[] { Option("START", 0, 0.4f), Option("EXIT", 1, 0.3f) };
+			menu.highlightedMenuOption = menu.menuOptions[0];
+			Art.Fill(menu.gameObject);
+		}
+
+		static MenuOption Option(string text, int number, float height)
+		{
+			var go = new GameObject(text);
+			go.transform.position = new Vector3(0.5f, height, 0f);
+			go.AddComponent<GUIText>().text = text;
+			var option = go.AddComponent<MenuOption>();
+			option.normalText = text;
+			option.numberInArray = number;
+			return option;
+		}
+	}
+}

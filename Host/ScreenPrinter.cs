@@ -1,0 +1,30 @@
+// Prints what the player would see: the texts on screen as they change.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+namespace Host
+{
+	public class ScreenPrinter
+	{
+		readonly TextWriter output;
+		readonly Dictionary<Component, string> shown = new Dictionary<Component, string>();
+
+		public ScreenPrinter(TextWriter output) { this.output = output; }
+
+		public void Print()
+		{
+			foreach (GUIText text in UnityEngine.Object.FindObjectsOfType<GUIText>()) Show(text, text.text);
+			foreach (UnityEngine.UI.Text text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>()) Show(text, text.text);
+		}
+
+		void Show(Component component, string text)
+		{
+			string before;
+			if (shown.TryGetValue(component, out before) && before == text) return;
+			shown[component] = text;
+			if (!string.IsNullOrEmpty(text)) output.WriteLine("[" + component.name + "] " + text);
+		}
+	}
+}

@@ -1,0 +1,76 @@
+// A stand-in for the Unity engine (not Unity): AudioSource and AudioClip; silent, but playing lasts the clip's length in game time.
+using System;
+
+namespace UnityEngine
+{
+	public sealed class AudioClip : Object
+	{
+		public float length { get; private set; }
+		public int samples { get; private set; }
+		public int channels { get; private set; }
+		public int frequency { get; private set; }
+
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
+		}
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
+		{
+			return Create(name, lengthSamples, channels, frequency, stream);
+		}
+	}
+
+	public sealed class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool playOnAwake = true;
+		public bool ignoreListenerVolume;
+		public bool mute;
+		[NonSerialized] bool playing;
+		[NonSerialized] double startedAt;
+		[NonSerialized] float pausedAt;
+
+		float Length { get { return clip == null ? 0f : pitch == 0f ? float.PositiveInfinity : clip.length / Math.Abs(pitch); } }
+
+		public bool isPlaying { get { return playing && clip != null && (loop || Time.time - startedAt < Length); } }
+		public float time
+		{
+			get
+			{
+				if (!playing || clip == null || clip.length <= 0f) return pausedAt;
+				return (float)((Time.time - startedAt) * Math.Abs(pitch) % clip.length);
+			}
+		}
+
+		public void Play()
+		{
+			if (clip == null || !isActiveAndEnabled) { playing = false; return; }
+			playing = true;
+			startedAt = Time.time;
+			pausedAt = 0f;
+		}
+		public void Stop() { playing = false; pausedAt = 0f; }
+		public void Pause() { pausedAt = time; playing = false; }
+		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
+		{
+			if (clip == null) return;
+			GameObject g = new GameObject("One shot audio");
+			g.transform.position = position;
+			AudioSource s = g.AddComponent<AudioSource>();
+			s.clip = clip;
+			s.volume = volume;
+			s.Play();
+			Destroy(g, clip.length * (Time.timeScale < 0.01f ? 0.01f : Time.timeScale));
+		}
+
+		internal override void EngineEnable() { if (playOnAwake) Play(); }
+		internal override void EngineDisable() { Stop(); }
+	}
+}

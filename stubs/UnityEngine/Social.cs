@@ -1,0 +1,34 @@
+// A stand-in for the Unity engine (not Unity): Social (Game Center, never signed in) and SocialPlatforms.ILeaderboard.
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ILeaderboard
+	{
+		string id { get; set; }
+	}
+
+	public interface ILocalUser
+	{
+		bool authenticated { get; }
+	}
+}
+
+namespace UnityEngine
+{
+	public sealed class Social
+	{
+		sealed class Leaderboard : ILeaderboard { public string id { get; set; } }
+		sealed class LocalUser : ILocalUser { public bool authenticated { get { return false; } } }
+
+		public static ILocalUser localUser { get; } = new LocalUser();
+
+		public static ILeaderboard CreateLeaderboard() { return new Leaderboard(); }
+
+		public static void ReportScore(long score, string board, Action<bool> callback)
+		{
+			if (callback != null) callback(false);
+		}
+	}
+}

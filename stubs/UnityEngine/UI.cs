@@ -1,0 +1,30 @@
+// A stand-in for the Unity engine (not Unity): UnityEngine.UI Graphic, Text and Image, and the UnityEngine.SceneManagement SceneManager; nothing drawn.
+namespace UnityEngine.UI
+{
+	public class Graphic : MonoBehaviour
+	{
+		public Color color = Color.white;
+	}
+
+	public class Text : Graphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+		public Font font;
+	}
+
+	public class Image : Graphic
+	{
+		public Sprite sprite;
+		public float fillAmount = 1f;
+	}
+}
+
+namespace UnityEngine.SceneManagement
+{
+	public static class SceneManager
+	{
+		public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(sceneBuildIndex); }
+		public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName); }
+	}
+}
