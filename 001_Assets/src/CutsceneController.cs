@@ -62,6 +62,12 @@ public class CutsceneController : MonoBehaviour
     {
     }
 
+    public virtual void PlayDrinkSound() {}
+    public virtual void DestroyLaxative() {}
+    public virtual void HeroHasLanded() {}
+    public virtual void UpdateObjective() {}
+    public virtual void RestoreControlToHero() {}
+
     public virtual void UpdateCutscene()
     {
         cutscene.hurryUp = false;

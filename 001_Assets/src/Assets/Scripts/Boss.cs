@@ -47,4 +47,17 @@ public class Boss : Creature
 		return;
 	}
 
+	public virtual void CreateWaypointAtPosition(UnityEngine.Vector3 v3) {}
+	public virtual void EnableBruiseEmissions() {}
+	public virtual void Init(Hero newHero) {}
+	public virtual void OnBecameVisible() {}
+	public virtual void SetNewTargetPosition() {}
+	public virtual void EmitSwapperOrbExplosion() {}
+	public virtual void OnEnable() {}
+	public virtual void PlayLaunchAudio() {}
+	public virtual void CastSwapperOrb() {}
+	public virtual void LaunchGlowball() {}
+	public virtual void OnDisable() {}
+	public virtual void PerformMassAttack() {}
+
 }

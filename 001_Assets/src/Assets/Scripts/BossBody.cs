@@ -15,6 +15,9 @@ public class BossBody : UnityEngine.MonoBehaviour
 		return;
 	}
 
+	public virtual void DealDamage( int amount, bool flinch ) => DealDamage(amount);
+	public virtual void Detach() {}
+
 	public virtual void DealDamageAndStuff( int amount, UnityEngine.Vector3 positionHit, bool flinch, bool isCrit )
 	{
 		return;

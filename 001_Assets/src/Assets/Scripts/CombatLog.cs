@@ -341,6 +341,8 @@ public class CombatLog : MonoBehaviour
         return null;
     }
 
+    public virtual CombatLogEvent AddEntryWithTextures (string description, Texture texture1) => AddEntryWithTextures(description, texture1, null, null);
+
     public virtual CombatLogEvent AddEntryWithTextures (string description, Texture texture1, Texture texture2, Texture texture3)
     {
         CombatLogEvent ev = AddEntry(description);

@@ -31,6 +31,22 @@ public class Weapon2 : InventoryItem
 		
 	public override void Init (Hero newHero)
 	{}
+
+	public virtual void Start () {}
+	public virtual void Update () {}
+	public virtual void LateUpdate () {}
+	public virtual void OnEnable () {}
+	public virtual void OnDisable () {}
+	public virtual void CreateSmoke () {}
+	public virtual void SetSSH () {}
+	public virtual void EquipInit () {}
+	public virtual void UnequipInit () {}
+	public virtual void PlayReturnSpeech () {}
+	public virtual void PlayThrowingSound () {}
+	public virtual void ActivateFlame () {}
+	public virtual void DeactivateFlame () {}
+	public virtual Monster GetClosestMonster (Vector3 projectileSpawnPoint, bool requireLineOfSight) => null;
+	public virtual BossBody GetClosestBossBody (Vector3 projectileSpawnPoint, bool requireLineOfSight) => null;
 	
 	public override void DealMeleeDamageToMonster (Monster monster, Hero hero, int damageAmount, bool isCrit)
 	{

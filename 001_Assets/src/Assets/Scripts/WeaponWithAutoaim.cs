@@ -8,6 +8,8 @@ public class WeaponWithAutoaim : Weapon2
 	
 	public SpriteRenderer redArrow;
 	
+	public virtual Collider2D GetClosestEnemyCollider (Collider2D[] colliders) => null;
+	
 	public override Monster GetClosestMonster (Vector3 projectileSpawnPoint, bool requireLineOfSight)
 	{
 		if (hero.cutsceneController)

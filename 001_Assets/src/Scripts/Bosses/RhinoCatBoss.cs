@@ -140,7 +140,7 @@ public class RhinoCatBoss : Boss
 	}
 
 	
-	public virtual void Slay ()
+	public override void Slay ()
 	{
 		hero.ui.combatLog.AddEntry ("Mr Bigguns has been slain!");
 		hero.stats.enemiesSlain = hero.stats.enemiesSlain + 1;

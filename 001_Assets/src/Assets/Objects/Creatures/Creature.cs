@@ -83,4 +83,34 @@ public class Creature : MonoBehaviour
 			}
 		}
 	}
+
+	public virtual void Awake() {}
+	public virtual void Start() {}
+	public virtual void Update() {}
+	public virtual void GiveCoins(int amount) {}
+	public virtual void SpendCoins(int amount) {}
+	public virtual void PlaySoulsAreMaxedOutAudio() {}
+	public virtual void RestoreAudioListenerVolume() {}
+	public virtual void DoJumpEffects(bool playSound) {}
+	public virtual void LoadNewLevel() {}
+	public virtual void SwitchLevel() {}
+	public virtual void ShakeScreen() {}
+	public virtual void ResetLastHitByDamageSources() {}
+	public virtual void Spin() {}
+	public virtual void UpdateCollectablesText() {}
+	public virtual void ShowBigBlackOverlay() {}
+	public virtual bool TattieBogle() => false;
+	public virtual bool CanTakeDamage() => false;
+	public virtual bool IsInViewFromPosition(Vector3 fromPoint) => false;
+	public virtual bool CanUseKeyboard() => false;
+	public virtual bool CanBlockExplosion(Vector3 explosionPosition) => false;
+	public virtual bool HealthIsLow() => false;
+	public virtual bool CanDoStuff() => false;
+	public virtual int GetCurrentBaseDamageWithWeapon() => 0;
+	public virtual int GetAdjustedDamage(int d) => 0;
+	public virtual int DealDamage(int amount, ElementType elementType) => 0;
+	public virtual LocalCoopSetupInputType GetPlayerInputType() => default;
+	public virtual void Slay() {}
+	public virtual void DropHalfwayHealthGlobeIfNeeded() {}
+	public virtual void OpenTreasureChests() {}
 }

@@ -20,4 +20,8 @@ public class MassiveGuiPanel : MonoBehaviour
     public virtual void Main()
     {
     }
+
+    public virtual void UpdateItemPositions() {}
+    public virtual MassiveGuiPanelItem CreateItem(string itemName, string itemNameColor, string detailText, GameObject correspondingObject, MassiveGuiCategory category, Hero cgoBelongsToHero) => null;
+    public virtual void UpdateDetails(Hero newHero) {}
 }

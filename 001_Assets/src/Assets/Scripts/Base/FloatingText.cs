@@ -42,6 +42,7 @@ public class FloatingText : MonoBehaviour {
 	public static int WarningFontSize = 19;
 	public static int HeroTookDamageFontSize = 17;
 	public static int PotionConsumptionFontSize = 15;
+	public static int MaxFontSize = 19;
 	
 	public static void CreateFloatingText( Vector3 pos, string text, Color color, int fontSize, Hero hero ) {
 		FloatingText ft;

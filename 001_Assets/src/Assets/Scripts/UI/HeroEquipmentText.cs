@@ -169,5 +169,8 @@ public class HeroEquipmentText : MonoBehaviour
 	
 	public virtual void Main() {
 	}
+
+	public virtual void Update() {}
+	public virtual void Hide() {}
 	
 }

@@ -12,6 +12,13 @@ public class InventoryItem : MonoBehaviour
 	{
 	}
 
+	public virtual void Awake() {}
+	public virtual void ResetHeroArmPositions() {}
+	public virtual void DealMeleeDamageToMonster(Monster monster, Hero hero, int damageAmount, bool isCrit) {}
+	public virtual void MeleeWeaponHitSomethingSolid(Hero hero) {}
+	public virtual void ResetPositions() {}
+	public virtual string GetDescriptionForRightPanel() => null;
+
 	public virtual string GetItemName()
 	{
 		string text = null;

@@ -204,7 +204,7 @@ public class RocketLauncher : WeaponWithAutoaim
 		}
 	}
 	
-	public virtual void ResetHeroArmPositions()
+	public override void ResetHeroArmPositions()
 	{
 		if ((bool)hero)
 		{
