@@ -1600,6 +1600,8 @@ public class Hero : Creature
 				}
 			}
 
+			if (health == 0 && isAlive) Die();
+
 			ResetLastHitByDamageSources();
 
 			return amount;
@@ -1610,6 +1612,23 @@ public class Hero : Creature
 		}
 
 		return 0;
+	}
+
+	// The hero falls; a partner can revive them at the "DeadHero" trigger, and once every hero is down the run ends.
+	public virtual void Die()
+	{
+		isAlive = false;
+		timeDied = Time.time;
+		transform.localEulerAngles = new Vector3(0, 0, 90);
+		interactionText.gameObject.SetActive(false);
+		if (ui.gameInfo.heroes.Exists(h => h.isAlive))
+		{
+			reviveTrigger.SetActive(true);
+		}
+		else
+		{
+			ui.youHaveDied.Show();
+		}
 	}
 
 	public override void ResetLastHitByDamageSources()

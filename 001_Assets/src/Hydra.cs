@@ -93,4 +93,36 @@ public class Hydra : Boss
 		    sr.sprite = bodySpriteToUse;
 		}
 	}
+	
+	//------------------------------
+	
+	// A Hydra stops vomiting when slain; the last one's death opens the chests, drops the loot and plays the fanfare.
+	public override void Slay()
+	{
+		head.enabled = false;
+		hero.ui.vm.PlaySoundEffect( head.deathSound );
+		hero.stats.enemiesSlain++;
+		if( healthBar ) Destroy( healthBar.gameObject );
+		
+		HydraManager manager = (HydraManager) GameObject.FindGameObjectWithTag("HydraManager").GetComponent(typeof(HydraManager));
+		if( manager.HydrasAreAlive() ) return;
+		
+		OpenTreasureChests();
+		hero.eventsCompleted++;
+		Vector3 lootPosition = head.transform.position;
+		foreach( Hero h in hero.ui.gameInfo.heroes )
+			for( int i = 0; i < 6 + h.passives.extraSouls + h.passives.gear_extraSouls; i++ )
+				hero.ui.poolManager.PutSoulAtPosition( lootPosition + new Vector3( UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), 0 ), h );
+		if( !hero.ui.punisher.finalPunishments.NoCoinsFromSlainEnemies() )
+			for( int i = UnityEngine.Random.Range(12, 23) + Coin.GetExtraCoinsFromAllHeroPassives(hero); i > 0; i-- )
+				Monster.MakeLootFly( hero.ui.poolManager.PutCoinAtPosition( lootPosition, 1 ).gameObject );
+		if( !hero.ui.punisher.finalPunishments.NoHeartsFromSlainEnemies() )
+			for( int i = 0; i < 3; i++ )
+				Monster.MakeLootFly( hero.ui.poolManager.PutHeartAtPosition( lootPosition ).gameObject );
+		hero.ui.gameInfo.ExecuteHealthOnKillForAllHeroes();
+		GameObject key = (GameObject) Instantiate( hero.ui.prefabMaster.smallKey, lootPosition, Quaternion.identity );
+		((SmallKey) key.GetComponent(typeof(SmallKey))).Init( hero );
+		Monster.MakeLootFly( key );
+		manager.PlayFanfare();
+	}
 }

@@ -87,5 +87,62 @@ public class ControllerSetup : MonoBehaviour {
 		ZoomOut();
 	}
 
-	public virtual void  Update (){ }
+	// Zooms the camera onto the room, then, while Ixre Nex asks for a button ("Please press D-PAD UP."), holds the
+	// conversation and keeps the joystick button (or the D-pad / trigger axis) pressed; Space skips it, Escape quits.
+	public virtual void  Update (){
+		if (this.zoomingCamera) {
+			if (this.zoomingIn) {
+				Vector3 target = new Vector3(this.roomCenterPoint.transform.position.x, this.roomCenterPoint.transform.position.y, this.cameraContainerOrigPosition.z);
+				this.hero.ui.cameraContainer.transform.position = Vector3.Lerp(this.cameraContainerOrigPosition, target, Mathf.SmoothStep(0, 1, this.zoomSsh.GetPercentage()));
+			}
+			if (this.zoomSsh.IsDone()) {
+				this.zoomingCamera = false;
+			}
+		}
+		if (!this.zoomingIn) {
+			if (!this.zoomingCamera) GetComponent<ControllerSetup>().enabled = false;
+			return;
+		}
+
+		Conversation conversation = this.ixreNex.conversation;
+		int firstPrompt = conversation.sentences.Count - this.buttons.Count - 3;
+		bool onPrompt = this.hero.currentConversation == conversation && this.currentIndex < this.buttons.Count && conversation.nextSentence - 1 == firstPrompt + this.currentIndex;
+		conversation.controllerSetup = onPrompt ? GetComponent<ControllerSetup>() : null;
+
+		if (Input.GetKeyDown(KeyCode.Escape)) {
+			conversation.controllerSetup = null;
+			if (this.hero.currentConversation == conversation) conversation.EndImmediately();
+			Finish();
+			return;
+		}
+		if (!onPrompt || !conversation.currentSpeechBubble || conversation.currentSpeechBubble.text.text.Length < conversation.currentSpeechBubble.words.Length) return;
+
+		bool captured = Input.GetKeyDown(KeyCode.Space);
+		KeyCode pressed = KeyCode.None;
+		string axisName = string.Empty;
+		if (!captured) {
+			foreach (KeyCode key in Enum.GetValues(typeof(KeyCode))) {
+				if (key.ToString().StartsWith("Joystick") && Input.GetKeyDown(key)) {
+					pressed = key;
+					captured = true;
+					break;
+				}
+			}
+		}
+		if (!captured) {
+			string gamepad = "Gamepad" + this.hero.player.number;
+			if ((this.currentIndex == 0 || this.currentIndex == 1) && Mathf.Abs(Input.GetAxis(gamepad + " D-Pad Y-Axis")) >= 0.5f) axisName = gamepad + " D-Pad Y-Axis";
+			else if ((this.currentIndex == 2 || this.currentIndex == 3) && Mathf.Abs(Input.GetAxis(gamepad + " D-Pad X-Axis")) >= 0.5f) axisName = gamepad + " D-Pad X-Axis";
+			else if (this.currentIndex == 11 && Input.GetAxis(gamepad + " Left Trigger") >= 0.5f) axisName = gamepad + " Left Trigger";
+			else if (this.currentIndex == 14 && Input.GetAxis(gamepad + " Right Trigger") >= 0.5f) axisName = gamepad + " Right Trigger";
+			captured = axisName.Length > 0;
+		}
+		if (captured) {
+			this.keyCodes.Add(pressed);
+			this.axisNames.Add(axisName);
+			this.currentIndex++;
+			conversation.controllerSetup = null;
+			conversation.Advance();
+		}
+	}
 }

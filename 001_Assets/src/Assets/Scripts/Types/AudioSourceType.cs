@@ -1,0 +1,3 @@
+[System.Serializable]
+public enum AudioSourceType {    Effect = 1,
+};

@@ -1,0 +1,4 @@
+[System.Serializable]
+public enum Direction {    Up = 1,
+    Down,
+};

@@ -1,0 +1,4 @@
+[System.Serializable]
+public enum PoisonCloudState {    Growing = 1,
+    Shrinking,
+};
