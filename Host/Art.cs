@@ -1,6 +1,5 @@
 // Blank placeholders for the art a scene file would reference: each null art field of the
 // components under a GameObject gets a blank AudioSource, clip, particle system, sprite, text, …
-// Other null fields get what Unity's serialization gives a scene object: "" and empty lists.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -32,9 +31,6 @@ namespace Host
 
 		static object Blank(Type type, string name, GameObject owner)
 		{
-			if (type == typeof(string)) return "";
-			if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) return Activator.CreateInstance(type);
 			if (type == typeof(AudioSource)) return owner.AddComponent<AudioSource>();
 			if (type == typeof(AudioClip)) return AudioClip.Create(name, 44100, 1, 44100, false);
 			if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(32, 32), new Rect(0, 0, 32, 32), new Vector2(0.5f, 0.5f), 32f);

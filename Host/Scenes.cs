@@ -16,7 +16,7 @@ namespace Host
 		{
 			Unbuilt = null;
 			Engine.RegisterScene(0, "Title", BuildTitle);
-			Engine.RegisterScene(1, Dungeon, () => NotBuilt("1 (" + Dungeon + ")"));
+			Engine.RegisterScene(1, Dungeon, DungeonScene.Build);
 		}
 
 		static void NotBuilt(string scene)
@@ -27,7 +27,21 @@ namespace Host
 
 		public static string Status()
 		{
-			return "scene: " + Engine.CurrentScene;
+			string status = "scene: " + Engine.CurrentScene;
+			GameObject heroObject = GameObject.FindWithTag("Hero");
+			Hero hero = heroObject ? heroObject.GetComponent<Hero>() : null;
+			if (hero)
+			{
+				Vector3 p = hero.transform.position;
+				status += string.Format(System.Globalization.CultureInfo.InvariantCulture, "\nhero: position ({0:0.00}, {1:0.00}), health {2}/{3}", p.x, p.y, hero.health, hero.maxHealth);
+				LevelCreator lc = hero.levelCreator;
+				if (lc && lc.currentLevelContainer)
+				{
+					LevelCreatorRoom room = lc.currentLevelContainer.GetComponent<LevelCreatorRoom>();
+					status += "\nroom: " + lc.GetCurrentRoomNumber() + (room && room.roomName.Length > 0 ? " (" + room.roomName + ")" : "");
+				}
+			}
+			return status;
 		}
 
 		// Scene 0: the title menu, START and EXIT.

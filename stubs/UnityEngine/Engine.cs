@@ -11,6 +11,8 @@ namespace UnityEngine
 		static readonly List<(Object obj, double due)> destroys = new List<(Object, double)>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static object pendingLoad;
+		// While a scene is built, its objects wait: as in Unity, every object of the scene exists before any Awake runs.
+		static bool building;
 		static long invokeSeq;
 
 		class Invocation { public MonoBehaviour target; public string name; public double due; public long seq; }
@@ -35,7 +37,11 @@ namespace UnityEngine
 			Time.levelTime = 0;
 			CurrentScene = scenes[i].name;
 			CurrentSceneIndex = scenes[i].index;
-			scenes[i].build?.Invoke();
+			building = true;
+			try { scenes[i].build?.Invoke(); }
+			finally { building = false; }
+			foreach (GameObject g in objects.ToArray())
+				foreach (Component c in g.components.ToArray()) RefreshComponent(c);
 		}
 
 		internal static void RequestLoad(int index) { pendingLoad = index; }
@@ -56,7 +62,7 @@ namespace UnityEngine
 			}
 			objects.Clear(); destroys.Clear(); invokes.Clear();
 			Camera.cameras.Clear();
-			pendingLoad = null; QuitRequested = false; CurrentScene = null; CurrentSceneIndex = -1;
+			pendingLoad = null; building = false; QuitRequested = false; CurrentScene = null; CurrentSceneIndex = -1;
 			Time.Reset();
 			Input.Reset();
 			PlayerPrefs.Reset();
@@ -150,7 +156,7 @@ namespace UnityEngine
 
 		internal static void RefreshComponent(Component c)
 		{
-			if (c.destroyed || c.go == null) return;
+			if (building || c.destroyed || c.go == null) return;
 			if (!c.awoken && c.go.activeInHierarchy) { c.awoken = true; c.EngineAwake(); }
 			bool want = !c.destroyed && c.EngineEnabled && c.go.activeInHierarchy;
 			if (want && !c.live) { c.live = true; c.EngineEnable(); }

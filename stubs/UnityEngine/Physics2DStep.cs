@@ -32,6 +32,7 @@ namespace UnityEngine
 		}
 
 		static readonly HashSet<Pair> ignored = new HashSet<Pair>();
+		static readonly bool[,] ignoredLayers = new bool[32, 32];   // the project's layer collision matrix
 		static Dictionary<Pair, Contact> contacts = new Dictionary<Pair, Contact>();
 		static int stepCount;
 
@@ -46,9 +47,22 @@ namespace UnityEngine
 			return ignored.Contains(new Pair(collider1, collider2));
 		}
 
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			ignoredLayers[layer1, layer2] = ignoredLayers[layer2, layer1] = ignore;
+		}
+
+		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignoredLayers[layer1, layer2]; }
+
+		static bool Ignored(Pair pair, Collider2D a, Collider2D b)
+		{
+			return ignoredLayers[a.gameObject.layer, b.gameObject.layer] || ignored.Contains(pair);
+		}
+
 		internal static void Reset()
 		{
 			ignored.Clear();
+			Array.Clear(ignoredLayers, 0, ignoredLayers.Length);
 			contacts = new Dictionary<Pair, Contact>();
 			gravity = new Vector2(0f, -9.81f);
 			raycastsHitTriggers = true;
@@ -102,7 +116,7 @@ namespace UnityEngine
 					Collider2D b = all[j];
 					if (j == i || b.isTrigger || b.body == a.body) continue;
 					if (j < i && b.body.Dynamic) continue;   // already paired from b's side
-					if (ignored.Contains(new Pair(a, b)) || !Shape2D.Touch(a.shape, b.shape, -Slop)) continue;
+					if (Ignored(new Pair(a, b), a, b) || !Shape2D.Touch(a.shape, b.shape, -Slop)) continue;
 					found.Add(new KeyValuePair<float, Collider2D>(Area(a.shape, b.shape), b));
 				}
 				found.Sort((p, q) => q.Key.CompareTo(p.Key));
@@ -164,7 +178,7 @@ namespace UnityEngine
 					if (!trigger && !a.body.Dynamic && (b.body == null || !b.body.Dynamic)) continue;
 					if (!Shape2D.Touch(a.shape, b.shape, trigger ? 0f : ContactMargin)) continue;
 					Pair key = new Pair(a, b);
-					if (ignored.Contains(key)) continue;
+					if (Ignored(key, a, b)) continue;
 					now[key] = MakeContact(a, b, trigger);
 				}
 			}
