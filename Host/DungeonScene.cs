@@ -16,16 +16,22 @@ namespace Host
 
 			GameObject gameInfoGo = Kit.Root("GameInfo");
 			GameInfo gameInfo = gameInfoGo.AddComponent<GameInfo>();
-			GameObject initialiserGo = Kit.Root("GameModeInitialiser");
-			GameModeInitialiser initialiser = initialiserGo.AddComponent<GameModeInitialiser>();
 
 			MyUI ui = BuildUI(gameInfo, prefabs);
 			GameObject cornerGUIs = BuildCornerGUIs(ui);
 			LevelCreator lc = BuildLevelCreator(prefabs);
+			// Wakes after the level creator and before the hero (the co-op heroes it copies wake at once).
+			GameObject initialiserGo = Kit.Root("GameModeInitialiser");
+			GameModeInitialiser initialiser = initialiserGo.AddComponent<GameModeInitialiser>();
 			Hero hero = BuildHero(ui, lc);
 			CameraContainer cameraContainer = BuildCamera(ui, hero);
 			PrefabMasterPrefabs.Build(ui.prefabMaster, ui.poolManager, lc, ui, prefabs);
 			HomeTownPrefabs.Build(ui.prefabMaster, lc, prefabs);
+			CoopPrefabs.Build(ui, initialiser, prefabs);
+			StoryPrefabs.Build(ui, lc, prefabs, hero);
+			MenuPrefabs.Build(ui, hero, prefabs);
+			RoomPrefabs.Build(ui.prefabMaster, lc, prefabs);
+			WeaponPrefabs.Build(ui, hero, prefabs);
 
 			initialiser.hero = hero;
 			ui.hero = hero;
@@ -142,6 +148,7 @@ namespace Host
 			ui.heroEquipmentTextFadeOut.guiTexts = new List<GUIText> { equipmentText.title, equipmentText.stars, equipmentText.description };
 			ui.heroEquipmentTextFadeOut.enabled = false;
 			ui.treasureChestPopUp = Kit.Child<TreasureChestPopUp>(t, "TreasureChestPopUp");
+			ui.treasureChestPopUp.gameObject.AddComponent<GUIText>();
 			ui.treasureChestPopUp.gameObject.SetActive(false);
 			ui.debugRightTrigger = Kit.Text(t, "DebugRightTrigger", 0.9f, 0.1f);
 			ui.debugRightTrigger.gameObject.SetActive(false);
@@ -152,7 +159,9 @@ namespace Host
 			ui.playerColumnManager.container.SetActive(false);
 			ui.playerColumnManager.columns = new List<PlayerColumn>();
 			ui.playerHudManager = Kit.Child<PlayerHudManager>(t, "PlayerHudManager");
-			ui.playerHudManager.huds = new List<PlayerHud> { BuildPlayerHud(ui.playerHudManager.transform) };
+			// One HUD per possible player: a co-op hero's equipment shows on its HUD as soon as the hero wakes.
+			ui.playerHudManager.huds = new List<PlayerHud>();
+			for (int n = 1; n <= 4; n++) ui.playerHudManager.huds.Add(BuildPlayerHud(ui.playerHudManager.transform, n));
 			ui.levelUpSoulExplosion = Kit.Child<LevelUpSoulExplosion>(t, "LevelUpSoulExplosion");
 			ui.levelUpSoulExplosion.gameObject.SetActive(false);
 			ui.coinIconGlow = Kit.Child<ActionLOL>(t, "CoinIconGlow");
@@ -161,10 +170,10 @@ namespace Host
 			return ui;
 		}
 
-		// A co-op player's HUD; the scene holds the first, the GameModeInitialiser copies it for the other players.
-		static PlayerHud BuildPlayerHud(Transform parent)
+		// A co-op player's HUD (the scene holds one for each of the four players); GameModeInitialiser shows those in play.
+		static PlayerHud BuildPlayerHud(Transform parent, int number)
 		{
-			PlayerHud hud = Kit.Child<PlayerHud>(parent, "Player1HUD");
+			PlayerHud hud = Kit.Child<PlayerHud>(parent, "Player" + number + "HUD");
 			Transform t = hud.transform;
 			hud.background = Kit.Texture(t, "Background", 0, 0);
 			hud.background.pixelInset = new Rect(0, 0, 240, 90);
@@ -174,6 +183,8 @@ namespace Host
 			hud.interactionText.gameObject.AddComponent<GUIText>();
 			hud.interactionText.gameObject.SetActive(false);
 			hud.itemPopUp = Kit.Child<PlayerHudItemPopUp>(t, "ItemPopUp");
+			hud.itemPopUp.playerHud = hud;
+			hud.itemPopUp.gameObject.AddComponent<GUIText>();
 			hud.isShaking = hud.gameObject.AddComponent<PlayerHudIsShaking>();
 			hud.isShaking.enabled = false;
 			hud.soul = Kit.Go("Soul", t);
@@ -234,12 +245,13 @@ namespace Host
 			scores.rowsContainer = Kit.Go("Rows", scores.transform);
 			scores.highlightColor = new Color(1f, 0.8f, 0.2f, 1f);
 			scores.kittensFadedColor = "#7d7d7d";
-			for (int i = 0; i < 10; i++)
-			{
-				HighScoreRow row = Kit.Child<HighScoreRow>(scores.rowsContainer.transform, "Row" + (i + 1), 0.1f, 0.8f - i * 0.06f);
-				row.rowNumber = i + 1;
-				scores.highScoreRows.Add(row);
-			}
+			scores.gameObject.AddComponent<AudioSource>();
+			scores.highScoreLists = new HighScoreList[10];	// one per kitten count, 0 to 9
+			// The first row; ShowHighScores copies it for rows 2 to 10. Its column texts are children (Art.Fill).
+			HighScoreRow row = Kit.Child<HighScoreRow>(scores.rowsContainer.transform, "Row1", 0.1f, 0.8f);
+			row.gameObject.AddComponent<GUIText>().text = "1.";
+			row.rowNumber = 1;
+			scores.highScoreRows.Add(row);
 			scores.gameObject.SetActive(false);
 			return scores;
 		}
@@ -253,9 +265,18 @@ namespace Host
 			ui.collectablesText.soul = Kit.Go("Soul", go.transform);
 			ui.collectablesText.aboveTheUiCamera = ui.aboveTheGuiCamera;
 			ui.heroCollectablesInstructions = Kit.Child<HeroCollectablesInstructions>(go.transform, "Instructions");
+			ui.collectablesText.instructionsText = ui.heroCollectablesInstructions.gameObject.AddComponent<GUIText>();
+			ui.collectablesText.instructionsBackground = ui.heroCollectablesInstructions.background = Kit.Texture(ui.heroCollectablesInstructions.transform, "Background", 0, 0);
 			ui.heroCollectablesInstructions.blue = Kit.Rgb(0, 150, 255);
 			ui.heroCollectablesInstructions.black = Color.black;
 			ui.heroCollectablesInstructions.gameObject.SetActive(false);
+			HeroHealthText healthText = Kit.Child<HeroHealthText>(go.transform, "HeroHealthText", 0.02f, 0.96f);
+			healthText.gameObject.AddComponent<GUIText>();
+			healthText.background = Kit.Texture(healthText.transform, "Background", 0, 0);
+			healthText.attackPowerIcon = Kit.Texture(healthText.transform, "AttackPowerIcon", 0, 0);
+			healthText.attackPowerText = Kit.Text(healthText.transform, "AttackPowerText", 0, 0);
+			healthText.normalBackgroundColor = new Color(0, 0, 0, 0.5f);
+			healthText.redBackgroundColor = new Color(0.6f, 0, 0, 0.5f);
 			return go;
 		}
 
@@ -323,7 +344,8 @@ namespace Host
 			hero.em.outfits = new List<Outfit>();
 			hero.em.hats = new List<Hat>();
 			hero.em.shields = new List<Shield>();
-			hero.em.equipmentAttributeTypes = new List<EquipmentAttributeType>();
+			// The attributes random equipment can roll: every type but the comparison's internal ones.
+			hero.em.equipmentAttributeTypes = new List<EquipmentAttributeType>((EquipmentAttributeType[])Enum.GetValues(typeof(EquipmentAttributeType))).FindAll(type => type < EquipmentAttributeType.INTERNAL_ItemRarity);
 			hero.buffs = go.AddComponent<HeroBuffs>();
 			hero.buffs.hero = hero;
 			hero.rateLimiter = go.AddComponent<HeroInputRateLimiter>();
@@ -348,16 +370,24 @@ namespace Host
 			hero.multiplayerGlow = go.AddComponent<HeroMultiplayerGlow>();
 			hero.multiplayerGlow.enabled = false;
 			hero.skinSpriteFlasher = go.AddComponent<SpriteHitFlasher>();
-			hero.drippingHydraVomit = go.AddComponent<HeroDrippingHydraVomit>();
+			hero.drippingHydraVomit = Kit.Child<HeroDrippingHydraVomit>(t, "DrippingHydraVomit");
+			hero.drippingHydraVomit.gameObject.AddComponent<ParticleSystem>();
 			hero.drippingHydraVomit.enabled = false;
 			hero.healthPotionSwirls = Kit.Child<HealthPotionSwirls>(t, "HealthPotionSwirls");
 			hero.healthPotionSwirls.gameObject.SetActive(false);
 
 			hero.neck = Kit.Go("Neck", t, null, 0, 0.6f);
+			HeroIsFlinching flinching = go.AddComponent<HeroIsFlinching>();
+			flinching.hero = hero;
+			flinching.neck = hero.neck;
+			flinching.enabled = false;
+			go.AddComponent<HeroIsStunned>().enabled = false;
 			hero.head = Kit.Sprite(Kit.Go("Head", hero.neck.transform, null, 0, 0.35f), 12);
 			hero.eyesWhite = Kit.Sprite(Kit.Go("EyesWhite", hero.head.transform), 13);
 			hero.rightArm = Kit.Go("RightArm", t, null, 0.35f, 0.1f);
+			Kit.Sprite(hero.rightArm, 11);	// The arm itself; the spiked club sorts it before or behind the club.
 			hero.leftArm = Kit.Go("LeftArm", t, null, -0.35f, 0.1f);
+			Kit.Sprite(hero.leftArm, 9);	// The skin of the arm (a co-op player's skin tone colours it).
 			hero.rightSleeve = Kit.Sprite(Kit.Go("RightSleeve", hero.rightArm.transform), 11);
 			hero.leftSleeve = Kit.Sprite(Kit.Go("LeftSleeve", hero.leftArm.transform), 9);
 			hero.feetPosition = Kit.Go("FeetPosition", t, null, 0, -1.25f);
@@ -374,6 +404,11 @@ namespace Host
 			hero.reviveTrigger.layer = Kit.InteractionLayer;
 			Kit.Box(hero.reviveTrigger, 2f, 2.5f, true);
 			hero.reviveTrigger.SetActive(false);
+			hero.reviveBar = Kit.Child<ReviveBar>(t, "ReviveBar");
+			hero.reviveBar.background = Kit.Texture(hero.reviveBar.transform, "Background", 0, 0);
+			hero.reviveBar.background.pixelInset = new Rect(0, 0, 84, 10);
+			hero.reviveBar.gradient = Kit.Texture(hero.reviveBar.transform, "Gradient", 0, 0);
+			hero.reviveBar.gameObject.SetActive(false);
 			hero.player.indicatorPoint = Kit.Go("IndicatorPoint", t, null, 0, 2f);
 			hero.player.indicatorPointNonMelee = Kit.Go("IndicatorPointNonMelee", t, null, 0, 2.4f);
 			hero.colliderCornerPoints = new List<GameObject>
@@ -406,6 +441,8 @@ namespace Host
 			container.stealthKillZoom = go.AddComponent<StealthKillZoom>();
 			container.stealthKillZoom.cameraContainer = container;
 			container.stealthKillZoom.ui = ui;
+			container.stealthKillZoom.zoomedInCameraSize = 6;
+			container.stealthKillZoom.justBackstabbedCameraSize = 5;
 			container.stealthKillZoom.enabled = false;
 			ScreenIsShaking shaking = hero.gameObject.AddComponent<ScreenIsShaking>();
 			shaking.cameraContainer = container;
@@ -475,6 +512,7 @@ namespace Host
 			item.textShadow = Kit.Text(item.transform, "TextShadow", 0, 0);
 			item.icon = Kit.Texture(item.transform, "Icon", 0, 0);
 			item.iconShadow = Kit.Texture(item.transform, "IconShadow", 0, 0);
+			item.icon.gameObject.SetActive(false);	// Shown by CreateItem when the item has an icon.
 			item.descriptionLineSpacing = 1f;
 			gui.leftPanel.itemPrefab = item.gameObject;
 

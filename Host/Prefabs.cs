@@ -132,6 +132,8 @@ namespace Host
 			room.requiredObjects.Add(Passage(prefabs, LevelCreatorPassageSide.Right, false));
 			room.requiredObjects.Add(treasureChest);
 			room.requiredObjects.Add(waypoint);
+			// Saved inactive: a new room starts (and saves the run) once LevelCreator.RevealRoom shows it.
+			room.gameObject.SetActive(false);
 			return room;
 		}
 
@@ -177,9 +179,9 @@ namespace Host
 			pm.antiStunPotion = AntiStunPotion(p);
 			pm.defaultShield = DefaultShield(p);
 			pm.defaultHair = p.Make<Hair>("DefaultHair").gameObject;
-			Kit.Sprite(pm.defaultHair, 14);
+			pm.defaultHair.GetComponent<Hair>().spriteHitFlasher = Flasher(Kit.Sprite(pm.defaultHair, 14));
 			Outfit outfit = p.Make<Outfit>("TreasureHunterOutfit");
-			Kit.Sprite(outfit.gameObject, 11);
+			outfit.spriteHitFlasher = Flasher(Kit.Sprite(outfit.gameObject, 11));
 			pm.treasureHunterOutfit = outfit.gameObject;
 
 			// Services made when the scene holds none.
@@ -205,7 +207,7 @@ namespace Host
 			Kit.Sprite(passageFade.gameObject, 5);
 			lc.passageFadeToBlackPrefab = passageFade.gameObject;
 			pm.invisibleCoinWall = p.Make<InvisibleCoinWall>("InvisibleCoinWall").gameObject;
-			Kit.Box(pm.invisibleCoinWall, 3, 3);
+			Kit.Box(pm.invisibleCoinWall, 3, 3, true);
 			pm.bloodSplat = Decal(p, "BloodSplat");
 			pm.scorchMark = Decal(p, "ScorchMark");
 
@@ -215,6 +217,16 @@ namespace Host
 			pool.heartPrefab = Heart(p);
 			pool.healthGlobePrefab = HealthGlobe(p);
 			pool.soulPrefab = Soul(p);
+
+			MonsterPrefabs.Build(pm, lc, p);
+		}
+
+		// A garment's hit flash over its sprite.
+		static SpriteHitFlasher Flasher(SpriteRenderer sprite)
+		{
+			SpriteHitFlasher flasher = sprite.gameObject.AddComponent<SpriteHitFlasher>();
+			flasher.sprites.Add(sprite);
+			return flasher;
 		}
 
 		static GameObject Axe(Prefabs p)
@@ -224,6 +236,7 @@ namespace Host
 			Kit.Box(axe.gameObject, 0.6f, 1.4f, true);
 			axe.localPosition = new Vector3(0.2f, 0.55f, 0);
 			axe.point = Kit.Go("Point", axe.transform, null, 0, 0.8f);
+			Kit.Circle(axe.point, 0.6f, true).enabled = false;	// Its reach: Swing reads the radius.
 			axe.sparksPoint = Kit.Go("SparksPoint", axe.transform, null, 0, 0.7f);
 			axe.armToUse = ArmToUse.Right;
 			axe.flavourString = "A trusty axe.";
@@ -245,6 +258,7 @@ namespace Host
 			HealthPotion potion = p.Make<HealthPotion>("HealthPotion", "HealthPotion");
 			Kit.Sprite(potion.gameObject, 12);
 			potion.quantity = 1;
+			potion.enabled = false;	// Init enables it once equipped.
 			potion.description = "Restores health.";
 			potion.gameObject.AddComponent<MassiveGuiPanelItemVars>().itemName = "Health Potion";
 			return potion.gameObject;
@@ -255,6 +269,7 @@ namespace Host
 			AntiStunPotion potion = p.Make<AntiStunPotion>("AntiStunPotion", "AntiStunPotion");
 			Kit.Sprite(potion.gameObject, 12);
 			potion.quantity = 1;
+			potion.enabled = false;	// Init enables it once equipped.
 			potion.description = "Makes you immune to stuns for a while.";
 			potion.gameObject.AddComponent<MassiveGuiPanelItemVars>().itemName = "Anti-Stun Potion";
 			return potion.gameObject;
@@ -272,8 +287,9 @@ namespace Host
 			shield.raisedLocalPosition = new Vector3(0.45f, 0.2f, 0);
 			shield.raisedLocalEulers = new Vector3(0, 0, 0);
 			shield.loweredLocalEulers = new Vector3(0, 0, 20);
-			ShieldCollider collider = p.Make<ShieldCollider>("ShieldCollider");
-			Kit.Box(collider.gameObject, 0.3f, 1.4f, true);
+			// Solid, tagged "Shield" on layer 20 (the layer monsters' blades and flails look for): it stops what hits it.
+			ShieldCollider collider = p.Make<ShieldCollider>("ShieldCollider", "Shield", 20);
+			collider.gameObject.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.15f, -0.7f), new Vector2(0.15f, -0.7f), new Vector2(0.15f, 0.7f), new Vector2(-0.15f, 0.7f) };
 			shield.shieldColliderPrefab = collider.gameObject;
 			RarityNames names = shield.gameObject.AddComponent<RarityNames>();
 			names.flavourString = "A sturdy shield.";
@@ -309,7 +325,9 @@ namespace Host
 			FloatingText text = p.Make<FloatingText>("FloatingText");
 			text.text = text.gameObject.AddComponent<GUIText>();
 			text.duration = 1f;
-			text.anchor = Kit.Go("Anchor", text.transform);
+			// Each text rides on its own body (the anchor, made from this prefab) thrown up as it appears.
+			text.rigidbodyPrefab = p.Make("FloatingTextAnchor");
+			text.rigidbodyPrefab.AddComponent<Rigidbody2D>();
 			text.greenColor = Kit.Rgb(80, 220, 80);
 			text.goldColor = Kit.Rgb(255, 200, 40);
 			text.xpColor = Kit.Rgb(120, 200, 255);
@@ -337,6 +355,7 @@ namespace Host
 			Kit.Sprite(globe.gameObject, 8);
 			globe.gameObject.AddComponent<Rigidbody2D>().gravityScale = 4;
 			Kit.Circle(globe.gameObject, 0.3f);
+			Kit.Circle(globe.gameObject, 0.6f, true);	// The pickup: OnTriggerEnter2D with the hero.
 			return globe.gameObject;
 		}
 
@@ -460,6 +479,7 @@ namespace Host
 
 			GameObject guard = p.Make("Guard", "NPC");
 			Kit.Sprite(guard, 6);
+			guard.AddComponent<ObjectIsFlipping>().enabled = false;
 			guard.AddComponent<ObjectAlwaysFacesObject>().spriteRenderer = guard.GetComponent<SpriteRenderer>();
 			pm.guard = guard;
 
@@ -488,7 +508,7 @@ namespace Host
 
 			PixelKittenBasket basket = p.Make<PixelKittenBasket>("PixelKittenBasket", "PixelKittenBasket", Kit.InteractionLayer);
 			Kit.Sprite(basket.gameObject, 4);
-			Kit.Box(basket.gameObject, 3, 2, true);
+			Kit.Box(basket.gameObject, 3, 4, true);	// Reaches the hero standing before it.
 			basket.topRowKittens = new List<PixelKitten>();
 			basket.bottomRowKittens = new List<PixelKitten>();
 			PixelKitten kitten = p.Make<PixelKitten>("PixelKitten");
@@ -508,7 +528,8 @@ namespace Host
 			Kit.Sprite(key.gameObject, 8);
 			key.gameObject.AddComponent<Rigidbody2D>().gravityScale = 4;
 			key.gameObject.AddComponent<AudioSource>();
-			Kit.Box(key.gameObject, 0.5f, 0.5f);
+			Kit.Box(key.gameObject, 4f, 2.5f);	// SmallKey.Init scales the key to (0.15, 0.2).
+			Kit.Circle(key.gameObject, 3f, true);	// The reach a hero picks it up from.
 			pm.smallKey = key.gameObject;
 			lc.smallKeyPrefab = key.gameObject;
 
@@ -517,7 +538,7 @@ namespace Host
 			Kit.Box(lockedBlock, 3, 3);
 			GameObject trigger = Kit.Go("InteractionTrigger", lockedBlock.transform, "LockedBlock");
 			trigger.layer = Kit.InteractionLayer;
-			Kit.Box(trigger, 4, 3, true);
+			Kit.Box(trigger, 6, 3, true);	// Reaches 1.5 beyond the block on each side, where a hero stands.
 			LockedBlockTrigger lockedBlockTrigger = trigger.AddComponent<LockedBlockTrigger>();
 			lockedBlockTrigger.key = Kit.Go("Key", trigger.transform);
 			lockedBlockTrigger.keyCover = Kit.Go("KeyCover", trigger.transform);
@@ -534,11 +555,11 @@ namespace Host
 			pm.exclamationMark = exclamationMark.gameObject;
 
 			TreasureChest chest = p.Make<TreasureChest>("TreasureChest", "TreasureChest", Kit.InteractionLayer);
-			Kit.Box(chest.gameObject, 2, 2, true);
+			Kit.Box(chest.gameObject, 2, 4, true);	// Reaches the hero standing before it.
 			chest.sprites = Kit.Go("Sprites", chest.transform);
 			Kit.Sprite(chest.sprites, 4);
 			chest.lid = Kit.Sprite(Kit.Go("Lid", chest.sprites.transform, null, 0, 0.5f), 5);
-			chest.contents = Kit.Go("Contents", chest.transform, null, 0, 1);
+			chest.contents = Kit.Go("Contents", chest.transform, "TreasureChestContents", 0, 1);
 			chest.unbossedGlow = Kit.Go("UnbossedGlow", chest.transform);
 			chest.unbossedGlow.SetActive(false);
 			chest.possibleLoot.Add(pm.axe);
@@ -567,6 +588,7 @@ namespace Host
 			panel.elevator = elevator;
 			panel.enabled = false;	// Moves the cab once pressed.
 			panel.glow = Kit.Sprite(Kit.Go("Glow", panel.transform), 4);
+			panel.gameObject.AddComponent<AudioSource>();	// The button's click.
 			elevator.buttonPanel = panel;
 			elevator.isUp = true;
 			pm.elevator = elevator.gameObject;
@@ -606,7 +628,7 @@ namespace Host
 			TalkingPointCharacterIsLookingAtTarget looking = talkingPoint.gameObject.AddComponent<TalkingPointCharacterIsLookingAtTarget>();
 			looking.talkingPoint = talkingPoint;
 			looking.enabled = false;
-			conversation = Kit.Child<Conversation>(go.transform, "Conversation");
+			conversation = Kit.Child<Conversation>(go.transform, "Conversation " + typeof(T).Name);	// The names Hero's interact code tells people apart by.
 			conversation.gameObject.tag = "Conversation";
 			conversation.gameObject.layer = Kit.InteractionLayer;
 			Kit.Circle(conversation.gameObject, 2.5f, true);

@@ -49,6 +49,12 @@ namespace Host
 					Engine.Release(Key(words[1]));
 					Frames(1, screen);
 					break;
+				case "down":
+					Engine.Press(Key(words[1]));
+					break;
+				case "up":
+					Engine.Release(Key(words[1]));
+					break;
 				case "wait":
 					Frames(words.Length > 1 ? int.Parse(words[1]) : 1, screen);
 					break;
@@ -56,7 +62,7 @@ namespace Host
 					Console.WriteLine(Scenes.Status());
 					break;
 				default:
-					Console.WriteLine("? commands: press KEY | hold KEY N | wait N | status | (empty line: one frame)");
+					Console.WriteLine("? commands: press KEY | hold KEY N | down KEY | up KEY | wait N | status | (empty line: one frame)");
 					break;
 			}
 		}

@@ -15,8 +15,10 @@ namespace Host
 		public static void Register()
 		{
 			Unbuilt = null;
+			ProjectSettings.Apply();
 			Engine.RegisterScene(0, "Title", BuildTitle);
 			Engine.RegisterScene(1, Dungeon, DungeonScene.Build);
+			Engine.RegisterScene(2, LocalCoopScene.Name, LocalCoopScene.Build);
 		}
 
 		static void NotBuilt(string scene)

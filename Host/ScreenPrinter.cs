@@ -16,8 +16,8 @@ namespace Host
 
 		public void Print()
 		{
-			foreach (GUIText text in UnityEngine.Object.FindObjectsOfType<GUIText>()) Show(text, text.text);
-			foreach (UnityEngine.UI.Text text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>()) Show(text, text.text);
+			foreach (GUIText text in UnityEngine.Object.FindObjectsOfType<GUIText>()) Show(text, text.enabled ? text.text : "");
+			foreach (UnityEngine.UI.Text text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>()) Show(text, text.enabled ? text.text : "");
 			MyUI ui = GameObject.Find("/UI") ? MyUI.GetUI() : null;
 			if (ui != null && ui.combatLog != null)
 				foreach (CombatLogEvent entry in ui.combatLog.events)

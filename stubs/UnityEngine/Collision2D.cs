@@ -31,7 +31,8 @@ namespace UnityEngine
 		public float distance { get; set; }
 		public float fraction { get; set; }
 		public Vector2 centroid { get { return point; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		// As Unity: the hit body's transform when the collider is on a body, else the collider's.
+		public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider != null ? collider.transform : null; } }
 		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }

@@ -66,6 +66,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			PlayerPrefs.Reset();
+			Screen.Reset();
 			Physics2D.Reset();
 		}
 

@@ -30,6 +30,14 @@ namespace UnityEngine
 			get { return new[] { Res(800, 600), Res(1024, 768), Res(1280, 720), Res(1366, 768), Res(1600, 900), Res(1920, 1080) }; }
 		}
 
+		internal static void Reset()
+		{
+			s_width = 1280; s_height = 720; s_refresh = 60;
+			fullScreen = false; lockCursor = false; showCursor = true;
+			QualitySettings.vSyncCount = 1;
+			AudioListener.volume = 1f; AudioListener.pause = false;
+		}
+
 		static Resolution Res(int w, int h) { return new Resolution { width = w, height = h, refreshRate = s_refresh }; }
 
 		public static void SetResolution(int width, int height, bool fullscreen) { SetResolution(width, height, fullscreen, s_refresh); }

@@ -4,10 +4,11 @@ using UnityEngine;
 // Readies the dungeon's game mode before the heroes wake (it must be the first to wake in the scene): the GameInfo
 // the heroes share gets what the co-op setup left in "/NewGameInfo" (kept for a quick restart; gone after a new
 // single-player game, when a one-player keyboard game is made), and there is one hero per player: the scene's hero
-// is player 1, the others are copies of it, each with its number, name, input type and joystick, its HUD and indicator.
+// is player 1, the others are copies of it, each with its number, name, input type and joystick, its HUD, indicator and player column.
 [Serializable]
 public class GameModeInitialiser : MonoBehaviour {
 	public Hero hero;
+	public GameObject playerColumnPrefab;	// each co-op player's column (colour, gender, skin tone, ready) for the PlayerColumnManager
 
 	public virtual void Awake() {
 		MyUI ui = MyUI.GetUI();
@@ -16,11 +17,11 @@ public class GameModeInitialiser : MonoBehaviour {
 		GameObject newGameInfoObject = GameObject.Find("/NewGameInfo");
 		GameInfo newGameInfo = newGameInfoObject ? (GameInfo)newGameInfoObject.GetComponent(typeof(GameInfo)) : null;
 
-		gameInfo.playerNames.Clear();
-		gameInfo.playerInputTypes.Clear();
-		gameInfo.playerJoystickKeycodes.Clear();
-		gameInfo.joystickNumbers.Clear();
-		if (newGameInfo) {
+		if (newGameInfo == gameInfo) {
+			// MyUI already took the setup's GameInfo (kept for a quick restart): only the heroes of a previous run go.
+			gameInfo.heroes.Clear();
+		}
+		else if (newGameInfo) {
 			gameInfo.gameMode = newGameInfo.gameMode;
 			gameInfo.totalPlayers = newGameInfo.totalPlayers;
 			gameInfo.playerNames.AddRange(newGameInfo.playerNames);
@@ -67,6 +68,7 @@ public class GameModeInitialiser : MonoBehaviour {
 				if (i < ui.playerIndicators.Count) {
 					ui.playerIndicators[i].Init(heroes[i]);
 				}
+				((PlayerColumn)((GameObject)Instantiate(playerColumnPrefab)).GetComponent(typeof(PlayerColumn))).Init(heroes[i]);
 			}
 		}
 	}

@@ -1,0 +1,444 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tallowmere.Tests
+{
+	// G1: the in-game menu (MassiveGui) and what it opens: news, new game, quit, input type, controls, options;
+	// the combat log, warnings and the developer console.
+	public class MenuTests : World, IDisposable
+	{
+		// The game's news and version server: a feed file of the test's own.
+		readonly string feed;
+
+		public MenuTests()
+		{
+			feed = Path.Combine(dataPath, "feed.txt");
+			File.WriteAllText(feed, "version\t303\nnews\t1\tWeapon Wheel\tHold Left Shift.\nnews\t2\tSouls\tCollect souls.\nnews\t3\tPunishments\tSeek out the Punisher.\n");
+			Environment.SetEnvironmentVariable("TALLOWMERE_SERVER_URL", new Uri(feed).AbsoluteUri);
+		}
+
+		void IDisposable.Dispose()
+		{
+			Environment.SetEnvironmentVariable("TALLOWMERE_SERVER_URL", null);
+			Dispose();
+		}
+
+		static MyUI UI => MyUI.GetUI();
+		static MassiveGui Gui => UI.massiveGui;
+
+		static void LoadDungeon()
+		{
+			Engine.LoadScene(Host.Scenes.Dungeon);
+			Frames(60);
+		}
+
+		// Opens the menu with a key and lets it slide up.
+		static void Open(KeyCode key = KeyCode.Escape)
+		{
+			Press(key);
+			Frames(20);
+		}
+
+		// Moves down the current category until the item is selected.
+		static void Select(string item)
+		{
+			for (int i = 0; i <= Gui.currentCategory.items.Count && Gui.currentCategory.selectedItem.textOrig != item; i++) Press(KeyCode.DownArrow);
+			Assert.Equal(item, Gui.currentCategory.selectedItem.textOrig);
+		}
+
+		static void Choose(string item)
+		{
+			Select(item);
+			Press(KeyCode.Return);
+		}
+
+		// J2
+		[Fact]
+		public void EscOpensTheMenuWhoseTextsFollowTheSelectionAndEscGoesBackThenCloses()
+		{
+			LoadDungeon();
+			Assert.False(Gui.gameObject.activeSelf);
+			Open();
+			Assert.True(Gui.gameObject.activeSelf);
+			Assert.Equal("Tallowmere", Gui.titleText.text);
+			Assert.Equal("Main Menu", Gui.breadcrumbTrail.text.text);
+			Assert.Equal("Adjust your game's preferences.", Gui.rightPanel.text.text);
+			Press(KeyCode.DownArrow);
+			Assert.Equal("View the stats of your best runs.", Gui.rightPanel.text.text);
+			Choose("Game Options...");
+			Assert.Equal("Options", Gui.titleText.text);
+			Assert.Equal("Main Menu \u2192 Options", Gui.breadcrumbTrail.text.text);
+			Press(KeyCode.Escape);
+			Assert.Equal("Tallowmere", Gui.titleText.text);
+			Press(KeyCode.Escape);
+			Frames(20);
+			Assert.False(Gui.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void AboutShowsTheVersionAndIOpensTheInventory()
+		{
+			LoadDungeon();
+			Open();
+			Select("About");
+			Assert.Contains("Version 303", Gui.rightPanel.text.text);
+			Press(KeyCode.Escape);
+			Frames(20);
+			Open(KeyCode.I);
+			Assert.Equal("Inventory", Gui.titleText.text);
+			Assert.Equal("View your weapons.", Gui.rightPanel.text.text);
+		}
+		// J3
+		[Fact]
+		public void TipsAndTricksCountNewsUntilEachIsRead()
+		{
+			LoadDungeon();
+			Open();
+			Select("Tips & Tricks... (3 new)");
+			Press(KeyCode.Return);
+			Assert.Equal("Tips & Tricks", Gui.titleText.text);
+			Assert.Equal(new[] { "Weapon Wheel", "Souls", "Punishments" }, Gui.newsCat.items.Select(i => i.textOrig));
+			Assert.Equal("Hold Left Shift.", Gui.rightPanel.text.text);
+			Press(KeyCode.DownArrow);
+			Press(KeyCode.DownArrow);
+			Assert.Equal("Tips & Tricks... (1 new)", Gui.newsPanelItem.textOrig);
+			Assert.True(PlayerPrefs.HasKey("NewsUpdate_3"));
+			Press(KeyCode.DownArrow);
+			Assert.Equal("Tips & Tricks...", Gui.newsPanelItem.textOrig);
+
+			LoadDungeon();
+			Frames(5);
+			Assert.Equal("Tips & Tricks...", Gui.newsPanelItem.textOrig);
+		}
+
+		// J4
+		[Fact]
+		public void StartSingleplayerGameShowsGeneratingAndReloadsTheDungeon()
+		{
+			LoadDungeon();
+			Hero oldHero = Hero.GetHero();
+			Open();
+			Choose("New Game...");
+			Assert.Equal("New Game", Gui.titleText.text);
+			Choose("Start Singleplayer Game");
+			bool generatingShown = false;
+			for (int i = 0; i < 60 && oldHero; i++)
+			{
+				Frames(1);
+				GameObject text = GameObject.FindWithTag("GeneratingNewDungeon");
+				generatingShown |= text && text.guiText.enabled && text.guiText.text.StartsWith("Generating new dungeon");
+			}
+			Assert.True(generatingShown);
+			Assert.False(oldHero);
+			Assert.Equal(Host.Scenes.Dungeon, Engine.CurrentScene);
+			Frames(60);
+			Assert.False(GameObject.FindWithTag("GeneratingNewDungeon").guiText.enabled);
+			Assert.NotNull(Hero.GetHero());
+			Assert.Equal("Home", UI.roomName.guiText.text);
+		}
+
+		[Fact]
+		public void QuickRestartFromTheDeathScreenKeepsTheKittens()
+		{
+			LoadDungeon();
+			Hero hero = Hero.GetHero();
+			hero.kittensSacrificed = 2;	// The run that ends had sacrificed two kittens.
+			hero.Die();
+			Assert.True(UI.youHaveDied.gameObject.activeSelf);
+			Frames(125);	// "You have died." stands 2 s before a key shows the run's details,
+			Press(KeyCode.Return);
+			Frames(80);
+			Press(KeyCode.Return);	// then the high scores slide in,
+			Frames(95);
+			Press(KeyCode.E);	// and Interact restarts quickly.
+			Assert.NotNull(GameObject.FindWithTag("QUICK_RESTART"));
+			Frames(100);
+			Assert.False(hero);
+			Hero next = Hero.GetHero();
+			Assert.Equal(2, next.kittensSacrificed);
+			Assert.Equal(120, next.maxHealth);
+		}
+
+		// J7
+		[Fact]
+		public void ExitTallowmereQuitsAfterTheFade()
+		{
+			LoadDungeon();
+			Open();
+			Choose("Exit Tallowmere");
+			Assert.False(Engine.QuitRequested);
+			Assert.Equal(BigBlackScreenOverlayState.ShowingOverlay, UI.bigBlackScreenOverlay.state);
+			Frames(50);
+			Assert.True(Engine.QuitRequested);
+		}
+
+		static void OpenOptions()
+		{
+			Open();
+			Choose("Game Options...");
+		}
+
+		// J9
+		[Fact]
+		public void ChangingTheInputTypeAlertsAndIsSavedWithTheBindings()
+		{
+			LoadDungeon();
+			OpenOptions();
+			Choose("Change Input Type...");
+			Choose("Xbox Gamepad");
+			Assert.True(Gui.alert.gameObject.activeSelf);
+			Assert.Equal("Now using Xbox gamepad.", Gui.alert.text.text);
+			Assert.Equal(LocalCoopSetupInputType.Xbox, UI.gameInfo.playerInputTypes[0]);
+			var saved = (HeroInput)SaveLoad.LoadFile(Path.Combine(dataPath, "HeroInput_Player1.tallowmere"));
+			Assert.Equal(LocalCoopSetupInputType.Xbox, saved.playerInputType);
+			Assert.Equal("P1 A / Cross", saved.jump.gamepadButtonString);
+		}
+
+		// J10
+		[Fact]
+		public void EditControlsRebindsAKeyAndTheNextStartReadsItBack()
+		{
+			LoadDungeon();
+			OpenOptions();
+			Choose("Edit Controls...");
+			Frames(20);
+			EditControls edit = UI.editControls;
+			Assert.True(edit.gameObject.activeSelf);
+			Assert.False(Gui.gameObject.activeSelf);
+			KeybindOption jump = edit.keybindOptions[2];
+			Assert.Equal("Space", jump.guiText.text);
+			Press(KeyCode.DownArrow);
+			Press(KeyCode.DownArrow);
+			Press(KeyCode.Return);
+			Assert.Equal("PRESS ANY KEY", jump.guiText.text);
+			Press(KeyCode.J);
+			Assert.Equal("J", jump.guiText.text);
+			Assert.Equal(KeyCode.J, Hero.GetHero().input.jump.keyboardKeyCode);
+			Press(KeyCode.Escape);
+			Assert.False(edit.gameObject.activeSelf);
+			Assert.True(File.Exists(Path.Combine(dataPath, "HeroInput_Player1.tallowmere")));
+
+			LoadDungeon();
+			Assert.Equal(KeyCode.J, Hero.GetHero().input.jump.keyboardKeyCode);
+		}
+
+		// J12
+		[Fact]
+		public void VolumeLevelsRescaleTheMusicAndAreSaved()
+		{
+			LoadDungeon();
+			AudioSource music = Hero.GetHero().levelCreator.currentLevelContainer.audio;
+			Assert.Contains(music, UI.vm.musicAudioSources);
+			float full = UI.vm.origMusicVolumes[UI.vm.musicAudioSources.IndexOf(music)];
+			OpenOptions();
+			Select("Music Volume");
+			Assert.Equal(7, UI.vm.musicLevel);
+			Press(KeyCode.RightArrow);
+			Assert.Equal(8, PlayerPrefs.GetInt("MusicVolumeLevel"));
+			Assert.Equal(full * 0.8f, music.volume, 3);
+			Assert.Contains("[ ■■■■■■■■<color=#000000>■</color><color=#000000>■</color> ]", Gui.rightPanel.text.text);
+			for (int i = 0; i < 12; i++) Press(KeyCode.LeftArrow);
+			Assert.Equal(0, UI.vm.musicLevel);
+			Assert.Equal(0f, music.volume);
+			Select("Sound Effect Volume");
+			Press(KeyCode.LeftArrow);
+			Assert.Equal(9, PlayerPrefs.GetInt("SfxVolumeLevel"));
+
+			LoadDungeon();
+			Assert.Equal((0, 9), (UI.vm.musicLevel, UI.vm.sfxLevel));
+		}
+
+		// J13
+		[Fact]
+		public void DisplayOptionsChangeTheScreenAndTheDecalLimit()
+		{
+			LoadDungeon();
+			OpenOptions();
+			Choose("Screen Resolution...");
+			// Only the usual aspect ratios are listed: 1366 × 768 is not.
+			Assert.Equal(new[] { 800, 1024, 1280, 1600, 1920 }, Gui.currentCategory.items.Select(i => i.resolution.width));
+			Choose("1920 × 1080  (16:9, 60 Hz)");
+			Assert.Equal((1920, 1080), (Screen.width, Screen.height));
+			Choose("1280 × 720  (16:9, 60 Hz)");
+			Assert.Equal((1280, 720), (Screen.width, Screen.height));
+			Press(KeyCode.Escape);
+			bool fullScreen = Screen.fullScreen;
+			Choose("Toggle Fullscreen");
+			Assert.Equal(!fullScreen, Screen.fullScreen);
+			Press(KeyCode.Return);
+			Assert.Equal(fullScreen, Screen.fullScreen);
+			Select("Decals & Body Parts");
+			int notches = PlayerPrefs.GetInt("DecalLimitNotches");
+			Press(KeyCode.LeftArrow);
+			Press(KeyCode.RightArrow);
+			Press(KeyCode.RightArrow);
+			Assert.Equal(notches + 1, PlayerPrefs.GetInt("DecalLimitNotches"));
+			Assert.Equal((notches + 1) * 50, Hero.GetHero().levelCreator.decalLimit);
+			Assert.Contains("Max visible Decals & Body Parts: <color=#00deff>" + (notches + 1) * 50 + "</color>", Gui.rightPanel.text.text);
+		}
+
+		[Fact]
+		public void TheVsyncTerminalTogglesVsyncAndTheFontSizeCycles()
+		{
+			LoadDungeon();
+			Hero hero = Hero.GetHero();
+			VsyncTerminal terminal = UnityEngine.Object.FindObjectOfType<VsyncTerminal>();
+			Assert.Equal(1, QualitySettings.vSyncCount);
+			hero.transform.position = terminal.transform.position;
+			Frames(3);
+			Press(KeyCode.E);
+			Assert.Equal(0, QualitySettings.vSyncCount);
+			Press(KeyCode.E);
+			Assert.Equal(1, PlayerPrefs.GetInt("EnableVsync"));
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<FloatingText>(), f => f.text.text.Contains("VSync enabled!"));
+			Assert.Equal("You enabled Vertical Sync.", UI.combatLog.GetLastEntry());
+
+			UI.fontSizeHelper.IncrementFontSize();
+			Assert.Equal(2, PlayerPrefs.GetInt("FontScale"));
+			Assert.Equal(64, Gui.titleText.fontSize);
+			Assert.Equal(32, UI.roomName.guiText.fontSize);
+			UI.fontSizeHelper.IncrementFontSize();
+			UI.fontSizeHelper.IncrementFontSize();
+			Assert.Equal(1, PlayerPrefs.GetInt("FontScale"));
+			Assert.Equal(16, UI.roomName.guiText.fontSize);
+		}
+
+		// J14
+		[Fact]
+		public void AutoEquipAndItemComparisonAreSavedAndTheMarkersFollow()
+		{
+			LoadDungeon();
+			Hero hero = Hero.GetHero();
+			Shield old = hero.shield;
+			Shield better = UnityEngine.Object.Instantiate(UI.prefabMaster.defaultShield).GetComponent<Shield>();
+			EquipmentAttributes ea = better.gameObject.AddComponent<EquipmentAttributes>();
+			ea.AssignRandomAttributes(3, hero);
+			better.Equip(hero);
+			OpenOptions();
+			Choose("Auto-equip & Item Comparison...");
+			Assert.Equal(1, PlayerPrefs.GetInt("AutoEquipBetterLoot"));
+			Choose("Auto-equip better loot: ON/OFF");
+			Assert.Equal(-1, PlayerPrefs.GetInt("AutoEquipBetterLoot"));
+			Assert.Contains("Auto-equip better loot: <color=#cb0000>Off</color>", Gui.currentCategory.selectedItem.text.text);
+			Assert.False(Hero.AutoEquipBetterLoot());
+			Press(KeyCode.Escape);
+			Press(KeyCode.Escape);
+			Press(KeyCode.Escape);
+			Frames(20);
+
+			Open(KeyCode.I);
+			Choose("Shields...");
+			MassiveGuiPanelItem oldItem = Gui.shieldsCat.items.First(i => i.correspondingGameObject == old.gameObject);
+			Assert.Contains("▼", oldItem.text.text);
+			Press(KeyCode.Escape);
+			Press(KeyCode.Escape);
+			Frames(20);
+
+			old.GetComponent<EquipmentAttributes>().attributes.Add(new EquipmentAttribute { attributeType = EquipmentAttributeType.MaxHealth, amount = 99 });
+			OpenOptions();
+			Choose("Auto-equip & Item Comparison...");
+			Choose("Compare by: Max Health");
+			Assert.Equal((int)EquipmentAttributeType.MaxHealth, PlayerPrefs.GetInt("ChosenItemComparisonAttributeType"));
+			Assert.Contains("• Compare by: Max Health", Gui.currentCategory.selectedItem.textShadow.text);
+			Press(KeyCode.Escape);
+			Press(KeyCode.Escape);
+			Press(KeyCode.Escape);
+			Frames(20);
+			Open(KeyCode.I);
+			Choose("Shields...");
+			Assert.Contains("▲", oldItem.text.text);
+		}
+
+		// J19
+		[Fact]
+		public void HoldingTabShowsTheCombatLogWithTimesWelcomeFirst()
+		{
+			LoadDungeon();
+			Engine.Press(KeyCode.Tab);
+			Frames(2);
+			CombatLog log = UI.combatLog;
+			Assert.True(log.gameObject.activeSelf);
+			Assert.False(UI.cornerGUIs.activeSelf);
+			string[] lines = log.guiText.text.Split('\n');
+			Assert.Equal("Welcome to Tallowmere version 303.  Please enjoy your stay.", lines[1]);
+			Assert.Equal("00:00:00", log.times.text.Split('\n')[1]);
+			Engine.Release(KeyCode.Tab);
+			Frames(1);
+			Assert.False(log.gameObject.activeSelf);
+		}
+
+		// J20
+		[Fact]
+		public void LowHealthWarnsAndTheTooltipShowsItsText()
+		{
+			LoadDungeon();
+			Hero hero = Hero.GetHero();
+			WarningMessage warning = UnityEngine.Object.FindObjectOfType<WarningMessage>();
+			Frames(1);
+			Assert.Equal("", warning.text.text);
+			hero.health = 20;
+			Frames(1);
+			Assert.Equal("Your health is low!", warning.text.text);
+			Assert.True(warning.glow.gameObject.activeSelf);
+
+			GameObject loot = new GameObject("Loot");
+			loot.AddComponent<BoxCollider2D>();
+			GameObject trigger = new GameObject("LootTrigger");
+			trigger.transform.parent = loot.transform;
+			trigger.AddComponent<DroppedLootTrigger>();
+			CircleCollider2D circle = trigger.AddComponent<CircleCollider2D>();
+			circle.radius = 2;
+			circle.isTrigger = true;
+			loot.transform.position = hero.transform.position;
+			Frames(3);
+			Tooltip tooltip = GameObject.FindWithTag("Tooltip").GetComponent<Tooltip>();
+			Assert.Equal("Hello!", tooltip.title.text);
+			Assert.Equal(new[] { "Best weapon ever", "+99 awesomeness" }, tooltip.paragraphs.Select(t => t.text));
+		}
+
+		[Fact]
+		public void VersioniaTellsWhetherTheGameIsOutdatedOfflineOrUpToDate()
+		{
+			File.WriteAllText(feed, "version\t304\n");
+			var marker = new GameObject("ShowVersionia");
+			marker.tag = "SHOW_VERSIONIA";
+			UnityEngine.Object.DontDestroyOnLoad(marker);
+			string Says()
+			{
+				LoadDungeon();
+				return string.Join(" ", UnityEngine.Object.FindObjectOfType<Versionia>().conversation.sentences.Select(s => s.words));
+			}
+			Assert.Contains("You're using version 303.  Version 304 has been released.", Says());
+			File.WriteAllText(feed, "version\t303\n");
+			Assert.Contains("this is the latest version of Tallowmere", Says());
+			File.Delete(feed);
+			Assert.Contains("I wish this dungeon had Internet access.", Says());
+		}
+
+		// J21
+		[Fact]
+		public void TheDevConsoleOpensAndClosesAndStopsMenuInputWhileOpen()
+		{
+			LoadDungeon();
+			Open();
+			DevConsole console = UI.devConsole;
+			Press(KeyCode.BackQuote);
+			Assert.True(console.IsOpen());
+			Assert.True(console.console.activeSelf);
+			MassiveGuiPanelItem selected = Gui.currentCategory.selectedItem;
+			Press(KeyCode.DownArrow);
+			Press(KeyCode.Escape);
+			Frames(20);
+			Assert.Same(selected, Gui.currentCategory.selectedItem);
+			Assert.True(Gui.gameObject.activeSelf);
+			Press(KeyCode.BackQuote);
+			Assert.False(console.IsOpen());
+			Assert.False(console.console.activeSelf);
+			Press(KeyCode.DownArrow);
+			Assert.NotSame(selected, Gui.currentCategory.selectedItem);
+		}
+	}
+}

@@ -1,0 +1,401 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tallowmere.Tests
+{
+	// Monsters, traps, the hero's hurt and death, and the feedback of a hit (J46-J49, J52).
+	public class MonsterTests : World
+	{
+		// The dungeon with its first room made, the hero on a flat stretch of the level's wall blocks below the
+		// town (clear of its people, whose bodies block a monster's sight).
+		static Hero Dungeon()
+		{
+			Engine.LoadScene(Host.Scenes.Dungeon);
+			Frames(2);
+			Hero hero = GameObject.Find("/Hero").GetComponent<Hero>();
+			for (int i = 0; i < 40 && !hero.ui.punisher; i++) Frames(10);
+			for (int x = -6; x <= 6; x++)
+				hero.levelCreator.AddToCurrentLevel((GameObject)UnityEngine.Object.Instantiate(hero.levelCreator.wallPrefab, new Vector3(x * 3, -60, 0), Quaternion.identity));
+			hero.transform.position = new Vector3(0, -57.25f, 0);
+			Frames(30);
+			return hero;
+		}
+
+		// A monster of the level creator's set, made as the room creator makes it, dx from the hero.
+		static Monster Spawn(Hero hero, string name, float dx)
+		{
+			GameObject prefab = hero.levelCreator.monsterPrefabs.First(m => m.name == name);
+			Monster monster = ((GameObject)UnityEngine.Object.Instantiate(prefab, hero.transform.position + new Vector3(dx, 0.25f, 0), Quaternion.identity)).GetComponent<Monster>();
+			Monster.InitMonster(monster, hero, false);
+			monster.transform.parent = hero.levelCreator.currentLevelContainer.transform;
+			return monster;
+		}
+
+		static GameObject Trap(Hero hero, string tag, Vector3 position)
+		{
+			GameObject trap = (GameObject)UnityEngine.Object.Instantiate(hero.levelCreator.blockTrapPrefabs.First(t => t.tag == tag), position, Quaternion.identity);
+			hero.levelCreator.AddToCurrentLevel(trap);
+			return trap;
+		}
+
+		static List<string> Log(Hero hero) { return hero.ui.combatLog.events.Select(e => e.description).ToList(); }
+
+		static int Count<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
+
+		// J48: each kind of monster sees the hero and hurts them in its own way (flail, bottle, flame ball, blades,
+		// buzzsaw, lightning), each with its line in the combat log.
+		[Theory]
+		[InlineData("FlailKnight", 4, "Flail Knight's Flail")]
+		[InlineData("Ogre", 6, "Ogre's Stun Bottle")]
+		[InlineData("FireMage", 6, "blasted you")]
+		[InlineData("Leaper", 5, "Leaper's Blades")]
+		[InlineData("Zaerie", 4, "Zaerie's Buzzsaw")]
+		[InlineData("Conductor", 6, "blasted you")]
+		public void EachMonsterSeesTheHeroAndAttacksInItsOwnWay(string name, float dx, string attack)
+		{
+			Hero hero = Dungeon();
+			Monster monster = Spawn(hero, name, dx);
+			Assert.True(monster.health > 0 && monster.health == monster.maxHealth);
+			for (int i = 0; i < 60 && hero.health == hero.maxHealth; i++) Frames(10);
+			Assert.True(hero.health < hero.maxHealth, name + " never hurt the hero");
+			Assert.Contains(Log(hero), e => e.Contains(attack));
+		}
+
+		// J48: hit, a monster bleeds and flinches; slain, it falls apart and drops souls and coins, and counts.
+		[Fact]
+		public void ASlainMonsterFallsApartAndDropsItsLoot()
+		{
+			Hero hero = Dungeon();
+			Monster knight = Spawn(hero, "FlailKnight", 8);
+			Sprite unhurt = knight.spriteRenderer.sprite;
+			int coins = Count<Coin>(), souls = Count<Soul>();
+			knight.DealDamage(knight.maxHealth / 2, DamageImpactType.Melee, hero.gameObject, false, hero);
+			Assert.True(knight.isFlinching && knight.isAlive);
+			Assert.NotSame(unhurt, knight.spriteRenderer.sprite);
+			Frames(30);
+			Assert.False(knight.isFlinching);
+
+			knight.DealDamage(knight.maxHealth, DamageImpactType.Melee, hero.gameObject, false, hero);
+			Frames(2);
+			Assert.False(knight);
+			Assert.Equal(1, hero.stats.enemiesSlain);
+			Assert.Contains(Log(hero), e => e.Contains("has been slain."));
+			Assert.True(Count<Coin>() - coins >= 1 && Count<Coin>() - coins <= 3);
+			Assert.Equal(1, Count<Soul>() - souls);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<GibContainer>(), g => g.name.StartsWith("FlailKnightGibs"));
+		}
+
+		// The loot the punishments allow, and the health drop chance the heroes' passives raise.
+		[Fact]
+		public void PunishmentsWithholdLootAndPassivesRaiseTheHealthDropChance()
+		{
+			Hero hero = Dungeon();
+			Punishments punishments = hero.ui.punisher.finalPunishments;
+			punishments.activeTypes.Add(PunishmentType.NoCoinsFromSlainEnemies);
+			hero.passives.extraHealthDropChance = 90;	// with the base 10: always
+			int coins = Count<Coin>(), health = Count<Heart>() + Count<HealthGlobe>();
+			for (int i = 0; i < 4; i++)
+			{
+				Spawn(hero, "Ogre", 8).Slay(DamageImpactType.Melee);
+				Frames(2);
+			}
+			Assert.Equal(coins, Count<Coin>());
+			Assert.Equal(4, Count<Heart>() + Count<HealthGlobe>() - health);
+
+			punishments.activeTypes.Add(PunishmentType.NoHeartsFromSlainEnemies);
+			punishments.activeTypes.Add(PunishmentType.NoHealthGlobesFromSlainEnemies);
+			health = Count<Heart>() + Count<HealthGlobe>();
+			Spawn(hero, "Ogre", 8).Slay(DamageImpactType.Melee);
+			Frames(2);
+			Assert.Equal(health, Count<Heart>() + Count<HealthGlobe>());
+			Assert.Equal(5, hero.stats.enemiesSlain);
+		}
+
+		// J46: a hit takes health and the hero flinches; health regenerates only once 3 s have passed since the last hit.
+		[Fact]
+		public void TheHeroIsHurtFlinchesAndRegeneratesAfterThreeSeconds()
+		{
+			Hero hero = Dungeon();
+			hero.passives.healthRegen = 2;
+			Frames(60);
+			Assert.Equal(hero.maxHealth, hero.health);
+			Assert.Equal(10, hero.DealDamage(10, ElementType.Physical));
+			Assert.Equal(90, hero.health);
+			Assert.True(hero.isFlinching && !hero.CanDoStuff());
+			Frames(30);
+			Assert.False(hero.isFlinching);
+			Frames(120);
+			Assert.Equal(90, hero.health);	// 2.5 s after the hit
+			Frames(120);	// a tick a second once 3 s have passed
+			Assert.True(hero.health >= 92);
+			Assert.Contains(Log(hero), e => e.Contains("You regenerated"));
+		}
+
+		// Resistances take half their points off a hit (at least 1 is taken), a hit takes at most a quarter of the
+		// hero's health; punishments double the damage and null the resistances.
+		[Fact]
+		public void ResistancesAndTheCapLimitTheDamageTaken()
+		{
+			Hero hero = Dungeon();
+			hero.passives.physicalResistance = 6;
+			hero.passives.gear_resistAll = 4;
+			Assert.Equal(15, hero.DealDamage(20, ElementType.Physical));	// 20 - (6 + 4) / 2
+			Assert.Equal(18, hero.DealDamage(20, ElementType.Fire));	// 20 - 4 / 2
+			Assert.Equal(1, hero.DealDamage(3, ElementType.Physical));
+			Assert.Equal(25, hero.DealDamage(90, ElementType.Acid));	// a quarter of 100
+			hero.ui.punisher.finalPunishments.activeTypes.Add(PunishmentType.ResistancesAreNulled);
+			hero.ui.punisher.finalPunishments.activeTypes.Add(PunishmentType.EnemiesDealDoubleDamage);
+			hero.health = hero.maxHealth;
+			Assert.Equal(12, hero.DealDamage(6, ElementType.Physical));
+			Assert.Equal(88, hero.health);
+		}
+
+		// J46: a stun stops the hero for its duration, shortened by the stun-reduction passive.
+		[Fact]
+		public void AStunStopsTheHeroForItsReducedDuration()
+		{
+			Hero hero = Dungeon();
+			HeroIsStunned stun = hero.GetComponent<HeroIsStunned>();
+			hero.passives.reducedStunDuration = 50;
+			stun.Stun(2f);
+			Assert.True(hero.isStunned && !hero.CanDoStuff());
+			Assert.True(hero.ui.stunOverlay.gameObject.activeSelf);
+			Frames(55);
+			Assert.True(hero.isStunned);
+			Frames(10);
+			Assert.False(hero.isStunned);
+			Assert.True(hero.CanDoStuff());
+			Assert.Contains("Your stun wore off.", Log(hero));
+		}
+
+		// J47: alone, the hero's fall ends the run: no revive trigger, the death screen.
+		[Fact]
+		public void TheLastHeroToFallEndsTheRun()
+		{
+			Hero hero = Dungeon();
+			while (hero.health > 0) hero.DealDamage(hero.maxHealth, ElementType.Physical);
+			Assert.False(hero.isAlive);
+			Assert.False(hero.CanTakeDamage());
+			Assert.False(hero.reviveTrigger.activeSelf);
+			Assert.True(hero.ui.youHaveDied.gameObject.activeSelf);
+			Assert.Contains(Log(hero), e => e.Contains("You have died."));
+		}
+
+		// J47: in co-op a fallen hero shows a revive trigger; the partner holds Interact on it and revives them
+		// with a third of their health.
+		[Fact]
+		public void APartnerRevivesAFallenHeroWithAThirdOfTheirHealth()
+		{
+			Engine.LoadScene("LocalCoopSetup");
+			Frames(2);
+			Press(KeyCode.Return);	// two players
+			foreach (string name in new[] { "ann", "bob" })
+			{
+				foreach (char c in name) Press((KeyCode)Enum.Parse(typeof(KeyCode), c.ToString(), true));
+				Press(KeyCode.Return);
+			}
+			Press(KeyCode.Return);	// ann: Xbox gamepad
+			Press(KeyCode.UpArrow);	// bob: keyboard
+			Press(KeyCode.Return);
+			Frames(3);
+			List<Hero> heroes = MyUI.GetUI().gameInfo.heroes;
+			Hero ann = heroes[0], bob = heroes[1];
+			for (int i = 0; i < 40 && !ann.ui.punisher; i++) Frames(10);
+			Frames(30);
+
+			while (ann.isAlive) ann.DealDamage(ann.maxHealth, ElementType.Physical);
+			Assert.True(ann.reviveTrigger.activeSelf);
+			Assert.False(ann.ui.youHaveDied.gameObject.activeSelf);
+			bob.transform.position = ann.transform.position;
+			Frames(10);
+			Engine.Press(KeyCode.E);
+			Frames(30);
+			Assert.True(bob.revivingAHero.enabled && ann.reviveBar.gameObject.activeSelf);
+			Frames(200);
+			Engine.Release(KeyCode.E);
+			Frames(2);
+			Assert.True(ann.isAlive);
+			Assert.Equal(34, ann.health);	// a third of 100, rounded up
+			Assert.False(ann.reviveTrigger.activeSelf);
+		}
+
+		// J49: spikes hurt a hero touching them at most every 0.75 s, with the spike trap's damage.
+		[Fact]
+		public void SpikesHurtAtMostEveryThreeQuarterSeconds()
+		{
+			Hero hero = Dungeon();
+			Spikes spikes = Trap(hero, "Spikes", new Vector3(0, -58.25f, 0)).GetComponent<Spikes>();
+			spikes.damage = hero.levelCreator.spikeTrapStats.damage;
+			hero.transform.position = new Vector3(0, -56.5f, 0);
+			Frames(100);	// 1.67 s on the spikes: hit at once, after 0.75 s and after 1.5 s
+			Assert.Equal(3, Log(hero).Count(e => e.Contains("Spike Trap</color> punctured you")));
+			Assert.Equal(hero.maxHealth - 3 * spikes.damage, hero.health);
+		}
+
+		// J52: a hit shows "-N Health" floating up and fading, reddens the screen's edges and updates the health text.
+		[Fact]
+		public void AHitFloatsItsDamageAndUpdatesTheHealthText()
+		{
+			Hero hero = Dungeon();
+			GUIText healthText = GameObject.Find("HeroHealthText").guiText;
+			Assert.Equal("      100 / 100", healthText.text);
+			Monster zaerie = Spawn(hero, "Zaerie", 3);
+			for (int i = 0; i < 300 && hero.health == hero.maxHealth; i++) Frames(1);
+			string damage = "-" + (hero.maxHealth - hero.health) + " Health";
+			FloatingText text = UnityEngine.Object.FindObjectsOfType<FloatingText>().Single(t => t.text.text == damage);
+			Assert.True(hero.ui.damageIndicator.gameObject.activeSelf);
+			Frames(1);
+			Assert.Equal("      " + hero.health + " / 100", healthText.text);
+			float y = text.anchor.transform.position.y;
+			Frames(20);
+			Assert.True(text.anchor.transform.position.y > y);
+			Frames(30);
+			Assert.True(text.fadingOut && text.text.color.a < 1);
+			Frames(30);
+			Assert.False(text.gameObject.activeSelf);	// back in the pool
+		}
+
+		// J49: a poison trap lets out a cloud that hurts a hero inside it at most every 0.75 s.
+		[Fact]
+		public void APoisonTrapsCloudHurtsAtItsRate()
+		{
+			Hero hero = Dungeon();
+			PoisonTrap trap = Trap(hero, "PoisonTrap", hero.transform.position + new Vector3(0, 2.5f, 0)).GetComponent<PoisonTrap>();
+			trap.damage = hero.levelCreator.poisonTrapStats.damage;
+			trap.Init(hero);
+			for (int i = 0; i < 400 && hero.health == hero.maxHealth; i++) Frames(1);
+			Assert.True(trap.cloud);
+			Assert.Equal(hero.maxHealth - trap.damage, hero.health);
+			Frames(40);	// 0.67 s: not yet
+			Assert.Equal(hero.maxHealth - trap.damage, hero.health);
+			Frames(10);
+			Assert.Equal(hero.maxHealth - 2 * trap.damage, hero.health);
+			Assert.Contains(Log(hero), e => e.Contains("Poison Trap</color> poisoned you"));
+		}
+
+		// J50: Jazza, placed as the room creator places him with his waypoints and the chest he locks, casts
+		// glowballs at the hero; hits on his body hurt him, halfway he drops a health globe, and his death opens
+		// the chest and drops his loot.
+		[Fact]
+		public void JazzaAttacksIsHurtThroughHisBodyAndHisDeathOpensTheChest()
+		{
+			Hero hero = Dungeon();
+			LevelCreator lc = hero.levelCreator;
+			Jazza jazza = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.jazza, hero.transform.position + new Vector3(6, 3, 0), Quaternion.identity)).GetComponent<Jazza>();
+			jazza.hero = hero;
+			jazza.transform.parent = lc.currentLevelContainer.transform;
+			jazza.baseDamage = lc.jazzaStats.damage;
+			jazza.maxHealth = lc.jazzaStats.health * hero.ui.gameInfo.heroes.Count;
+			jazza.health = jazza.maxHealth;
+			foreach (float dx in new[] { 4f, 6f, 8f }) jazza.CreateWaypointAtPosition(hero.transform.position + new Vector3(dx, 3, 0));
+			TreasureChest chest = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, hero.transform.position + new Vector3(-4, -0.25f, 0), Quaternion.identity)).GetComponent<TreasureChest>();
+			chest.transform.parent = lc.currentLevelContainer.transform;
+			chest.lockedByBoss = true;
+			jazza.treasureChests.Add(chest);
+			chest.Init(hero);
+			jazza.SetNewTargetPosition();
+
+			for (int i = 0; i < 60 && hero.health == hero.maxHealth; i++) Frames(10);
+			Assert.Contains(Log(hero), e => e.Contains("Jazza's Glowball</color> jazzed you"));
+
+			int globes = Count<HealthGlobe>(), coins = Count<Coin>();
+			jazza.frontBall.DealDamageAndStuff(jazza.maxHealth / 2 + 1, jazza.frontBall.transform.position, true, false);
+			Assert.Equal(jazza.maxHealth - jazza.maxHealth / 2 - 1, jazza.health);
+			Assert.Equal(globes + 1, Count<HealthGlobe>());
+			Assert.True(chest.lockedByBoss);
+			jazza.head.DealDamageAndStuff(jazza.maxHealth, jazza.head.transform.position, true, true);
+			Frames(2);
+			Assert.False(jazza.isAlive);
+			Assert.False(chest.lockedByBoss);
+			Assert.True(chest.unbossedGlow.activeSelf);
+			Assert.Equal(1, hero.stats.enemiesSlain);
+			Assert.True(Count<Coin>() > coins);
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<SmallKey>(), k => k.name.StartsWith("SmallKey"));
+		}
+
+		// J50: Mr Bigguns turned boss shoots his spikes at the hero; hits on his body hurt him and his death opens
+		// the chests, drops two keys and his loot, and marks him dead for the town.
+		[Fact]
+		public void MrBiggunsShootsSpikesAndHisDeathOpensTheChests()
+		{
+			Hero hero = Dungeon();
+			LevelCreator lc = hero.levelCreator;
+			TreasureChest chest = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, hero.transform.position + new Vector3(-4, -0.25f, 0), Quaternion.identity)).GetComponent<TreasureChest>();
+			lc.AddToCurrentLevel(chest.gameObject);
+			chest.lockedByBoss = true;
+			chest.Init(hero);
+			RhinoCatBoss boss = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.rhinoCatBoss, hero.transform.position + new Vector3(8, 0.5f, 0), Quaternion.identity)).GetComponent<RhinoCatBoss>();
+			lc.AddToCurrentLevel(boss.gameObject);
+			boss.treasureChests.Add(chest);
+			Frames(2);
+			Assert.Equal(lc.biggunsStats.health, boss.maxHealth);
+
+			for (int i = 0; i < 60 && hero.health == hero.maxHealth; i++) Frames(10);
+			Assert.Contains(Log(hero), e => e.Contains("Mr Bigguns' Pointy Spike</color> thwacked you"));
+
+			RhinoCatBossBody body = boss.body.GetComponent<RhinoCatBossBody>();
+			body.DealDamageAndStuff(boss.maxHealth - 1, body.transform.position, true, false);
+			Assert.Equal(1, boss.health);
+			Assert.True(boss.isAlive && chest.lockedByBoss);
+			int keys = Count<SmallKey>();
+			boss.head.GetComponent<RhinoCatBossBody>().DealDamageAndStuff(5, boss.head.transform.position, true, false);
+			Frames(2);
+			Assert.False(boss.isAlive);
+			Assert.False(chest.lockedByBoss);
+			Assert.True(hero.ui.homeTownManager.biggunsIsDead);
+			Assert.Equal(keys + 2, Count<SmallKey>());
+			Assert.Contains("Mr Bigguns has been slain!", Log(hero));
+		}
+
+		// J50: the Hydra lair's three hydras, placed as the room creator places them with their manager and chest,
+		// vomit at the hero; hits on their necks and heads hurt them, and only the last one's death opens the chest
+		// and drops the loot.
+		[Fact]
+		public void TheHydrasVomitAndTheLastOnesDeathOpensTheChest()
+		{
+			Hero hero = Dungeon();
+			LevelCreator lc = hero.levelCreator;
+			HydraLairRoom lair = lc.prefabMaster.hydraLairRoom.GetComponent<HydraLairRoom>();
+			TreasureChest chest = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, hero.transform.position + new Vector3(-4, -0.25f, 0), Quaternion.identity)).GetComponent<TreasureChest>();
+			lc.AddToCurrentLevel(chest.gameObject);
+			chest.lockedByBoss = true;
+			chest.Init(hero);
+			HydraManager manager = ((GameObject)UnityEngine.Object.Instantiate(lair.managerPrefab, hero.transform.position, Quaternion.identity)).GetComponent<HydraManager>();
+			lc.AddToCurrentLevel(manager.gameObject);
+			for (int i = 0; i < 3; i++)
+			{
+				Hydra hydra = ((GameObject)UnityEngine.Object.Instantiate(lair.hydraPrefab, hero.transform.position + new Vector3(6 + i * 2, -1, 0), Quaternion.identity)).GetComponent<Hydra>();
+				hydra.hero = hero;
+				hydra.head.hydra = hydra;
+				hydra.baseDamage = lc.hydraStats.damage;
+				hydra.maxHealth = lc.hydraStats.health * hero.ui.gameInfo.heroes.Count;
+				hydra.health = hydra.maxHealth;
+				lc.AddToCurrentLevel(hydra.gameObject);
+				hydra.treasureChests.Add(chest);
+				manager.hydras[i] = hydra;
+			}
+			manager.Init(hero);
+
+			for (int i = 0; i < 60 && hero.health == hero.maxHealth; i++) Frames(10);
+			Assert.Contains(Log(hero), e => e.Contains("Hydra's Vomit</color> singed you"));
+
+			Hydra first = manager.hydras[0], last = manager.hydras[2];
+			first.GetComponentsInChildren<HydraBody>().First(b => b.part == HydraBodyPart.Body).DealDamageAndStuff(first.maxHealth / 2, first.transform.position, true, false);
+			Assert.Equal(first.maxHealth - first.maxHealth / 2, first.health);
+			foreach (Hydra hydra in new[] { first, manager.hydras[1] })
+				hydra.head.GetComponent<HydraBody>().DealDamageAndStuff(hydra.maxHealth, hydra.head.transform.position, true, false);
+			Assert.True(manager.HydrasAreAlive() && chest.lockedByBoss);
+			Assert.Equal(2, hero.stats.enemiesSlain);
+			int keys = Count<SmallKey>();
+			last.head.GetComponent<HydraBody>().DealDamageAndStuff(last.maxHealth, last.head.transform.position, true, false);
+			Frames(2);
+			Assert.False(manager.HydrasAreAlive());
+			Assert.False(chest.lockedByBoss);
+			Assert.Equal(keys + 1, Count<SmallKey>());
+			Assert.True(manager.fanfareA.isPlaying || manager.fanfareB.isPlaying);
+		}
+	}
+}

@@ -1,0 +1,577 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Tallowmere.Tests
+{
+	// The home town's people, trade and story: conversations, the merchant, souls and the demon statue, vials,
+	// kittens, the flag, coins, chests, punishments, and the rules they rest on.
+	public class PeopleTests : World
+	{
+		readonly ITestOutputHelper output;
+		readonly StringWriter err = new StringWriter();
+		public PeopleTests(ITestOutputHelper output) { this.output = output; Console.SetError(err); }
+		void Dump(string what) { output.WriteLine(what); output.WriteLine("ERR: " + string.Join("\n", err.ToString().Split('\n').Distinct().Take(30))); err.GetStringBuilder().Clear(); }
+
+		// The dungeon scene with its first room, the home town, made.
+		static Hero Home()
+		{
+			Engine.LoadScene(Host.Scenes.Dungeon);
+			Frames(60);
+			return GameObject.Find("/Hero").GetComponent<Hero>();
+		}
+
+		// The hero walks up to something of the home town (by its prefab's name) and presses E.
+		static void Interact(Hero hero, string name)
+		{
+			StandAt(hero, GameObject.Find(name + "(Clone)").transform.position);
+			Press(KeyCode.E);
+		}
+
+		static void StandAt(Hero hero, Vector3 position)
+		{
+			hero.transform.position = position;
+			Frames(3);
+		}
+
+		// Reads each speech bubble once it is typed out and presses a key for the next, to the conversation's end.
+		static List<string> Listen(Hero hero)
+		{
+			List<string> heard = new List<string>();
+			for (int i = 0; i < 20 && hero.currentConversation; i++)
+			{
+				Frames(90);
+				if (hero.cutsceneController) break;	// an event of the talk started a cutscene
+				SpeechBubble bubble = UnityEngine.Object.FindObjectOfType<SpeechBubble>();
+				if (bubble) heard.Add(bubble.text.text);
+				Press(KeyCode.Space);
+			}
+			Frames(30);
+			return heard;
+		}
+
+		// A spot on the floor beside the hero's start with nothing to interact with (where a room would hold a chest).
+		static Vector3 FreeSpot(Hero hero)
+		{
+			for (float dx = 1; dx < 12; dx += 0.5f)
+			{
+				Vector3 spot = hero.transform.position + new Vector3(dx, 0, 0);
+				if (!Physics2D.OverlapCircle(spot, 1f, 1 << 23) && !Physics2D.OverlapPoint(spot, 1)) return spot - new Vector3(0, 1.25f, 0);
+			}
+			throw new InvalidOperationException("no free spot");
+		}
+
+		static List<string> Log(Hero hero)
+		{
+			return hero.ui.combatLog.events.Select(e => e.description).ToList();
+		}
+
+		static List<string> MenuItems(Hero hero)
+		{
+			return hero.ui.massiveGui.currentCategory.items.Select(i => i.text.text).ToList();
+		}
+
+		static int Potions(Hero hero)
+		{
+			return hero.inventory.items.OfType<HealthPotion>().Sum(p => p.quantity);
+		}
+
+		// J28: the hero talks to Lady Tallowmere: her words type out, a key brings the next, her healing event runs.
+		[Fact]
+		public void TalkingToLadyTallowmereTypesHerWordsAndHealsTheHero()
+		{
+			Hero hero = Home();
+			hero.health = 40;
+			Interact(hero, "LadyTallowmere");
+			Frames(2);
+			SpeechBubble bubble = UnityEngine.Object.FindObjectOfType<SpeechBubble>();
+			Assert.InRange(bubble.text.text.Length, 1, 10);
+			Assert.StartsWith(bubble.text.text, "Hello, hero!  I am Lady Tallowmere.");
+			List<string> heard = Listen(hero);
+			Assert.Equal(new[] { "Hello, hero!  I am Lady Tallowmere.", "The dungeon below is a dangerous place.", "Come back to me whenever you are hurt, and I shall heal you.", "You look hurt.", "Let me heal your wounds." }, heard);
+			Assert.Equal(100, hero.health);
+			Assert.Contains(Log(hero), e => e.StartsWith("You were healed by"));
+			Assert.Contains("<color=#ff7ac8>Lady Tallowmere</color>:  Let me heal your wounds.", Log(hero).Select(e => e.Replace(CombatLog.FormatStringWithColorTag("Lady Tallowmere"), "<color=#ff7ac8>Lady Tallowmere</color>")));
+			Assert.Null(hero.currentConversation);
+			Dump("");
+		}
+
+		// J29: the merchant's talk ends in his menu; a potion bought for 100 coins, one sold back for 40.
+		[Fact]
+		public void TheMerchantSellsAPotionAndBuysOneBackForFortyPercent()
+		{
+			Hero hero = Home();
+			hero.GiveCoins(1000);
+			int potions = Potions(hero);
+			Interact(hero, "WanderingMerchant");
+			Assert.Equal(new[] { "Care to see my wares?", "Only the finest goods." }, Listen(hero));
+			MassiveGui gui = hero.ui.massiveGui;
+			Assert.True(gui.gameObject.activeSelf);
+			Assert.Equal(new[] { "Buy...", "Sell...", "Leave" }, MenuItems(hero).Select(t => t.Replace("<color=#ffffff>", "").Replace("</color>", "")));
+			Press(KeyCode.Return);
+			Frames(10);
+			Assert.Contains("Health Potion", MenuItems(hero)[0]);
+			Assert.Contains("Purchase for 100 Coins", gui.rightPanel.text.text);
+			Press(KeyCode.Return);
+			Frames(10);
+			Assert.Equal("Purchase complete.", gui.alert.text.text);
+			Assert.Equal((900, potions + 1), (hero.coins, Potions(hero)));
+			Press(KeyCode.Escape);
+			Press(KeyCode.S);
+			Press(KeyCode.Return);
+			Frames(10);
+			Press(KeyCode.W);	// up from the first item: the last, the potions
+			Assert.Contains("Sell one for 40 Coins", gui.rightPanel.text.text);
+			Press(KeyCode.Return);
+			Frames(10);
+			Assert.Equal("Transaction complete.", gui.alert.text.text);
+			Assert.Equal((940, potions), (hero.coins, Potions(hero)));
+			Dump("");
+		}
+
+		// J32
+		[Fact]
+		public void SacrificingAKittenGivesTenMaxHealthAndIsCounted()
+		{
+			Hero hero = Home();
+			PixelKittenBasket basket = GameObject.Find("PixelKittenBasket(Clone)").GetComponent<PixelKittenBasket>();
+			Assert.Equal(9, basket.topRowKittens.Count + basket.bottomRowKittens.Count);
+			Interact(hero, "PixelKittenBasket");
+			Frames(150);
+			Assert.Equal(8, basket.topRowKittens.Count + basket.bottomRowKittens.Count);
+			Assert.Equal((110, 110, 1), (hero.maxHealth, hero.health, hero.kittensSacrificed));
+			Assert.Contains("You sacrificed a kitten and gained +10 maximum health.", Log(hero));
+			Dump("");
+		}
+
+		// J30: the souls of a full bar level the hero up into a soul group; the statue turns it into max health,
+		// attack power and a passive.
+		[Fact]
+		public void SoulsLevelTheHeroUpAndTheStatueTurnsTheSoulGroupIntoStats()
+		{
+			Hero hero = Home();
+			hero.health = 50;
+			int maxSouls = hero.maxSouls;
+			for (int i = 0; i < maxSouls; i++) hero.ui.poolManager.PutSoulAtPosition(hero.transform.position + new Vector3(2 + i * 0.1f, 1, 0), hero);
+			Frames(120);
+			Assert.Equal((2, 0, maxSouls + Hero.maxSoulsIncrement, 100, 1), (hero.level, hero.souls, hero.maxSouls, hero.health, hero.soulGroups.Count));
+			Assert.Contains("You have earned enough souls to level up!  Find a demon statue to activate.", Log(hero));
+			int maxHealth = hero.maxHealth, damage = hero.baseDamage;
+			Interact(hero, "LevelUpStatue");
+			Frames(900);
+			Assert.Empty(hero.soulGroups);
+			Assert.InRange(hero.maxHealth - maxHealth, 3, 10);
+			Assert.InRange(hero.baseDamage - damage, 3, 6);
+			Assert.Contains(Log(hero), e => e.StartsWith("You gained +") && e.Contains("Max Health"));
+			Assert.Contains(Log(hero), e => e.StartsWith("You gained +1 Base Damage"));
+			Assert.Equal(1, hero.soulGroupsTurnedIn);
+			Dump("");
+		}
+
+		// J31
+		[Fact]
+		public void DrinkingTheRedVialRaisesMaxHealth()
+		{
+			Hero hero = Home();
+			LevelUpVial vial = UnityEngine.Object.FindObjectsOfType<LevelUpVial>().First(v => v.vialType == LevelUpVialType.MaxHealth);
+			StandAt(hero, vial.transform.position);
+			Assert.EndsWith("Consume", hero.interactionText.guiText.text);
+			Press(KeyCode.E);
+			Frames(400);
+			Assert.True(vial.hasBeenConsumed);
+			Assert.InRange(hero.maxHealth, 101, 105);
+			Assert.Equal(hero.maxHealth, hero.health);
+			Assert.Contains("You gained +" + (hero.maxHealth - 100) + " maximum health!", Log(hero));
+			Dump("");
+		}
+
+		// J33: the flag picked up and carried to Lady Tallowmere: she awards souls and a key.
+		[Fact]
+		public void TheFlagTurnedInToLadyTallowmereEarnsSoulsAndAKey()
+		{
+			Hero hero = Home();
+			GameObject flagPrefab = hero.ui.prefabMaster.ctfRoom.GetComponent<LevelCreatorRoom>().requiredObjects.Find(o => o.tag == "FlagBanner");
+			GameObject flag = UnityEngine.Object.Instantiate(flagPrefab, FreeSpot(hero) + new Vector3(0, 1.5f, 0), Quaternion.identity);
+			flag.transform.parent = hero.levelCreator.currentLevelContainer.transform;
+			flag.GetComponent<FlagBanner>().Init(hero);
+			Frames(30);
+			StandAt(hero, flag.transform.position);
+			Assert.EndsWith("Pick up Lady Tallowmere's flag", hero.interactionText.guiText.text);
+			Press(KeyCode.E);
+			Frames(10);
+			Assert.Same(flag.GetComponent<FlagBanner>(), hero.inventory.equippedItem);
+			Interact(hero, "LadyTallowmere");
+			Assert.Equal(new[] { "My flag!  You found it!", "Please, take these souls as thanks.", "And a key, for your troubles.  Good luck!" }, Listen(hero));
+			Frames(200);
+			Assert.Equal((10, 1, 1), (hero.souls, hero.smallKeys, hero.flagsTurnedIn));
+			Assert.True(flag.GetComponent<FlagBanner>().hasBeenTurnedIn);
+			Dump("");
+		}
+
+		// J34
+		[Fact]
+		public void CoinsTouchedAreGainedAndCounted()
+		{
+			Hero hero = Home();
+			hero.ui.poolManager.PutCoinAtPosition(hero.transform.position + new Vector3(0, 1, 0), 5);
+			Frames(30);
+			Assert.Equal(5, hero.coins);
+			Assert.Equal("You picked up <color=#fbd85a>5 Coins</color>.", Log(hero).Last());
+			hero.ui.poolManager.PutCoinAtPosition(hero.transform.position + new Vector3(0, 1, 0), 1);
+			Frames(30);
+			Assert.Equal(6, hero.coins);
+			Assert.Equal("You picked up <color=#fbd85a>6 Coins</color>.", Log(hero).Last());
+			Dump("");
+		}
+
+		// J35: a chest opened, its loot taken into the hero's equipment; equipping it sums its attributes into the gear passives.
+		[Fact]
+		public void AChestOpensAndItsLootGoesToTheHero()
+		{
+			Hero hero = Home();
+			GameObject chestGo = UnityEngine.Object.Instantiate(hero.ui.prefabMaster.treasureChest, FreeSpot(hero), Quaternion.identity);
+			TreasureChest chest = chestGo.GetComponent<TreasureChest>();
+			chest.Init(hero);
+			chest.transform.parent = hero.levelCreator.currentLevelContainer.transform;
+			GameObject loot = chest.loot;
+			EquipmentAttributes attributes = loot.GetComponent<EquipmentAttributes>();
+			StandAt(hero, chest.transform.position + new Vector3(0, 1.25f, 0));
+			Assert.EndsWith("Open", hero.interactionText.guiText.text);
+			Press(KeyCode.E);
+			Frames(30);
+			Assert.Equal(TreasureChestState.Open, chest.state);
+			Assert.Contains(attributes.equipmentName, hero.interactionText.guiText.text);	// "Take …", or "Equip …" when it is an upgrade
+			Press(KeyCode.E);
+			Frames(30);
+			Assert.Equal(TreasureChestState.Closed, chest.state);
+			Assert.Null(chest.loot);
+			Assert.Contains(Log(hero), e => e.Contains(attributes.equipmentName));
+			if (loot.GetComponent<Shield>())
+			{
+				Assert.Contains(loot.GetComponent<Shield>(), hero.em.shields);
+				loot.GetComponent<Shield>().Equip(hero);
+			}
+			else
+			{
+				Assert.Contains(loot.GetComponent<Weapon2>(), hero.inventory.items);
+				hero.inventory.Equip(loot, true);
+			}
+			int sum = new[] { hero.shield.gameObject, hero.inventory.equippedItem.gameObject }.Select(g => g.GetComponent<EquipmentAttributes>()).Where(a => a)
+				.SelectMany(a => a.attributes).Where(a => a.attributeType == EquipmentAttributeType.BaseDamage).Sum(a => a.amount);
+			Assert.True(sum > 0);
+			Assert.Equal(sum, hero.passives.gear_baseDamage);
+			Dump("");
+		}
+
+		// J38: a punishment toggled in the Punisher's menu is kept and its rule applies.
+		[Fact]
+		public void APunishmentChosenAtThePunisherApplies()
+		{
+			Hero hero = Home();
+			Interact(hero, "Punisher");
+			Assert.Equal(new[] { "Seeking a greater challenge, mortal?", "Choose your punishments before you descend." }, Listen(hero));
+			Assert.Equal("Category_Punishments", hero.ui.massiveGui.currentCategory.name);
+			Assert.Contains("No healing potions", MenuItems(hero)[0]);
+			Press(KeyCode.Return);
+			Frames(10);
+			Assert.Equal("Punishment ACTIVATED.", hero.ui.massiveGui.alert.text.text);
+			Assert.Contains("✓", MenuItems(hero)[0]);
+			Assert.True(hero.ui.punisher.finalPunishments.NoHealingPotions());
+			Assert.Equal(1, PlayerPrefs.GetInt("Punishment_NoHealingPotions"));
+			hero.homeTownMerchant.InitWithType(MerchantType.Home, hero);
+			Frames(1);
+			Assert.DoesNotContain(hero.homeTownMerchant.itemsForSale, item => item && item.GetComponent<HealthPotion>());
+			Assert.Contains(hero.homeTownMerchant.itemsForSale, item => item && item.GetComponent<AntiStunPotion>());
+			Dump("");
+		}
+	
+		// Conversation steps: what Lady Tallowmere says, and which event she runs, follow the hero's state and the punishments.
+		[Fact]
+		public void LadyTallowmereSaysWhatTheHeroNeeds()
+		{
+			Hero hero = Home();
+			QuestGiver ladyT = hero.ui.homeTownManager.ladyT;
+			Func<string[]> words = () => ladyT.conversation.sentences.Select(x => x.words).ToArray();
+			ladyT.PrepForHealing();
+			Assert.Equal(new[] { "You look perfectly healthy to me!", "Take care down there." }, words());
+			Assert.All(ladyT.conversation.sentences, x => Assert.Null(x.@event));
+			hero.health = 10;
+			ladyT.PrepForHealing();
+			Assert.Equal(new[] { "You look hurt.", "Let me heal your wounds." }, words());
+			Assert.IsType<HealHero>(ladyT.conversation.sentences[1].@event);
+			ladyT.PrepForFlagTurnIn();
+			Assert.Equal(3, words().Length);
+			Assert.IsType<AwardSouls>(ladyT.conversation.sentences[1].@event);
+			Punishment forbidden = hero.ui.punisher.punishments.Find(x => x.type == PunishmentType.NoHealingFromLadyTallowmere);
+			forbidden.isEnabled = true;
+			hero.ui.punisher.finalPunishments.TogglePunishment(forbidden);
+			ladyT.PrepForHealing();
+			Assert.Equal(new[] { "I'm sorry, hero...", "The Punisher forbids me from healing you." }, words());
+		}
+
+		// Merchant prices: potions 100, anti-stun potions dearer with each room, equipment by rarity and attribute points
+		// (+100 for weapons), half price at the jailed merchant.
+		[Fact]
+		public void MerchantPricesFollowRarityAndAttributePoints()
+		{
+			Hero hero = Home();
+			PrefabMaster pm = hero.ui.prefabMaster;
+			LevelCreator lc = hero.levelCreator;
+			Assert.Equal(100, Merchant.GetPurchasePriceOfObject(pm.healthPotion, MerchantType.Home));
+			Assert.Equal(120 + (lc.roomsCreated.Count + lc.roomsClearedInPreviousGame - 1) * 20, Merchant.GetPurchasePriceOfObject(pm.antiStunPotion, MerchantType.Home));
+			Func<GameObject, GameObject> rarity3 = prefab =>
+			{
+				GameObject item = UnityEngine.Object.Instantiate(prefab);
+				EquipmentAttributes ea = item.AddComponent<EquipmentAttributes>();
+				ea.rarity = 3;
+				foreach (int amount in new[] { 3, 4, 5 }) ea.attributes.Add(new EquipmentAttribute { attributeType = EquipmentAttributeType.CritChance, amount = amount });
+				return item;
+			};
+			Assert.Equal(50 * 2 + 12 * 20 + 100 + 4 * 70 - 70, Merchant.GetPurchasePriceOfObject(rarity3(pm.defaultShield), MerchantType.Home));
+			Assert.Equal(750, Merchant.GetPurchasePriceOfObject(rarity3(pm.axe), MerchantType.Home));
+			Assert.Equal(375, Merchant.GetPurchasePriceOfObject(rarity3(pm.axe), MerchantType.Jail));
+		}
+
+		// Merchant stock: the potions first, then equipment with prices; punishments take out potions and force basic rarity.
+		[Fact]
+		public void MerchantStockFollowsThePunishments()
+		{
+			Hero hero = Home();
+			hero.GiveCoins(5000);
+			Merchant merchant = hero.homeTownMerchant;
+			merchant.InitWithType(MerchantType.Home, hero);
+			Frames(1);
+			List<GameObject> stock = merchant.itemsForSale.FindAll(item => item);
+			Assert.True(stock[0].GetComponent<HealthPotion>() && stock[1].GetComponent<AntiStunPotion>());
+			Assert.All(stock.Skip(2), item => Assert.True(item.GetComponent<EquipmentAttributes>() && item.GetComponent<MerchantValue>()));
+			foreach (PunishmentType type in new[] { PunishmentType.NoHealingPotions, PunishmentType.NoAntiStunPotions, PunishmentType.ItemRaritiesForcedToBasic })
+			{
+				Punishment punishment = hero.ui.punisher.punishments.Find(x => x.type == type);
+				punishment.isEnabled = true;
+				hero.ui.punisher.finalPunishments.TogglePunishment(punishment);
+			}
+			merchant.InitWithType(MerchantType.Home, hero);
+			Frames(1);
+			stock = merchant.itemsForSale.FindAll(item => item);
+			Assert.NotEmpty(stock);
+			Assert.All(stock, item => Assert.Equal(1, item.GetComponent<EquipmentAttributes>().rarity));
+		}
+
+		// J36: random equipment of a rarity: that many attributes of distinct types, each worth rarity to twice the rarity,
+		// a name of that rarity and its stars; a basic weapon gets +1 base damage.
+		[Fact]
+		public void RandomEquipmentHasTheAttributesNameAndStarsOfItsRarity()
+		{
+			Hero hero = Home();
+			RarityNames names = hero.ui.prefabMaster.defaultShield.GetComponent<RarityNames>();
+			List<string>[] namesByRarity = { null, names.names1, names.names2, names.names3, names.names4, names.names5, names.names6 };
+			string[] rarityNames = { null, "Basic", "Uncommon", "Fabled", "Rare", "Legendary", "Mythical" };
+			for (int rarity = 1; rarity <= 6; rarity++)
+			{
+				EquipmentAttributes ea = UnityEngine.Object.Instantiate(hero.ui.prefabMaster.defaultShield).AddComponent<EquipmentAttributes>();
+				ea.AssignRandomAttributes(rarity, hero);
+				Assert.Equal(rarity, ea.rarity);
+				Assert.Equal(rarity, ea.attributes.Select(a => a.attributeType).Distinct().Count());
+				Assert.All(ea.attributes, a => Assert.InRange(a.amount, rarity, 2 * rarity));
+				Assert.DoesNotContain(ea.attributes, a => a.attributeType == EquipmentAttributeType.MaxHealth);	// not before the second room
+				Assert.Contains(ea.equipmentName, namesByRarity[rarity]);
+				Assert.Contains(">" + new string('★', rarity) + "<", ea.detailedDescription);
+				Assert.Contains(rarityNames[rarity], ea.detailedDescription);
+				Assert.Equal(rarity, ea.condensedDescription.Split('\n').Length);
+			}
+			EquipmentAttributes axe = UnityEngine.Object.Instantiate(hero.ui.prefabMaster.axe).AddComponent<EquipmentAttributes>();
+			axe.AssignRandomAttributes(1, hero);
+			Assert.Equal("+1 Base Damage", axe.condensedDescription);
+			Assert.Contains(axe.equipmentName, hero.ui.prefabMaster.axe.GetComponent<RarityNames>().names1);
+			EquipmentAttributes early = UnityEngine.Object.Instantiate(hero.ui.prefabMaster.defaultShield).AddComponent<EquipmentAttributes>();
+			early.restrictRarityByRoomsCreated = true;
+			early.AssignRandomAttributes(0, hero);
+			Assert.InRange(early.rarity, 1, Math.Max(1, hero.levelCreator.roomsCreated.Count));
+		}
+
+		// Loot to the hero by its kind: potions stack in the inventory, weapons join it (equipped when taken as an
+		// upgrade), shields and outfits join the equipment.
+		[Fact]
+		public void LootGoesToTheInventoryOrTheEquipmentByItsKind()
+		{
+			Hero hero = Home();
+			PrefabMaster pm = hero.ui.prefabMaster;
+			int potions = Potions(hero);
+			TreasureChest.InitLootForHero(null, UnityEngine.Object.Instantiate(pm.healthPotion), hero, false);
+			Assert.Equal(potions + 1, Potions(hero));
+			GameObject axe = UnityEngine.Object.Instantiate(pm.axe);
+			axe.AddComponent<EquipmentAttributes>().AssignRandomAttributes(2, hero);
+			TreasureChest.InitLootForHero(null, axe, hero, false);
+			Assert.Contains(axe.GetComponent<Weapon2>(), hero.inventory.items);
+			Assert.NotSame(axe.GetComponent<Weapon2>(), hero.inventory.equippedItem);
+			Assert.False(axe.activeSelf);
+			GameObject axe2 = UnityEngine.Object.Instantiate(pm.axe);
+			axe2.AddComponent<EquipmentAttributes>().AssignRandomAttributes(3, hero);
+			TreasureChest.InitLootForHero(null, axe2, hero, true);
+			Assert.Same(axe2.GetComponent<Weapon2>(), hero.inventory.equippedItem);
+			GameObject shield = UnityEngine.Object.Instantiate(pm.defaultShield);
+			shield.AddComponent<EquipmentAttributes>().AssignRandomAttributes(2, hero);
+			TreasureChest.InitLootForHero(null, shield, hero, false);
+			Assert.Contains(shield.GetComponent<Shield>(), hero.em.shields);
+			Assert.NotSame(shield.GetComponent<Shield>(), hero.shield);
+			GameObject outfit = UnityEngine.Object.Instantiate(pm.treasureHunterOutfit);
+			outfit.AddComponent<EquipmentAttributes>().AssignRandomAttributes(2, hero);
+			TreasureChest.InitLootForHero(null, outfit, hero, true);
+			Assert.Same(outfit.GetComponent<Outfit>(), hero.outfit);
+		}
+
+		// The punishments chosen in an earlier visit are read back from the prefs; their rules answer the game's questions.
+		[Fact]
+		public void PunishmentsKeptInThePrefsRuleTheRun()
+		{
+			PlayerPrefs.SetInt("Punishment_NoRedLevelUpVials", 1);
+			PlayerPrefs.SetInt("Punishment_EnemiesDealDoubleDamage", 1);
+			Hero hero = Home();
+			Punishments rules = hero.ui.punisher.finalPunishments;
+			Assert.Equal(2, rules.activeCount);
+			Assert.True(rules.NoRedLevelUpVials() && rules.EnemiesDealDoubleDamage());
+			Assert.False(rules.NoHealingPotions() || rules.NoGreenLevelUpVials());
+			Assert.Equal("Punishments (2/17)", hero.ui.punisher.punishmentsCat.breadcrumbName);
+			LevelUpVial red = UnityEngine.Object.FindObjectsOfType<LevelUpVial>().First(v => v.vialType == LevelUpVialType.MaxHealth);
+			StandAt(hero, red.transform.position);
+			Assert.EndsWith("(Red vials not allowed)", hero.interactionText.guiText.text);
+			Press(KeyCode.E);
+			Frames(60);
+			Assert.Equal(LevelUpVialState.Idle, red.state);
+			Assert.Equal(100, hero.maxHealth);
+		}
+	
+		// Walks into a passage's fade and waits for the next room to be shown.
+		static void Enter(Hero hero, PassageFadeToBlack passage)
+		{
+			GameObject before = hero.levelCreator.currentLevelContainer;
+			StandAt(hero, passage.transform.position);
+			for (int i = 0; i < 60 && (hero.levelCreator.currentLevelContainer == before || hero.levelCreator.state != LevelCreatorState.Idle); i++) Frames(10);
+			Frames(30);
+		}
+
+		static PassageFadeToBlack Passage(Hero hero, LevelCreatorPassageSide side)
+		{
+			return UnityEngine.Object.FindObjectsOfType<PassageFadeToBlack>().First(x => x.passage.side == side && x.transform.parent == hero.levelCreator.currentLevelContainer.transform);
+		}
+
+		// Reads a cutscene's lines as a player does: a key finishes the typing, the next key brings the next line.
+		static List<(string line, float cameraSize)> Watch(Hero hero)
+		{
+			CutsceneController controller = hero.cutsceneController;
+			Cutscene cutscene = hero.ui.cutscene;
+			List<(string, float)> lines = new List<(string, float)>();
+			int seen = -1;
+			for (int i = 0; i < 300 && controller.isRunning; i++)
+			{
+				Frames(10);
+				if (cutscene.isWritingDialogue)
+				{
+					if (cutscene.substringPosition > 3) Press(KeyCode.Space);
+				}
+				else if (controller.sequence != seen)
+				{
+					seen = controller.sequence;
+					string line = cutscene.dialogue.text.Replace("<color=black></color>", "");
+					if (line.Length > 0) lines.Add((line, cutscene.targetCameraSize));	// the size the camera zooms to
+				}
+				else if (!cutscene.isPlayingEvent) Press(KeyCode.Space);
+			}
+			Frames(150);	// the black screen, then the objective
+			return lines;
+		}
+
+		// J37: the story after the kidnapping. In the boss room Mr Bigguns is investigated: Lady Tallowmere, caged, sends
+		// the hero home for a laxative; Old Man Mazaar gives it; back in the boss room Mr Bigguns drinks it.
+		[Fact]
+		public void MrBiggunsSendsTheHeroHomeForALaxative()
+		{
+			Hero hero = Home();
+			HomeTownManager story = hero.ui.homeTownManager;
+			PassageFadeToBlack exit = Passage(hero, LevelCreatorPassageSide.Right);
+			exit.passage.nextRoom = hero.ui.prefabMaster.kidnappingBossRoom.GetComponent<LevelCreatorRoom>();	// the story's room is next
+			Enter(hero, exit);
+			GoGetLaxativeFromTownCC investigation = UnityEngine.Object.FindObjectOfType<GoGetLaxativeFromTownCC>();
+			StandAt(hero, investigation.trigger.transform.position);
+			Assert.EndsWith("Investigate", hero.interactionText.guiText.text);
+			Press(KeyCode.E);
+			var lines = Watch(hero);
+			Assert.Equal(new[] { "Meow?", "Oh hero, there you are!", "Mr Bigguns managed to kill that horrible monster...", "...but then Mr Bigguns ate the keys he was holding.",
+				"Bad Mr Bigguns!", "Meow?", "Could you ask Ol' Mazaar if he has a laxative we could try?", "Please hurry!  This cage is uncomfortable." }, lines.Select(l => l.line));
+			Assert.Equal(new[] { 6f, 7f, 6f, 6f, 5f, 4.1f, 7f, 7f }, lines.Select(l => (float)Math.Round(l.cameraSize, 1)));
+			Assert.True(story.biggunsNeedsLaxative);
+			Assert.Equal("Return home and talk to Old Man Mazaar.", hero.ui.collectablesText.instructionsText.text);
+			Assert.Same(hero.transform, hero.ui.cameraContainer.target.transform.parent);
+
+			Enter(hero, Passage(hero, LevelCreatorPassageSide.Left));
+			Interact(hero, "OldMan1");
+			Assert.Equal(new[] { "...  Mr Bigguns needs a laxative?", "Again?", "What's he eaten this time?", "...  Oh bother, nevermind.", "Give this elixir to him; usually does the trick." }, Listen(hero));
+			Assert.Equal(new[] { "You got the laxative!", "Hopefully this will help Mr Bigguns." }, Watch(hero).Select(l => l.line));
+			Assert.True(story.heroHasLaxativeForBigguns);
+			Assert.Equal("Give the laxative to Mr Bigguns.", hero.ui.collectablesText.instructionsText.text);
+
+			Enter(hero, exit);
+			RhinoCat bigguns = hero.levelCreator.currentLevelContainer.GetComponentsInChildren<RhinoCat>().First();
+			StandAt(hero, bigguns.conversation.transform.position);
+			Frames(60);	// the camera shows him
+			Assert.EndsWith("Administer laxative", hero.interactionText.guiText.text);
+			Press(KeyCode.E);
+			Assert.Equal(new[] { "Meow?", "Did you get the laxative for Mr Bigguns?", "Go ahead and give it to him.", "Mazaar's laxatives can be fast-acting, so you might want to move back.",
+				"...Meow...", "... Meow?!", "Oh no, not again..." }, Watch(hero).Select(l => l.line));
+			Assert.True(hero.levelCreator.currentLevelContainer.GetComponentInChildren<RhinoCatBoss>());	// the boss fight begins
+			Assert.False(story.biggunsNeedsLaxative || story.heroHasLaxativeForBigguns);
+			Assert.Equal("Mr Bigguns, no!  Be a good kitty!", investigation.ladyT.conversation.sentences[0].words);
+			Dump("");
+		}
+	
+		// J37: the kidnapping. Walking up to Lady Tallowmere on her walk with Mr Bigguns, a leaper snatches her: the
+		// cutscene's lines and camera zooms, she heals the hero first; afterwards she is caged and both are gone.
+		[Fact]
+		public void ALeaperKidnapsLadyTallowmere()
+		{
+			Hero hero = Home();
+			HomeTownManager story = hero.ui.homeTownManager;
+			hero.health = 50;
+			PassageFadeToBlack exit = Passage(hero, LevelCreatorPassageSide.Right);
+			exit.passage.nextRoom = hero.ui.prefabMaster.kidnappingRoom.GetComponent<LevelCreatorRoom>();	// the story's room is next
+			Enter(hero, exit);
+			Assert.False(story.showLadyT || story.showMrBigguns);
+			Kidnapping kidnapping = UnityEngine.Object.FindObjectOfType<Kidnapping>();
+			StandAt(hero, kidnapping.trigger.transform.position + new Vector3(-3, 0, 0));
+			Assert.True(kidnapping.isRunning);
+			var lines = Watch(hero);
+			Assert.Equal(new[] { "Hello, hero!  I'm taking Mr Bigguns for a walk.", "Um...", "Ah, Lady Tallowmere!  Come here, my pretty.", "Ha ha ha!  Feel the wrath of the immobilising cutscene!",
+				"Help!  Help me, hero!", "Meow...?", "Meow?!", "MEOW!!!" }, lines.Select(l => l.line));
+			Assert.Equal(new[] { 6f, 6f, 5.5f, 5f, 4.75f, 4.66f, 4.33f, 4f }, lines.Select(l => (float)Math.Round(l.cameraSize, 2)));
+			Assert.Equal(100, hero.health);
+			Assert.True(story.ladyTIsCaged);
+			Assert.False(kidnapping.leaper || kidnapping.mrBigguns);
+			Assert.Same(hero.transform, hero.ui.cameraContainer.target.transform.parent);
+		}
+	
+		// J37: the finale. Investigating Lady Tallowmere at the top of the finale room: she and Old Man Mazaar quarrel,
+		// then the first wave of the finale's monsters comes.
+		[Fact]
+		public void TheFinaleCutsceneBringsTheFinalWaves()
+		{
+			Hero hero = Home();
+			PassageFadeToBlack exit = Passage(hero, LevelCreatorPassageSide.Right);
+			exit.passage.nextRoom = hero.ui.prefabMaster.finaleRoom.GetComponent<LevelCreatorRoom>();	// the story's room is next
+			Enter(hero, exit);
+			FinaleCC finale = UnityEngine.Object.FindObjectOfType<FinaleCC>();
+			StandAt(hero, finale.ladyT.finaleTrigger.transform.position);
+			Assert.EndsWith("Investigate", hero.interactionText.guiText.text);
+			Press(KeyCode.E);
+			var lines = Watch(hero);
+			Assert.Equal(14, lines.Count);
+			Assert.Equal(("Lady Tallowmere, you must reconsider...", 7f), lines[0]);
+			Assert.Equal(("Enjoy your last breath.", 4.5f), lines[13]);
+			Frames(60);
+			Assert.Equal(6, hero.levelCreator.currentLevelContainer.GetComponentsInChildren<Monster>().Count(m => m.isForFinale));
+		}
+	}
+}
