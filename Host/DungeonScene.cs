@@ -27,6 +27,7 @@ namespace Host
 			CameraContainer cameraContainer = BuildCamera(ui, hero);
 			PrefabMasterPrefabs.Build(ui.prefabMaster, ui.poolManager, lc, ui, prefabs);
 			HomeTownPrefabs.Build(ui.prefabMaster, lc, prefabs);
+			ScorekeeperPrefabs.Build(lc);
 			CoopPrefabs.Build(ui, initialiser, prefabs);
 			StoryPrefabs.Build(ui, lc, prefabs, hero);
 			MenuPrefabs.Build(ui, hero, prefabs);

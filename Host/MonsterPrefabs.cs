@@ -1,6 +1,7 @@
-// The monsters' and traps' prefabs, as their prefab files would hold them: each monster is a Monster (its
+// The monsters', traps' and bosses' prefabs, as their prefab files would hold them: each monster is a Monster (its
 // monsterType names its own script) on a walking, patrolling, flipping body, tag "Monster" on layer 8, with its
 // blood sprites, gibs, elite glow and eyes; its health and damage come from the LevelCreator's MonsterStats in Init.
+// The bosses (Jazza, Mr Bigguns, the Hydra lair's hydras) are hurt through their bodies (tag "BossBody", layer 30).
 using System;
 using System.Collections.Generic;
 using UnityEngine;

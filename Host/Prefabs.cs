@@ -445,6 +445,8 @@ namespace Host
 			ladyT.conversation = c2;
 			ladyT.talkingPoint = tp2;
 			ladyT.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+			ladyT.gameObject.layer = ProjectSettings.Npc;	// her body is solid: she jumps out of her cage onto the floor
+			ladyT.GetComponent<BoxCollider2D>().isTrigger = false;
 			ladyT.cageUnlockTrigger = Kit.Go("CageUnlockTrigger", ladyT.transform);
 			ladyT.cageUnlockTrigger.SetActive(false);
 			ladyT.finaleTrigger = Kit.Go("FinaleTrigger", ladyT.transform);
@@ -524,7 +526,7 @@ namespace Host
 			waypoint.interactiveTextPoint = Kit.Go("InteractiveTextPoint", waypoint.transform, null, 0, 2);
 			pm.waypoint = waypoint.gameObject;
 
-			SmallKey key = p.Make<SmallKey>("SmallKey", "SmallKey");
+			SmallKey key = p.Make<SmallKey>("SmallKey", "SmallKey", ProjectSettings.Key);
 			Kit.Sprite(key.gameObject, 8);
 			key.gameObject.AddComponent<Rigidbody2D>().gravityScale = 4;
 			key.gameObject.AddComponent<AudioSource>();
@@ -612,8 +614,8 @@ namespace Host
 		{
 			GameObject go = p.Make(name, "NPC");
 			Kit.Sprite(go, 6);
-			// The body: in Unity the project's layer collision matrix lets the hero walk through people; the
-			// stand-in has no matrix, so the body is a trigger.
+			// The body: the hero walks through people. Those that stand still keep a trigger body; one that moves
+			// (Lady T) is made solid on the NPC layer, which the hero ignores (ProjectSettings).
 			Kit.Box(go, 1, 2.5f, true);
 			go.AddComponent<NPC>().npcName = npcName;
 			go.AddComponent<ObjectIsFlipping>().enabled = false;

@@ -35,7 +35,7 @@ namespace Host
 			if (hero)
 			{
 				Vector3 p = hero.transform.position;
-				status += string.Format(System.Globalization.CultureInfo.InvariantCulture, "\nhero: position ({0:0.00}, {1:0.00}), health {2}/{3}", p.x, p.y, hero.health, hero.maxHealth);
+				status += string.Format(System.Globalization.CultureInfo.InvariantCulture, "\nhero: position ({0:0.00}, {1:0.00}), health {2}/{3}, jumps {4}", p.x, p.y, hero.health, hero.maxHealth, hero.stats.jumps);
 				LevelCreator lc = hero.levelCreator;
 				if (lc && lc.currentLevelContainer)
 				{

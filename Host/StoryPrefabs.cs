@@ -1,6 +1,7 @@
 // The prefabs of the home town's trade and story, and the parts of the people's prefabs that their
 // conversations use: souls and soul groups, the statue's souls, the old man's vials, the merchant's and
-// Lady Tallowmere's conversation endings and events, the laxative, the flag, the coin's pick-up.
+// Lady Tallowmere's conversation endings and events, the laxative, the flag and its room, the coin's pick-up;
+// the story's cutscene controllers and rooms (kidnapping, Mr Bigguns' laxative, finale).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -68,7 +69,7 @@ namespace Host
 			LevelUpVialType[] types = { LevelUpVialType.MaxHealth, LevelUpVialType.AttackPower, LevelUpVialType.Mystery };
 			for (int i = 0; i < types.Length; i++)
 			{
-				GameObject vial = UnityEngine.Object.Instantiate(pm.levelUpVial);
+				GameObject vial = Vial(p, statue);
 				vial.name = "LevelUpVial " + types[i];
 				vial.transform.parent = oldMan.transform;
 				vial.transform.localPosition = new Vector3(i == 0 ? 3.5f : -2 - i, 0, 0);	// Beyond the reach of his conversation.
@@ -164,9 +165,8 @@ namespace Host
 			// After the kidnapping: Lady Tallowmere in a cage high in the boss room, Mr Bigguns below it with the
 			// leaper's remains; investigating Mr Bigguns starts the cutscene that sends the hero home for a laxative.
 			GameObject cage = p.Make("HumanCage");
-			GameObject theCage = Kit.Go("TheCage", cage.transform, "Block");
+			GameObject theCage = Kit.Go("TheCage", cage.transform, "Block", 0, -2);	// hangs below the ceiling; no body: she jumps out of it
 			Kit.Sprite(theCage, 3);
-			Kit.Box(theCage, 2.5f, 3.5f);
 			pm.humanCage = cage;
 			GoGetLaxativeFromTownCC goGetLaxative = p.Make<GoGetLaxativeFromTownCC>("GoGetLaxativeFromTownCC", "GoGetLaxativeFromTownCC");
 			goGetLaxative.anchor = Kit.Go("Anchor", goGetLaxative.transform);

@@ -357,6 +357,27 @@ namespace Tallowmere.Tests
 			Assert.Equal(1, Time.timeScale);
 		}
 
+		// J17: the hero walks up to the Scorekeeper in the home town and presses E: he greets him by the time of day
+		// and tells the room his best run reached (the highScoreRoomNumber pref).
+		[Fact]
+		public void TheScorekeeperGreetsTheHeroAndTellsHisBestRoom()
+		{
+			PlayerPrefs.SetInt("highScoreRoomNumber", 7);
+			Hero hero = LoadDungeon();
+			Frames(60);
+			int hour = DateTime.Now.Hour;
+			string greeting = "Good " + (hour >= 6 && hour < 12 ? "morning" : hour >= 12 && hour < 18 ? "afternoon" : "evening") + ", sir.";
+			hero.transform.position = GameObject.Find("Scorekeeper").transform.position;
+			Frames(3);
+			Press(KeyCode.E);
+			Conversation conversation = hero.currentConversation;
+			Assert.Equal("Conversation Scorekeeper", conversation.name);
+			var heard = new List<string>();
+			for (int i = 0; i < 5 && hero.currentConversation; i++) { heard.Add(Said(conversation)); Press(KeyCode.Return); }
+			Assert.Equal(new[] { greeting, "On your best run, you reached Room 7.", "I bet you can go even farther.  Keep trying!" }, heard);
+			Assert.Contains(hero.ui.combatLog.events, e => e.description.EndsWith(":  On your best run, you reached Room 7."));
+		}
+
 		const string LocalCoop = "LocalCoopSetup";
 	}
 }

@@ -6,11 +6,11 @@ using Xunit;
 
 namespace Tallowmere.Tests
 {
-	// Monsters, traps, the hero's hurt and death, and the feedback of a hit (J46-J49, J52).
+	// Monsters, traps, bosses, the hero's hurt and death, and the feedback of a hit (J46-J50, J52).
 	public class MonsterTests : World
 	{
-		// The dungeon with its first room made, the hero on a flat stretch of the level's wall blocks below the
-		// town (clear of its people, whose bodies block a monster's sight).
+		// The dungeon with its first room made, the hero on a flat stretch of the level's wall blocks far below the
+		// town and its elevator shaft (clear of its people, whose bodies block a monster's sight).
 		static Hero Dungeon()
 		{
 			Engine.LoadScene(Host.Scenes.Dungeon);
@@ -18,8 +18,8 @@ namespace Tallowmere.Tests
 			Hero hero = GameObject.Find("/Hero").GetComponent<Hero>();
 			for (int i = 0; i < 40 && !hero.ui.punisher; i++) Frames(10);
 			for (int x = -6; x <= 6; x++)
-				hero.levelCreator.AddToCurrentLevel((GameObject)UnityEngine.Object.Instantiate(hero.levelCreator.wallPrefab, new Vector3(x * 3, -60, 0), Quaternion.identity));
-			hero.transform.position = new Vector3(0, -57.25f, 0);
+				hero.levelCreator.AddToCurrentLevel((GameObject)UnityEngine.Object.Instantiate(hero.levelCreator.wallPrefab, new Vector3(x * 3, -150, 0), Quaternion.identity));
+			hero.transform.position = new Vector3(0, -147.25f, 0);
 			Frames(30);
 			return hero;
 		}
@@ -86,6 +86,51 @@ namespace Tallowmere.Tests
 			Assert.True(Count<Coin>() - coins >= 1 && Count<Coin>() - coins <= 3);
 			Assert.Equal(1, Count<Soul>() - souls);
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<GibContainer>(), g => g.name.StartsWith("FlailKnightGibs"));
+		}
+
+		// J48: out of the hero's sight a monster patrols, turning round at a wall and at a ledge.
+		[Fact]
+		public void AMonsterPatrolsTurningAtWallsAndLedges()
+		{
+			Hero hero = Dungeon();
+			for (int y = 0; y < 3; y++)	// a wall between the hero and the knight's stretch
+				hero.levelCreator.AddToCurrentLevel((GameObject)UnityEngine.Object.Instantiate(hero.levelCreator.wallPrefab, new Vector3(3, -147 + y * 3, 0), Quaternion.identity));
+			Monster knight = Spawn(hero, "FlailKnight", 10);
+			float least = knight.transform.position.x, most = least;
+			int turns = 0;
+			float facing = Mathf.Sign(knight.transform.localScale.x);
+			for (int i = 0; i < 900; i++)
+			{
+				Frames(1);
+				least = Mathf.Min(least, knight.transform.position.x);
+				most = Mathf.Max(most, knight.transform.position.x);
+				if (Mathf.Sign(knight.transform.localScale.x) != facing) { turns++; facing = -facing; }
+			}
+			Assert.True(turns >= 2, "turned " + turns);
+			Assert.True(least > 4.5f && least < 7, "came back at " + least);	// the wall ends at 4.5
+			Assert.True(most > 16 && most < 19.5f, "went as far as " + most);	// the floor ends at 19.5
+			Assert.Equal(hero.maxHealth, hero.health);
+		}
+
+		// J48: an elite (every finale monster) glows with its eyes lit, and its death unlocks the chest it guards.
+		[Fact]
+		public void AnElitesDeathUnlocksItsChest()
+		{
+			Hero hero = Dungeon();
+			GameObject prefab = hero.levelCreator.monsterPrefabs.First(m => m.name == "Ogre");
+			Monster ogre = ((GameObject)UnityEngine.Object.Instantiate(prefab, hero.transform.position + new Vector3(8, 0.25f, 0), Quaternion.identity)).GetComponent<Monster>();
+			ogre.isForFinale = true;
+			Monster.InitMonster(ogre, hero, true);
+			Assert.True(ogre.isElite);
+			EliteMonster elite = ogre.GetComponent<EliteMonster>();
+			Assert.True(elite.glow.gameObject.activeSelf && elite.eyes.All(e => e.gameObject.activeSelf));
+			TreasureChest chest = ((GameObject)UnityEngine.Object.Instantiate(hero.levelCreator.prefabMaster.treasureChest, hero.transform.position + new Vector3(-4, -0.25f, 0), Quaternion.identity)).GetComponent<TreasureChest>();
+			chest.lockedByElite = true;	// as the room creator ties it to the elite
+			ogre.eliteChest = chest;
+			chest.Init(hero);
+			ogre.DealDamage(ogre.maxHealth, DamageImpactType.Melee, hero.gameObject, false, hero);
+			Assert.False(chest.lockedByElite);
+			Assert.True(chest.unbossedGlow.activeSelf);
 		}
 
 		// The loot the punishments allow, and the health drop chance the heroes' passives raise.
@@ -171,6 +216,22 @@ namespace Tallowmere.Tests
 			Assert.Contains("Your stun wore off.", Log(hero));
 		}
 
+		// J52: sneaking up for a stealth kill zooms the camera in; it zooms back out afterwards.
+		[Fact]
+		public void TheStealthKillZoomNarrowsAndWidensTheView()
+		{
+			Hero hero = Dungeon();
+			StealthKillZoom zoom = hero.ui.cameraContainer.stealthKillZoom;
+			Camera camera = hero.ui.cameraContainer.cameras[0];
+			zoom.Zoom(true);
+			Frames(95);
+			Assert.Equal(zoom.zoomedInCameraSize, camera.orthographicSize, 2);
+			Assert.False(zoom.enabled);
+			zoom.Zoom(false);
+			Frames(155);
+			Assert.Equal(12, camera.orthographicSize, 2);
+		}
+
 		// J47: alone, the hero's fall ends the run: no revive trigger, the death screen.
 		[Fact]
 		public void TheLastHeroToFallEndsTheRun()
@@ -227,9 +288,9 @@ namespace Tallowmere.Tests
 		public void SpikesHurtAtMostEveryThreeQuarterSeconds()
 		{
 			Hero hero = Dungeon();
-			Spikes spikes = Trap(hero, "Spikes", new Vector3(0, -58.25f, 0)).GetComponent<Spikes>();
+			Spikes spikes = Trap(hero, "Spikes", new Vector3(0, -148.25f, 0)).GetComponent<Spikes>();
 			spikes.damage = hero.levelCreator.spikeTrapStats.damage;
-			hero.transform.position = new Vector3(0, -56.5f, 0);
+			hero.transform.position = new Vector3(0, -146.5f, 0);
 			Frames(100);	// 1.67 s on the spikes: hit at once, after 0.75 s and after 1.5 s
 			Assert.Equal(3, Log(hero).Count(e => e.Contains("Spike Trap</color> punctured you")));
 			Assert.Equal(hero.maxHealth - 3 * spikes.damage, hero.health);
@@ -333,7 +394,8 @@ namespace Tallowmere.Tests
 			Frames(2);
 			Assert.Equal(lc.biggunsStats.health, boss.maxHealth);
 
-			for (int i = 0; i < 60 && hero.health == hero.maxHealth; i++) Frames(10);
+			// He picks a leap or his spikes at random, and answers each raised shield with his next pick.
+			for (int i = 0; i < 20 && hero.health == hero.maxHealth; i++) { Press(KeyCode.RightArrow); Frames(28); }
 			Assert.Contains(Log(hero), e => e.Contains("Mr Bigguns' Pointy Spike</color> thwacked you"));
 
 			RhinoCatBossBody body = boss.body.GetComponent<RhinoCatBossBody>();

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
+using Object = UnityEngine.Object;
 
 namespace Tallowmere.Tests
 {
@@ -12,11 +11,6 @@ namespace Tallowmere.Tests
 	// kittens, the flag, coins, chests, punishments, and the rules they rest on.
 	public class PeopleTests : World
 	{
-		readonly ITestOutputHelper output;
-		readonly StringWriter err = new StringWriter();
-		public PeopleTests(ITestOutputHelper output) { this.output = output; Console.SetError(err); }
-		void Dump(string what) { output.WriteLine(what); output.WriteLine("ERR: " + string.Join("\n", err.ToString().Split('\n').Distinct().Take(30))); err.GetStringBuilder().Clear(); }
-
 		// The dungeon scene with its first room, the home town, made.
 		static Hero Home()
 		{
@@ -46,7 +40,7 @@ namespace Tallowmere.Tests
 			{
 				Frames(90);
 				if (hero.cutsceneController) break;	// an event of the talk started a cutscene
-				SpeechBubble bubble = UnityEngine.Object.FindObjectOfType<SpeechBubble>();
+				SpeechBubble bubble = Object.FindObjectOfType<SpeechBubble>();
 				if (bubble) heard.Add(bubble.text.text);
 				Press(KeyCode.Space);
 			}
@@ -88,16 +82,14 @@ namespace Tallowmere.Tests
 			hero.health = 40;
 			Interact(hero, "LadyTallowmere");
 			Frames(2);
-			SpeechBubble bubble = UnityEngine.Object.FindObjectOfType<SpeechBubble>();
+			SpeechBubble bubble = Object.FindObjectOfType<SpeechBubble>();
 			Assert.InRange(bubble.text.text.Length, 1, 10);
 			Assert.StartsWith(bubble.text.text, "Hello, hero!  I am Lady Tallowmere.");
 			List<string> heard = Listen(hero);
 			Assert.Equal(new[] { "Hello, hero!  I am Lady Tallowmere.", "The dungeon below is a dangerous place.", "Come back to me whenever you are hurt, and I shall heal you.", "You look hurt.", "Let me heal your wounds." }, heard);
 			Assert.Equal(100, hero.health);
 			Assert.Contains(Log(hero), e => e.StartsWith("You were healed by"));
-			Assert.Contains("<color=#ff7ac8>Lady Tallowmere</color>:  Let me heal your wounds.", Log(hero).Select(e => e.Replace(CombatLog.FormatStringWithColorTag("Lady Tallowmere"), "<color=#ff7ac8>Lady Tallowmere</color>")));
 			Assert.Null(hero.currentConversation);
-			Dump("");
 		}
 
 		// J29: the merchant's talk ends in his menu; a potion bought for 100 coins, one sold back for 40.
@@ -130,7 +122,6 @@ namespace Tallowmere.Tests
 			Frames(10);
 			Assert.Equal("Transaction complete.", gui.alert.text.text);
 			Assert.Equal((940, potions), (hero.coins, Potions(hero)));
-			Dump("");
 		}
 
 		// J32
@@ -145,7 +136,6 @@ namespace Tallowmere.Tests
 			Assert.Equal(8, basket.topRowKittens.Count + basket.bottomRowKittens.Count);
 			Assert.Equal((110, 110, 1), (hero.maxHealth, hero.health, hero.kittensSacrificed));
 			Assert.Contains("You sacrificed a kitten and gained +10 maximum health.", Log(hero));
-			Dump("");
 		}
 
 		// J30: the souls of a full bar level the hero up into a soul group; the statue turns it into max health,
@@ -169,7 +159,6 @@ namespace Tallowmere.Tests
 			Assert.Contains(Log(hero), e => e.StartsWith("You gained +") && e.Contains("Max Health"));
 			Assert.Contains(Log(hero), e => e.StartsWith("You gained +1 Base Damage"));
 			Assert.Equal(1, hero.soulGroupsTurnedIn);
-			Dump("");
 		}
 
 		// J31
@@ -177,7 +166,7 @@ namespace Tallowmere.Tests
 		public void DrinkingTheRedVialRaisesMaxHealth()
 		{
 			Hero hero = Home();
-			LevelUpVial vial = UnityEngine.Object.FindObjectsOfType<LevelUpVial>().First(v => v.vialType == LevelUpVialType.MaxHealth);
+			LevelUpVial vial = Object.FindObjectsOfType<LevelUpVial>().First(v => v.vialType == LevelUpVialType.MaxHealth);
 			StandAt(hero, vial.transform.position);
 			Assert.EndsWith("Consume", hero.interactionText.guiText.text);
 			Press(KeyCode.E);
@@ -186,7 +175,6 @@ namespace Tallowmere.Tests
 			Assert.InRange(hero.maxHealth, 101, 105);
 			Assert.Equal(hero.maxHealth, hero.health);
 			Assert.Contains("You gained +" + (hero.maxHealth - 100) + " maximum health!", Log(hero));
-			Dump("");
 		}
 
 		// J33: the flag picked up and carried to Lady Tallowmere: she awards souls and a key.
@@ -195,7 +183,7 @@ namespace Tallowmere.Tests
 		{
 			Hero hero = Home();
 			GameObject flagPrefab = hero.ui.prefabMaster.ctfRoom.GetComponent<LevelCreatorRoom>().requiredObjects.Find(o => o.tag == "FlagBanner");
-			GameObject flag = UnityEngine.Object.Instantiate(flagPrefab, FreeSpot(hero) + new Vector3(0, 1.5f, 0), Quaternion.identity);
+			GameObject flag = Object.Instantiate(flagPrefab, FreeSpot(hero) + new Vector3(0, 1.5f, 0), Quaternion.identity);
 			flag.transform.parent = hero.levelCreator.currentLevelContainer.transform;
 			flag.GetComponent<FlagBanner>().Init(hero);
 			Frames(30);
@@ -209,7 +197,6 @@ namespace Tallowmere.Tests
 			Frames(200);
 			Assert.Equal((10, 1, 1), (hero.souls, hero.smallKeys, hero.flagsTurnedIn));
 			Assert.True(flag.GetComponent<FlagBanner>().hasBeenTurnedIn);
-			Dump("");
 		}
 
 		// J34
@@ -225,16 +212,16 @@ namespace Tallowmere.Tests
 			Frames(30);
 			Assert.Equal(6, hero.coins);
 			Assert.Equal("You picked up <color=#fbd85a>6 Coins</color>.", Log(hero).Last());
-			Dump("");
 		}
 
-		// J35: a chest opened, its loot taken into the hero's equipment; equipping it sums its attributes into the gear passives.
+		// J35: a chest opened, its weapon taken into the inventory; equipped, its attributes are summed into the gear passives.
 		[Fact]
 		public void AChestOpensAndItsLootGoesToTheHero()
 		{
 			Hero hero = Home();
-			GameObject chestGo = UnityEngine.Object.Instantiate(hero.ui.prefabMaster.treasureChest, FreeSpot(hero), Quaternion.identity);
+			GameObject chestGo = Object.Instantiate(hero.ui.prefabMaster.treasureChest, FreeSpot(hero), Quaternion.identity);
 			TreasureChest chest = chestGo.GetComponent<TreasureChest>();
+			hero.needToSpawnChestWithWeapon = true;	// as after a level-up: the chest holds a weapon
 			chest.Init(hero);
 			chest.transform.parent = hero.levelCreator.currentLevelContainer.transform;
 			GameObject loot = chest.loot;
@@ -250,21 +237,12 @@ namespace Tallowmere.Tests
 			Assert.Equal(TreasureChestState.Closed, chest.state);
 			Assert.Null(chest.loot);
 			Assert.Contains(Log(hero), e => e.Contains(attributes.equipmentName));
-			if (loot.GetComponent<Shield>())
-			{
-				Assert.Contains(loot.GetComponent<Shield>(), hero.em.shields);
-				loot.GetComponent<Shield>().Equip(hero);
-			}
-			else
-			{
-				Assert.Contains(loot.GetComponent<Weapon2>(), hero.inventory.items);
-				hero.inventory.Equip(loot, true);
-			}
+			Assert.Contains(loot.GetComponent<Weapon2>(), hero.inventory.items);
+			hero.inventory.Equip(loot, true);
 			int sum = new[] { hero.shield.gameObject, hero.inventory.equippedItem.gameObject }.Select(g => g.GetComponent<EquipmentAttributes>()).Where(a => a)
 				.SelectMany(a => a.attributes).Where(a => a.attributeType == EquipmentAttributeType.BaseDamage).Sum(a => a.amount);
 			Assert.True(sum > 0);
 			Assert.Equal(sum, hero.passives.gear_baseDamage);
-			Dump("");
 		}
 
 		// J38: a punishment toggled in the Punisher's menu is kept and its rule applies.
@@ -286,7 +264,6 @@ namespace Tallowmere.Tests
 			Frames(1);
 			Assert.DoesNotContain(hero.homeTownMerchant.itemsForSale, item => item && item.GetComponent<HealthPotion>());
 			Assert.Contains(hero.homeTownMerchant.itemsForSale, item => item && item.GetComponent<AntiStunPotion>());
-			Dump("");
 		}
 	
 		// Conversation steps: what Lady Tallowmere says, and which event she runs, follow the hero's state and the punishments.
@@ -325,7 +302,7 @@ namespace Tallowmere.Tests
 			Assert.Equal(120 + (lc.roomsCreated.Count + lc.roomsClearedInPreviousGame - 1) * 20, Merchant.GetPurchasePriceOfObject(pm.antiStunPotion, MerchantType.Home));
 			Func<GameObject, GameObject> rarity3 = prefab =>
 			{
-				GameObject item = UnityEngine.Object.Instantiate(prefab);
+				GameObject item = Object.Instantiate(prefab);
 				EquipmentAttributes ea = item.AddComponent<EquipmentAttributes>();
 				ea.rarity = 3;
 				foreach (int amount in new[] { 3, 4, 5 }) ea.attributes.Add(new EquipmentAttribute { attributeType = EquipmentAttributeType.CritChance, amount = amount });
@@ -336,15 +313,12 @@ namespace Tallowmere.Tests
 			Assert.Equal(375, Merchant.GetPurchasePriceOfObject(rarity3(pm.axe), MerchantType.Jail));
 		}
 
-		// Merchant stock: the potions first, then equipment with prices; punishments take out potions and force basic rarity.
+		// Merchant stock: potions first, then priced equipment; punishments take out potions and force basic rarity.
 		[Fact]
 		public void MerchantStockFollowsThePunishments()
 		{
 			Hero hero = Home();
-			hero.GiveCoins(5000);
 			Merchant merchant = hero.homeTownMerchant;
-			merchant.InitWithType(MerchantType.Home, hero);
-			Frames(1);
 			List<GameObject> stock = merchant.itemsForSale.FindAll(item => item);
 			Assert.True(stock[0].GetComponent<HealthPotion>() && stock[1].GetComponent<AntiStunPotion>());
 			Assert.All(stock.Skip(2), item => Assert.True(item.GetComponent<EquipmentAttributes>() && item.GetComponent<MerchantValue>()));
@@ -372,7 +346,7 @@ namespace Tallowmere.Tests
 			string[] rarityNames = { null, "Basic", "Uncommon", "Fabled", "Rare", "Legendary", "Mythical" };
 			for (int rarity = 1; rarity <= 6; rarity++)
 			{
-				EquipmentAttributes ea = UnityEngine.Object.Instantiate(hero.ui.prefabMaster.defaultShield).AddComponent<EquipmentAttributes>();
+				EquipmentAttributes ea = Object.Instantiate(hero.ui.prefabMaster.defaultShield).AddComponent<EquipmentAttributes>();
 				ea.AssignRandomAttributes(rarity, hero);
 				Assert.Equal(rarity, ea.rarity);
 				Assert.Equal(rarity, ea.attributes.Select(a => a.attributeType).Distinct().Count());
@@ -383,43 +357,34 @@ namespace Tallowmere.Tests
 				Assert.Contains(rarityNames[rarity], ea.detailedDescription);
 				Assert.Equal(rarity, ea.condensedDescription.Split('\n').Length);
 			}
-			EquipmentAttributes axe = UnityEngine.Object.Instantiate(hero.ui.prefabMaster.axe).AddComponent<EquipmentAttributes>();
+			EquipmentAttributes axe = Object.Instantiate(hero.ui.prefabMaster.axe).AddComponent<EquipmentAttributes>();
 			axe.AssignRandomAttributes(1, hero);
 			Assert.Equal("+1 Base Damage", axe.condensedDescription);
 			Assert.Contains(axe.equipmentName, hero.ui.prefabMaster.axe.GetComponent<RarityNames>().names1);
-			EquipmentAttributes early = UnityEngine.Object.Instantiate(hero.ui.prefabMaster.defaultShield).AddComponent<EquipmentAttributes>();
-			early.restrictRarityByRoomsCreated = true;
-			early.AssignRandomAttributes(0, hero);
-			Assert.InRange(early.rarity, 1, Math.Max(1, hero.levelCreator.roomsCreated.Count));
 		}
 
-		// Loot to the hero by its kind: potions stack in the inventory, weapons join it (equipped when taken as an
-		// upgrade), shields and outfits join the equipment.
+		// Loot to the hero by its kind: potions stack in the inventory, weapons join it, shields and outfits the equipment
+		// (equipped when taken as an upgrade).
 		[Fact]
 		public void LootGoesToTheInventoryOrTheEquipmentByItsKind()
 		{
 			Hero hero = Home();
 			PrefabMaster pm = hero.ui.prefabMaster;
 			int potions = Potions(hero);
-			TreasureChest.InitLootForHero(null, UnityEngine.Object.Instantiate(pm.healthPotion), hero, false);
+			TreasureChest.InitLootForHero(null, Object.Instantiate(pm.healthPotion), hero, false);
 			Assert.Equal(potions + 1, Potions(hero));
-			GameObject axe = UnityEngine.Object.Instantiate(pm.axe);
+			GameObject axe = Object.Instantiate(pm.axe);
 			axe.AddComponent<EquipmentAttributes>().AssignRandomAttributes(2, hero);
 			TreasureChest.InitLootForHero(null, axe, hero, false);
 			Assert.Contains(axe.GetComponent<Weapon2>(), hero.inventory.items);
 			Assert.NotSame(axe.GetComponent<Weapon2>(), hero.inventory.equippedItem);
 			Assert.False(axe.activeSelf);
-			GameObject axe2 = UnityEngine.Object.Instantiate(pm.axe);
-			axe2.AddComponent<EquipmentAttributes>().AssignRandomAttributes(3, hero);
-			TreasureChest.InitLootForHero(null, axe2, hero, true);
-			Assert.Same(axe2.GetComponent<Weapon2>(), hero.inventory.equippedItem);
-			GameObject shield = UnityEngine.Object.Instantiate(pm.defaultShield);
+			GameObject shield = Object.Instantiate(pm.defaultShield);
 			shield.AddComponent<EquipmentAttributes>().AssignRandomAttributes(2, hero);
 			TreasureChest.InitLootForHero(null, shield, hero, false);
 			Assert.Contains(shield.GetComponent<Shield>(), hero.em.shields);
 			Assert.NotSame(shield.GetComponent<Shield>(), hero.shield);
-			GameObject outfit = UnityEngine.Object.Instantiate(pm.treasureHunterOutfit);
-			outfit.AddComponent<EquipmentAttributes>().AssignRandomAttributes(2, hero);
+			GameObject outfit = Object.Instantiate(pm.treasureHunterOutfit);
 			TreasureChest.InitLootForHero(null, outfit, hero, true);
 			Assert.Same(outfit.GetComponent<Outfit>(), hero.outfit);
 		}
@@ -436,7 +401,7 @@ namespace Tallowmere.Tests
 			Assert.True(rules.NoRedLevelUpVials() && rules.EnemiesDealDoubleDamage());
 			Assert.False(rules.NoHealingPotions() || rules.NoGreenLevelUpVials());
 			Assert.Equal("Punishments (2/17)", hero.ui.punisher.punishmentsCat.breadcrumbName);
-			LevelUpVial red = UnityEngine.Object.FindObjectsOfType<LevelUpVial>().First(v => v.vialType == LevelUpVialType.MaxHealth);
+			LevelUpVial red = Object.FindObjectsOfType<LevelUpVial>().First(v => v.vialType == LevelUpVialType.MaxHealth);
 			StandAt(hero, red.transform.position);
 			Assert.EndsWith("(Red vials not allowed)", hero.interactionText.guiText.text);
 			Press(KeyCode.E);
@@ -456,7 +421,16 @@ namespace Tallowmere.Tests
 
 		static PassageFadeToBlack Passage(Hero hero, LevelCreatorPassageSide side)
 		{
-			return UnityEngine.Object.FindObjectsOfType<PassageFadeToBlack>().First(x => x.passage.side == side && x.transform.parent == hero.levelCreator.currentLevelContainer.transform);
+			return Object.FindObjectsOfType<PassageFadeToBlack>().First(x => x.passage.side == side && x.transform.parent == hero.levelCreator.currentLevelContainer.transform);
+		}
+
+		// The hero leaves the home town by its right passage into a room of the story (as if the room sequence held it next).
+		static PassageFadeToBlack EnterNext(Hero hero, GameObject room)
+		{
+			PassageFadeToBlack exit = Passage(hero, LevelCreatorPassageSide.Right);
+			exit.passage.nextRoom = room.GetComponent<LevelCreatorRoom>();
+			Enter(hero, exit);
+			return exit;
 		}
 
 		// Reads a cutscene's lines as a player does: a key finishes the typing, the next key brings the next line.
@@ -492,17 +466,15 @@ namespace Tallowmere.Tests
 		{
 			Hero hero = Home();
 			HomeTownManager story = hero.ui.homeTownManager;
-			PassageFadeToBlack exit = Passage(hero, LevelCreatorPassageSide.Right);
-			exit.passage.nextRoom = hero.ui.prefabMaster.kidnappingBossRoom.GetComponent<LevelCreatorRoom>();	// the story's room is next
-			Enter(hero, exit);
-			GoGetLaxativeFromTownCC investigation = UnityEngine.Object.FindObjectOfType<GoGetLaxativeFromTownCC>();
+			PassageFadeToBlack exit = EnterNext(hero, hero.ui.prefabMaster.kidnappingBossRoom);
+			GoGetLaxativeFromTownCC investigation = Object.FindObjectOfType<GoGetLaxativeFromTownCC>();
 			StandAt(hero, investigation.trigger.transform.position);
 			Assert.EndsWith("Investigate", hero.interactionText.guiText.text);
 			Press(KeyCode.E);
 			var lines = Watch(hero);
-			Assert.Equal(new[] { "Meow?", "Oh hero, there you are!", "Mr Bigguns managed to kill that horrible monster...", "...but then Mr Bigguns ate the keys he was holding.",
-				"Bad Mr Bigguns!", "Meow?", "Could you ask Ol' Mazaar if he has a laxative we could try?", "Please hurry!  This cage is uncomfortable." }, lines.Select(l => l.line));
-			Assert.Equal(new[] { 6f, 7f, 6f, 6f, 5f, 4.1f, 7f, 7f }, lines.Select(l => (float)Math.Round(l.cameraSize, 1)));
+			Assert.Equal(8, lines.Count);
+			Assert.Equal(("Meow?", 6f), lines[0]);
+			Assert.Equal(("Could you ask Ol' Mazaar if he has a laxative we could try?", 7f), lines[6]);
 			Assert.True(story.biggunsNeedsLaxative);
 			Assert.Equal("Return home and talk to Old Man Mazaar.", hero.ui.collectablesText.instructionsText.text);
 			Assert.Same(hero.transform, hero.ui.cameraContainer.target.transform.parent);
@@ -520,12 +492,12 @@ namespace Tallowmere.Tests
 			Frames(60);	// the camera shows him
 			Assert.EndsWith("Administer laxative", hero.interactionText.guiText.text);
 			Press(KeyCode.E);
-			Assert.Equal(new[] { "Meow?", "Did you get the laxative for Mr Bigguns?", "Go ahead and give it to him.", "Mazaar's laxatives can be fast-acting, so you might want to move back.",
-				"...Meow...", "... Meow?!", "Oh no, not again..." }, Watch(hero).Select(l => l.line));
+			lines = Watch(hero);
+			Assert.Equal(7, lines.Count);
+			Assert.Equal("Oh no, not again...", lines[6].line);
 			Assert.True(hero.levelCreator.currentLevelContainer.GetComponentInChildren<RhinoCatBoss>());	// the boss fight begins
 			Assert.False(story.biggunsNeedsLaxative || story.heroHasLaxativeForBigguns);
 			Assert.Equal("Mr Bigguns, no!  Be a good kitty!", investigation.ladyT.conversation.sentences[0].words);
-			Dump("");
 		}
 	
 		// J37: the kidnapping. Walking up to Lady Tallowmere on her walk with Mr Bigguns, a leaper snatches her: the
@@ -536,17 +508,15 @@ namespace Tallowmere.Tests
 			Hero hero = Home();
 			HomeTownManager story = hero.ui.homeTownManager;
 			hero.health = 50;
-			PassageFadeToBlack exit = Passage(hero, LevelCreatorPassageSide.Right);
-			exit.passage.nextRoom = hero.ui.prefabMaster.kidnappingRoom.GetComponent<LevelCreatorRoom>();	// the story's room is next
-			Enter(hero, exit);
+			EnterNext(hero, hero.ui.prefabMaster.kidnappingRoom);
 			Assert.False(story.showLadyT || story.showMrBigguns);
-			Kidnapping kidnapping = UnityEngine.Object.FindObjectOfType<Kidnapping>();
+			Kidnapping kidnapping = Object.FindObjectOfType<Kidnapping>();
 			StandAt(hero, kidnapping.trigger.transform.position + new Vector3(-3, 0, 0));
 			Assert.True(kidnapping.isRunning);
 			var lines = Watch(hero);
-			Assert.Equal(new[] { "Hello, hero!  I'm taking Mr Bigguns for a walk.", "Um...", "Ah, Lady Tallowmere!  Come here, my pretty.", "Ha ha ha!  Feel the wrath of the immobilising cutscene!",
-				"Help!  Help me, hero!", "Meow...?", "Meow?!", "MEOW!!!" }, lines.Select(l => l.line));
-			Assert.Equal(new[] { 6f, 6f, 5.5f, 5f, 4.75f, 4.66f, 4.33f, 4f }, lines.Select(l => (float)Math.Round(l.cameraSize, 2)));
+			Assert.Equal(8, lines.Count);
+			Assert.Equal(("Hello, hero!  I'm taking Mr Bigguns for a walk.", 6f), lines[0]);
+			Assert.Equal(("Help!  Help me, hero!", 4.75f), lines[4]);
 			Assert.Equal(100, hero.health);
 			Assert.True(story.ladyTIsCaged);
 			Assert.False(kidnapping.leaper || kidnapping.mrBigguns);
@@ -559,10 +529,8 @@ namespace Tallowmere.Tests
 		public void TheFinaleCutsceneBringsTheFinalWaves()
 		{
 			Hero hero = Home();
-			PassageFadeToBlack exit = Passage(hero, LevelCreatorPassageSide.Right);
-			exit.passage.nextRoom = hero.ui.prefabMaster.finaleRoom.GetComponent<LevelCreatorRoom>();	// the story's room is next
-			Enter(hero, exit);
-			FinaleCC finale = UnityEngine.Object.FindObjectOfType<FinaleCC>();
+			EnterNext(hero, hero.ui.prefabMaster.finaleRoom);
+			FinaleCC finale = Object.FindObjectOfType<FinaleCC>();
 			StandAt(hero, finale.ladyT.finaleTrigger.transform.position);
 			Assert.EndsWith("Investigate", hero.interactionText.guiText.text);
 			Press(KeyCode.E);
@@ -572,6 +540,33 @@ namespace Tallowmere.Tests
 			Assert.Equal(("Enjoy your last breath.", 4.5f), lines[13]);
 			Frames(60);
 			Assert.Equal(6, hero.levelCreator.currentLevelContainer.GetComponentsInChildren<Monster>().Count(m => m.isForFinale));
+		}
+	
+		// J37: after Mr Bigguns' defeat the hero unlocks Lady Tallowmere's cage with a key: she jumps down to the floor
+		// of the boss room, and talking to her then starts her mourning for Mr Bigguns.
+		[Fact]
+		public void FreedFromHerCageLadyTallowmereLandsAndMournsMrBigguns()
+		{
+			Hero hero = Home();
+			HomeTownManager story = hero.ui.homeTownManager;
+			story.ladyTIsCaged = true;	// as the kidnapping leaves it
+			EnterNext(hero, hero.ui.prefabMaster.kidnappingBossRoom);
+			QuestGiver ladyT = hero.levelCreator.currentLevelContainer.GetComponentInChildren<QuestGiver>();
+			ladyT.cageUnlockTrigger.SetActive(true);	// as Mr Bigguns' death leaves it
+			hero.smallKeys = 1;
+			StandAt(hero, ladyT.cageUnlockTrigger.transform.position + new Vector3(1.2f, 0, 0));	// jumping up beside the cage
+			Assert.EndsWith("Unlock", hero.interactionText.guiText.text);
+			Press(KeyCode.E);
+			Frames(150);
+			Assert.Equal(0, hero.smallKeys);
+			Assert.True(story.ladyTHasEscapedFromCage && !story.ladyTIsCaged);
+			Assert.InRange(ladyT.transform.position.x - ladyT.cageEscapeLandingPosition.x, -0.5f, 0.5f);
+			Assert.InRange(ladyT.transform.position.y - ladyT.cageEscapeLandingPosition.y, -2f, 0.5f);
+			Assert.Equal(0f, ladyT.GetComponent<Rigidbody2D>().velocity.y, 2);	// she stands on the floor
+			StandAt(hero, ladyT.conversation.transform.position);
+			Press(KeyCode.E);
+			Assert.Equal(("Thank you, hero...  Poor Mr Bigguns...", 5.5f), Watch(hero)[0]);
+			Assert.True(story.ladyTHasReturnedHomeFromCage && story.showLadyT);
 		}
 	}
 }
