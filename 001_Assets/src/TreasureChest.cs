@@ -63,6 +63,8 @@ public class TreasureChest : MonoBehaviour
 		loot.transform.parent = contents.transform;
 		loot.transform.localPosition = Vector3.zero;
 		loot.AddComponent(typeof(DroppedLootFloating));
+		Weapon2 weapon = (Weapon2)loot.GetComponent(typeof(Weapon2));
+		if (weapon) weapon.enabled = false;	// Shown inert: its scripts need a hero; InitLootForHero enables it.
 
 		if (loot.GetComponent(typeof(Weapon2)) || loot.GetComponent(typeof(Shield)) || loot.GetComponent(typeof(Garment)))
 		{
@@ -149,6 +151,7 @@ public class TreasureChest : MonoBehaviour
 			{
 				loot.SetActive(false);
 			}
+			weapon.enabled = true;
 		}
 		else if (consumable)
 		{

@@ -568,5 +568,46 @@ namespace Tallowmere.Tests
 			Assert.Equal(("Thank you, hero...  Poor Mr Bigguns...", 5.5f), Watch(hero)[0]);
 			Assert.True(story.ladyTHasReturnedHomeFromCage && story.showLadyT);
 		}
+
+		// A weapon floating in an open chest lies inert (its scripts need a hero: nothing throws), and once taken and
+		// equipped it attacks: the Emerald Dagger and the Spiked Club throw without a hero, the Rocket Launcher turns itself off in a chest.
+		[Fact]
+		public void ChestLootLiesInertUntilTakenThenAttacks()
+		{
+			Hero hero = Home();
+			Vector3 spot = FreeSpot(hero);
+			System.IO.TextWriter stderr = Console.Error;
+			System.IO.StringWriter errors = new System.IO.StringWriter();
+			Console.SetError(errors);	// the engine prints exceptions thrown in messages here
+			try
+			{
+				foreach (string tag in new[] { "EmeraldDagger", "SpikedClub", "RocketLauncher" })
+				{
+					GameObject chestGo = Object.Instantiate(hero.ui.prefabMaster.treasureChest, spot, Quaternion.identity);
+					TreasureChest chest = chestGo.GetComponent<TreasureChest>();
+					chest.possibleLoot.RemoveAll(item => item.tag != tag);
+					chest.Init(hero);
+					chest.transform.parent = hero.levelCreator.currentLevelContainer.transform;
+					GameObject loot = chest.loot;
+					StandAt(hero, chest.transform.position + new Vector3(0, 1.25f, 0));
+					Press(KeyCode.E);
+					Frames(30);
+					Assert.True(loot.activeInHierarchy);	// shown in the open chest
+					Press(KeyCode.E);
+					Frames(5);
+					hero.inventory.Equip(loot, true);
+					int attacks = hero.stats.attacksPerformed;
+					Engine.Press(KeyCode.Mouse0);
+					Frames(20);
+					Engine.Release(KeyCode.Mouse0);
+					Frames(20);
+					Assert.Equal(attacks + 1, hero.stats.attacksPerformed);
+					Object.Destroy(chestGo);
+					Frames(1);
+				}
+			}
+			finally { Console.SetError(stderr); }
+			Assert.DoesNotContain("Exception", errors.ToString());
+		}
 	}
 }
