@@ -175,8 +175,8 @@ namespace Host
 		{
 			// The hero's starting gear and cosmetics.
 			pm.axe = Axe(p);
-			pm.healthPotion = HealthPotion(p);
-			pm.antiStunPotion = AntiStunPotion(p);
+			pm.healthPotion = Potion<HealthPotion>(p, "HealthPotion", "Health Potion", "Restores health.");
+			pm.antiStunPotion = Potion<AntiStunPotion>(p, "AntiStunPotion", "Anti-Stun Potion", "Makes you immune to stuns for a while.");
 			pm.defaultShield = DefaultShield(p);
 			pm.defaultHair = p.Make<Hair>("DefaultHair").gameObject;
 			pm.defaultHair.GetComponent<Hair>().spriteHitFlasher = Flasher(Kit.Sprite(pm.defaultHair, 14));
@@ -253,25 +253,14 @@ namespace Host
 			return axe.gameObject;
 		}
 
-		static GameObject HealthPotion(Prefabs p)
+		static GameObject Potion<T>(Prefabs p, string tag, string itemName, string description) where T : Consumable
 		{
-			HealthPotion potion = p.Make<HealthPotion>("HealthPotion", "HealthPotion");
+			T potion = p.Make<T>(tag, tag);
 			Kit.Sprite(potion.gameObject, 12);
 			potion.quantity = 1;
 			potion.enabled = false;	// Init enables it once equipped.
-			potion.description = "Restores health.";
-			potion.gameObject.AddComponent<MassiveGuiPanelItemVars>().itemName = "Health Potion";
-			return potion.gameObject;
-		}
-
-		static GameObject AntiStunPotion(Prefabs p)
-		{
-			AntiStunPotion potion = p.Make<AntiStunPotion>("AntiStunPotion", "AntiStunPotion");
-			Kit.Sprite(potion.gameObject, 12);
-			potion.quantity = 1;
-			potion.enabled = false;	// Init enables it once equipped.
-			potion.description = "Makes you immune to stuns for a while.";
-			potion.gameObject.AddComponent<MassiveGuiPanelItemVars>().itemName = "Anti-Stun Potion";
+			potion.description = description;
+			potion.gameObject.AddComponent<MassiveGuiPanelItemVars>().itemName = itemName;
 			return potion.gameObject;
 		}
 
