@@ -24,6 +24,7 @@ namespace Host
 			GameObject initialiserGo = Kit.Root("GameModeInitialiser");
 			GameModeInitialiser initialiser = initialiserGo.AddComponent<GameModeInitialiser>();
 			Hero hero = BuildHero(ui, lc);
+			TouchAreas.Build(ui.transform, hero);
 			CameraContainer cameraContainer = BuildCamera(ui, hero);
 			PrefabMasterPrefabs.Build(ui.prefabMaster, ui.poolManager, lc, ui, prefabs);
 			HomeTownPrefabs.Build(ui.prefabMaster, lc, prefabs);

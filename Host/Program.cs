@@ -12,6 +12,7 @@ namespace Host
 
 		public static int Main(string[] args)
 		{
+			if (Array.IndexOf(args, "--touch") >= 0) Engine.Platform = RuntimePlatform.IPhonePlayer;	// the touch build
 			Scenes.Register();
 			var screen = new ScreenPrinter(Console.Out);
 			Engine.LoadScene(0);
@@ -60,6 +61,12 @@ namespace Host
 					break;
 				case "status":
 					Console.WriteLine(Scenes.Status());
+					break;
+				case "touch":
+					Engine.Touch(int.Parse(words[1]), new Vector2(float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture)));
+					break;
+				case "lift":
+					Engine.Lift(int.Parse(words[1]));
 					break;
 				default:
 					Console.WriteLine("? commands: press KEY | hold KEY N | down KEY | up KEY | wait N | status | (empty line: one frame)");

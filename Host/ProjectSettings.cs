@@ -21,6 +21,8 @@ namespace Host
 			// The hero walks through people; the key Lady Tallowmere throws (AwardSouls) leaves from inside her body.
 			Physics2D.IgnoreLayerCollision(Hero, Npc);
 			Physics2D.IgnoreLayerCollision(Key, Npc);
+			// The hero's touch movement area (Ignore Raycast) only takes touches: it collides with nothing.
+			for (int layer = 0; layer < 32; layer++) Physics2D.IgnoreLayerCollision(TouchAreas.Layer, layer);
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine (not Unity): Application and RuntimePlatform (a Linux player).
+// A stand-in for the Unity engine (not Unity): Application and RuntimePlatform (a Linux player unless the host picks another build).
 using System;
 using System.IO;
 
@@ -23,7 +23,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		public static RuntimePlatform platform { get { return Engine.Platform; } }
 		public static bool isEditor { get { return false; } }
 
 		public static void LoadLevel(int index) { Engine.RequestLoad(index); }

@@ -52,6 +52,12 @@ namespace UnityEngine
 		public static void Release(KeyCode key) { Input.SetKey(key, false); }
 		public static void SetAxis(string name, float value) { Input.SetAxis(name, value); }
 		public static void SetButton(string name, bool held) { Input.SetButton(name, held); }
+		// A finger put down at a screen point in pixels (from the bottom left), or moved there; lifted.
+		public static void Touch(int fingerId, Vector2 position) { Input.SetTouch(fingerId, position); }
+		public static void Lift(int fingerId) { Input.LiftTouch(fingerId); }
+
+		// The build's platform, as Application.platform reports it: a Linux player, or another build the host picks.
+		public static RuntimePlatform Platform { get; set; } = RuntimePlatform.LinuxPlayer;
 
 		public static void Reset()
 		{
@@ -63,6 +69,7 @@ namespace UnityEngine
 			objects.Clear(); destroys.Clear(); invokes.Clear();
 			Camera.cameras.Clear();
 			pendingLoad = null; building = false; QuitRequested = false; CurrentScene = null; CurrentSceneIndex = -1;
+			Platform = RuntimePlatform.LinuxPlayer;
 			Time.Reset();
 			Input.Reset();
 			PlayerPrefs.Reset();

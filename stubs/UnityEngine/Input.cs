@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine (not Unity): Input, keys, buttons and axes fed by the host through Engine.
+// A stand-in for the Unity engine (not Unity): Input, keys, buttons, axes and touches fed by the host through Engine.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,7 +9,7 @@ namespace UnityEngine
 		static readonly HashSet<string> s_buttons = new HashSet<string>(), s_buttonsDown = new HashSet<string>(), s_buttonsUp = new HashSet<string>();
 		static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 		static Vector3 s_mouse;
-		static Touch[] s_touches = new Touch[0];
+		static readonly List<Touch> s_touches = new List<Touch>();
 
 		public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
@@ -42,8 +42,8 @@ namespace UnityEngine
 		public static bool anyKey { get { return s_held.Count > 0 || s_buttons.Count > 0; } }
 		public static bool anyKeyDown { get { return s_down.Count > 0 || s_buttonsDown.Count > 0; } }
 		public static Vector3 mousePosition { get { return s_mouse; } }
-		public static int touchCount { get { return s_touches.Length; } }
-		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
+		public static int touchCount { get { return s_touches.Count; } }
+		public static Touch[] touches { get { return s_touches.ToArray(); } }
 		public static string[] GetJoystickNames() { return new string[0]; }
 
 		internal static void SetKey(KeyCode key, bool held)
@@ -60,17 +60,55 @@ namespace UnityEngine
 
 		internal static void SetAxis(string name, float value) { s_axes[name] = value; }
 		internal static void SetMousePosition(Vector3 position) { s_mouse = position; }
-		internal static void SetTouches(Touch[] touches) { s_touches = touches ?? new Touch[0]; }
+
+		// A finger put down at a screen point (Began) or moved there (Moved, by deltaPosition since the last frame); a
+		// finger left in place is Stationary the next frame, a lifted one Ended for one frame. The first finger down
+		// holds mouse button 0 at its position, as Unity simulates the mouse with touches.
+		internal static void SetTouch(int fingerId, Vector2 position)
+		{
+			int i = s_touches.FindIndex(t => t.fingerId == fingerId);
+			if (i < 0)
+			{
+				if (s_touches.TrueForAll(t => t.phase == TouchPhase.Ended)) SetKey(KeyCode.Mouse0, true);
+				s_touches.Add(new Touch { fingerId = fingerId, position = position, tapCount = 1, phase = TouchPhase.Began });
+			}
+			else
+			{
+				Touch t = s_touches[i];
+				if (t.phase != TouchPhase.Began) { t.deltaPosition += position - t.position; t.phase = TouchPhase.Moved; }
+				t.position = position;
+				s_touches[i] = t;
+			}
+			s_mouse = position;
+		}
+
+		internal static void LiftTouch(int fingerId)
+		{
+			int i = s_touches.FindIndex(t => t.fingerId == fingerId);
+			if (i < 0) return;
+			Touch touch = s_touches[i];
+			touch.phase = TouchPhase.Ended;
+			s_touches[i] = touch;
+			if (s_touches.TrueForAll(t => t.phase == TouchPhase.Ended)) SetKey(KeyCode.Mouse0, false);
+		}
 
 		internal static void EndFrame()
 		{
 			s_down.Clear(); s_up.Clear(); s_buttonsDown.Clear(); s_buttonsUp.Clear();
+			s_touches.RemoveAll(t => t.phase == TouchPhase.Ended);
+			for (int i = 0; i < s_touches.Count; i++)
+			{
+				Touch t = s_touches[i];
+				t.phase = TouchPhase.Stationary;
+				t.deltaPosition = Vector2.zero;
+				s_touches[i] = t;
+			}
 		}
 
 		internal static void Reset()
 		{
 			s_held.Clear(); s_buttons.Clear(); s_axes.Clear(); EndFrame();
-			s_mouse = Vector3.zero; s_touches = new Touch[0];
+			s_mouse = Vector3.zero; s_touches.Clear();
 		}
 	}
 }
