@@ -403,7 +403,7 @@ namespace Host
 			hero.redArrow.SetActive(false);
 			hero.reviveTrigger = Kit.Go("ReviveTrigger", t, "DeadHero");
 			hero.reviveTrigger.layer = Kit.InteractionLayer;
-			Kit.Box(hero.reviveTrigger, 2f, 2.5f, true);
+			Kit.Box(hero.reviveTrigger, 4f, 4f, true);	// around the fallen (turned) hero: reached by a partner beside or on the body
 			hero.reviveTrigger.SetActive(false);
 			hero.reviveBar = Kit.Child<ReviveBar>(t, "ReviveBar");
 			hero.reviveBar.background = Kit.Texture(hero.reviveBar.transform, "Background", 0, 0);

@@ -75,6 +75,18 @@ namespace Host
 			return sr;
 		}
 
+		// The game's news and version feed: $TALLOWMERE_SERVER_URL, else stubs/server/feed.txt (the stand-in for the
+		// game's server) in the first folder holding it, from the host's own folder upwards.
+		public static string ServerUrl()
+		{
+			string url = Environment.GetEnvironmentVariable("TALLOWMERE_SERVER_URL");
+			if (!string.IsNullOrEmpty(url)) return url;
+			string feed = System.IO.Path.Combine("stubs", "server", "feed.txt");
+			for (var dir = new System.IO.DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+				if (System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, feed))) return new Uri(System.IO.Path.Combine(dir.FullName, feed)).AbsoluteUri;
+			return new Uri(System.IO.Path.GetFullPath(feed)).AbsoluteUri;
+		}
+
 		public static Color Rgb(int r, int g, int b, float a = 1f)
 		{
 			return new Color(r / 255f, g / 255f, b / 255f, a);
@@ -187,8 +199,11 @@ namespace Host
 			// Services made when the scene holds none.
 			VersionChecker versionChecker = p.Make<VersionChecker>("VersionChecker", "VersionChecker");
 			versionChecker.dateText = "2015-06-01";
+			versionChecker.url = Kit.ServerUrl();
 			pm.versionChecker = versionChecker.gameObject;
-			pm.newsParser = p.Make<NewsParser>("NewsParser", "NewsParser").gameObject;
+			NewsParser newsParser = p.Make<NewsParser>("NewsParser", "NewsParser");
+			newsParser.url = versionChecker.url;
+			pm.newsParser = newsParser.gameObject;
 
 			// The level's tiles.
 			GameObject wall = p.Make("Wall", "Block");

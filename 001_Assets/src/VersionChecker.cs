@@ -9,31 +9,8 @@ public class VersionChecker : MonoBehaviour
 	public int thisVersion = 303;
 	public string dateText;			// When this build was made, for the About item.
 	public int latestVersion = -1;
-	public string url = GetDefaultServerUrl();	// The server's feed; see GetDefaultServerUrl.
+	public string url;			// The server's feed.
 	public WWW www;
-
-	// The feed named by TALLOWMERE_SERVER_URL, else stubs/server/feed.txt (the stand-in for the game's server)
-	// in the first folder holding it, from where the game runs upwards.
-	public static string GetDefaultServerUrl()
-	{
-		string url = Environment.GetEnvironmentVariable("TALLOWMERE_SERVER_URL");
-		if (!string.IsNullOrEmpty(url))
-		{
-			return url;
-		}
-		string feed = System.IO.Path.Combine("stubs", "server", "feed.txt");
-		foreach (string start in new string[] { System.IO.Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
-		{
-			for (System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(start); dir != null; dir = dir.Parent)
-			{
-				if (System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, feed)))
-				{
-					return new Uri(System.IO.Path.Combine(dir.FullName, feed)).AbsoluteUri;
-				}
-			}
-		}
-		return new Uri(System.IO.Path.GetFullPath(feed)).AbsoluteUri;
-	}
 
 	// The feed's entries: one a line, fields separated by tabs, lines starting with # skipped.
 	public static List<string[]> GetFeedEntries(string feedText)

@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine (not Unity): 2D colliders (box, circle, polygon) as axis-aligned shapes, and PhysicsMaterial2D.
+// A stand-in for the Unity engine (not Unity): 2D colliders (box, circle, polygon) as axis-aligned shapes (a box turned a quarter turn lies on its side), and PhysicsMaterial2D.
 using System;
 
 namespace UnityEngine
@@ -70,6 +70,7 @@ namespace UnityEngine
 			shape.y = w.y;
 			shape.circle = this is CircleCollider2D;
 			if (shape.circle) shape.hx = shape.hy = hx * Math.Max(ax, ay);
+			else if (Math.Round(t.eulerAngles.z / 90f) % 2 != 0) { shape.hx = hy * ay; shape.hy = hx * ax; }	// a quarter turn (90 or 270 degrees) stands the box on its side
 			else { shape.hx = hx * ax; shape.hy = hy * ay; }
 			return shape;
 		}

@@ -55,7 +55,7 @@ namespace Tallowmere.Tests
 		}
 
 		// J6: each player's HUD shows that hero's name, health, souls, keys and coins; in a player's column the
-		// colour, gender and skin tone cycle, and the columns close once everyone is ready.
+		// colour, gender and skin tone cycle (opened from the menu's "Player Setup"), and the columns close once everyone is ready.
 		[Fact]
 		public void CoopHudsAndPlayerColumns()
 		{
@@ -71,7 +71,9 @@ namespace Tallowmere.Tests
 			Assert.Equal(new[] { "bob", "60 / 100", "0 / 15", "0", "12" }, new[] { hud.nameText.text, hud.healthText.text, hud.soulText.text, hud.keyText.text, hud.coinText.text });
 			Assert.Equal("100 / 100", ui.playerHudManager.huds[0].healthText.text);
 
-			ui.playerColumnManager.ShowColumns(heroes[1]);	// the menu's "ShowPlayerColumns" action
+			Press(KeyCode.Escape);	// bob, on the keyboard, opens the menu and his column from it
+			Frames(20);
+			Choose("Player Setup");
 			Frames(1);
 			Assert.Equal(0, Time.timeScale);
 			PlayerColumn column = ui.playerColumnManager.columns[1];
@@ -357,14 +359,28 @@ namespace Tallowmere.Tests
 			Assert.Equal(1, Time.timeScale);
 		}
 
-		// J17: the hero walks up to the Scorekeeper in the home town and presses E: he greets him by the time of day
-		// and tells the room his best run reached (the highScoreRoomNumber pref).
+		// J17: a run reaches Room 2 and dies; back home the hero walks up to the Scorekeeper and presses E: he greets
+		// him by the time of day and tells the room his best run reached (saved by the death screen).
 		[Fact]
 		public void TheScorekeeperGreetsTheHeroAndTellsHisBestRoom()
 		{
-			PlayerPrefs.SetInt("highScoreRoomNumber", 7);
 			Hero hero = LoadDungeon();
 			Frames(60);
+			StepOntoRightPassage(hero, 120);
+			StepOntoRightPassage(hero, 120);
+			while (hero.isAlive)
+			{
+				hero.DealDamage(hero.maxHealth, ElementType.Physical);
+				Frames(1);
+			}
+			Frames(130);
+			Press(KeyCode.Return);	// the run's summary
+			Frames(90);
+			Press(KeyCode.Return);	// the high scores
+			Frames(100);
+			Press(KeyCode.Return);	// home
+			Frames(120);
+			hero = Hero.GetHero();
 			int hour = DateTime.Now.Hour;
 			string greeting = "Good " + (hour >= 6 && hour < 12 ? "morning" : hour >= 12 && hour < 18 ? "afternoon" : "evening") + ", sir.";
 			hero.transform.position = GameObject.Find("Scorekeeper").transform.position;
@@ -374,8 +390,8 @@ namespace Tallowmere.Tests
 			Assert.Equal("Conversation Scorekeeper", conversation.name);
 			var heard = new List<string>();
 			for (int i = 0; i < 5 && hero.currentConversation; i++) { heard.Add(Said(conversation)); Press(KeyCode.Return); }
-			Assert.Equal(new[] { greeting, "On your best run, you reached Room 7.", "I bet you can go even farther.  Keep trying!" }, heard);
-			Assert.Contains(hero.ui.combatLog.events, e => e.description.EndsWith(":  On your best run, you reached Room 7."));
+			Assert.Equal(new[] { greeting, "On your best run, you reached Room 2.", "I bet you can go even farther.  Keep trying!" }, heard);
+			Assert.Contains(hero.ui.combatLog.events, e => e.description.EndsWith(":  On your best run, you reached Room 2."));
 		}
 
 		const string LocalCoop = "LocalCoopSetup";

@@ -97,16 +97,15 @@ namespace Tallowmere.Tests
 		{
 			LoadDungeon();
 			Open();
-			Select("Tips & Tricks... (3 new)");
+			Select("Tips & Tricks... (2 new)");	// the first tip, selected as it is listed, counts as read
 			Press(KeyCode.Return);
 			Assert.Equal("Tips & Tricks", Gui.titleText.text);
 			Assert.Equal(new[] { "Weapon Wheel", "Souls", "Punishments" }, Gui.newsCat.items.Select(i => i.textOrig));
 			Assert.Equal("Hold Left Shift.", Gui.rightPanel.text.text);
 			Press(KeyCode.DownArrow);
-			Press(KeyCode.DownArrow);
 			Assert.Equal("Tips & Tricks... (1 new)", Gui.newsPanelItem.textOrig);
-			Assert.True(PlayerPrefs.HasKey("NewsUpdate_3"));
 			Press(KeyCode.DownArrow);
+			Assert.True(PlayerPrefs.HasKey("NewsUpdate_3"));
 			Assert.Equal("Tips & Tricks...", Gui.newsPanelItem.textOrig);
 
 			LoadDungeon();
@@ -253,7 +252,7 @@ namespace Tallowmere.Tests
 
 		// J13
 		[Fact]
-		public void DisplayOptionsChangeTheScreenAndTheDecalLimit()
+		public void DisplayOptionsChangeTheScreenTheFontSizeAndTheDecalLimit()
 		{
 			LoadDungeon();
 			OpenOptions();
@@ -270,6 +269,14 @@ namespace Tallowmere.Tests
 			Assert.Equal(!fullScreen, Screen.fullScreen);
 			Press(KeyCode.Return);
 			Assert.Equal(fullScreen, Screen.fullScreen);
+			Choose("Font Size");
+			Assert.Equal(2, PlayerPrefs.GetInt("FontScale"));
+			Assert.Equal(64, Gui.titleText.fontSize);
+			Assert.Equal(32, UI.roomName.guiText.fontSize);
+			Press(KeyCode.Return);
+			Press(KeyCode.Return);
+			Assert.Equal(1, PlayerPrefs.GetInt("FontScale"));
+			Assert.Equal(16, UI.roomName.guiText.fontSize);
 			Select("Decals & Body Parts");
 			int notches = PlayerPrefs.GetInt("DecalLimitNotches");
 			Press(KeyCode.LeftArrow);
@@ -281,7 +288,7 @@ namespace Tallowmere.Tests
 		}
 
 		[Fact]
-		public void TheVsyncTerminalTogglesVsyncAndTheFontSizeCycles()
+		public void TheVsyncTerminalTogglesVsync()
 		{
 			LoadDungeon();
 			Hero hero = Hero.GetHero();
@@ -295,15 +302,6 @@ namespace Tallowmere.Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("EnableVsync"));
 			Assert.Contains(UnityEngine.Object.FindObjectsOfType<FloatingText>(), f => f.text.text.Contains("VSync enabled!"));
 			Assert.Equal("You enabled Vertical Sync.", UI.combatLog.GetLastEntry());
-
-			UI.fontSizeHelper.IncrementFontSize();
-			Assert.Equal(2, PlayerPrefs.GetInt("FontScale"));
-			Assert.Equal(64, Gui.titleText.fontSize);
-			Assert.Equal(32, UI.roomName.guiText.fontSize);
-			UI.fontSizeHelper.IncrementFontSize();
-			UI.fontSizeHelper.IncrementFontSize();
-			Assert.Equal(1, PlayerPrefs.GetInt("FontScale"));
-			Assert.Equal(16, UI.roomName.guiText.fontSize);
 		}
 
 		// J14

@@ -50,10 +50,10 @@ namespace Tallowmere.Tests
 		[Theory]
 		[InlineData("FlailKnight", 4, "Flail Knight's Flail")]
 		[InlineData("Ogre", 6, "Ogre's Stun Bottle")]
-		[InlineData("FireMage", 6, "blasted you")]
+		[InlineData("FireMage", 6, "Fire Mage's Flame Ball</color> blasted you")]
 		[InlineData("Leaper", 5, "Leaper's Blades")]
 		[InlineData("Zaerie", 4, "Zaerie's Buzzsaw")]
-		[InlineData("Conductor", 6, "blasted you")]
+		[InlineData("Conductor", 6, "Conductor's Lightning</color> blasted you")]
 		public void EachMonsterSeesTheHeroAndAttacksInItsOwnWay(string name, float dx, string attack)
 		{
 			Hero hero = Dungeon();

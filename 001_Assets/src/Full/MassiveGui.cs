@@ -176,6 +176,13 @@ public class MassiveGui : MonoBehaviour
 		tutorialItem.actionText = "Display tutorial";
 		tutorialItem.action = MassiveGuiPanelItemAction.ShowTutorial;
 
+		if (hero.ui.gameInfo.gameMode == GameMode.LocalCoop)
+		{
+			MassiveGuiPanelItem playerColumnsItem = leftPanel.CreateItem("Player Setup", "#ffffff", "Change your player's colour, gender, and skin tone.", null, mainCat, null);
+			playerColumnsItem.actionText = "Show player setup";
+			playerColumnsItem.action = MassiveGuiPanelItemAction.ShowPlayerColumns;
+		}
+
 		MassiveGuiPanelItem leaderboardsItem = null;
 
 		if (hero.mobileButtonArea)
@@ -335,6 +342,10 @@ public class MassiveGui : MonoBehaviour
 				}
 			}
 		}
+
+		MassiveGuiPanelItem fontSizeItem = leftPanel.CreateItem("Font Size", "#ffffff", "Cycle between small, medium, and large text.", null, optionsCat, null);
+		fontSizeItem.action = MassiveGuiPanelItemAction.ChangeFontSize;
+		fontSizeItem.actionText = "Change font size";
 
 		decalLimitPanelItem = leftPanel.CreateItem("Decals & Body Parts", "#ffffff", "Adjust max decals and body parts.", null, optionsCat, null);
 		decalLimitPanelItem.actionText = "Adjust limit";

@@ -5,7 +5,7 @@ using System;
 [Serializable]
 public class NewsParser : MonoBehaviour
 {
-	public string url = VersionChecker.GetDefaultServerUrl();
+	public string url;			// The server's feed.
 	public Hero hero;
 	public WWW www;
 
@@ -30,6 +30,10 @@ public class NewsParser : MonoBehaviour
 				{
 					MassiveGuiPanelItem item = massiveGui.leftPanel.CreateItem(entry[2], "#ffffff", entry[3].Replace("\\n", "\n"), null, massiveGui.newsCat, null);
 					item.newsUpdateId = entry[1];
+					if (massiveGui.newsCat.selectedItem == item)
+					{
+						massiveGui.newsCat.SetSelectedItem(item);	// selected when made, before it had its id
+					}
 				}
 			}
 			massiveGui.UpdateUnreadNewsCount();

@@ -156,7 +156,15 @@ public class PrefabMaster : MonoBehaviour
 	public static void DealExplosionDamageToHero(Hero victim, GameObject source, int damage)
 	{
 		bool isLightning = source.GetComponent(typeof(LightningBoltGroup));
-		string sourceName = CombatLog.FormatStringWithColorTag(source.name);
+		string sourceName = CombatLog.FormatStringWithColorTag(source.GetComponent(typeof(RocketLauncherRocket)) ? "Rocket Launcher" : source.name);
+		if (source.GetComponent(typeof(FireMageFlameBall)))
+		{
+			sourceName = "<color=" + FireMage.fontColor + ">Fire Mage's Flame Ball</color>";
+		}
+		else if (isLightning)
+		{
+			sourceName = "<color=" + Conductor.fontColor + ">Conductor's Lightning</color>";
+		}
 		if (victim.CanBlockExplosion(source.transform.position))
 		{
 			victim.ShakeScreen();

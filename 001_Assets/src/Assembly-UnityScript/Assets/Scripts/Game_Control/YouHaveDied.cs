@@ -300,6 +300,11 @@ public class YouHaveDied : MonoBehaviour
 		if (!hero.ui.devConsole.cheatLines.gameObject.activeSelf)
 		{
 			score.tallowmereVersion = hero.levelCreator.versionChecker.thisVersion;
+			int roomReached = hero.levelCreator.roomsClearedInPreviousGame + hero.levelCreator.roomsCreated.Count - 1;
+			if (roomReached > PlayerPrefs.GetInt("highScoreRoomNumber"))
+			{
+				PlayerPrefs.SetInt("highScoreRoomNumber", roomReached);
+			}
 			if ((hero.mobileButtonArea))
 			{
 				int row = score.SaveToPrefs();
