@@ -6,17 +6,10 @@ namespace UnityEngine
 	public sealed class AudioClip : Object
 	{
 		public float length { get; private set; }
-		public int samples { get; private set; }
-		public int channels { get; private set; }
-		public int frequency { get; private set; }
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
-		}
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
-		{
-			return Create(name, lengthSamples, channels, frequency, stream);
+			return new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
 		}
 	}
 
@@ -28,33 +21,20 @@ namespace UnityEngine
 		public bool loop;
 		public bool playOnAwake = true;
 		public bool ignoreListenerVolume;
-		public bool mute;
 		[NonSerialized] bool playing;
 		[NonSerialized] double startedAt;
-		[NonSerialized] float pausedAt;
 
 		float Length { get { return clip == null ? 0f : pitch == 0f ? float.PositiveInfinity : clip.length / Math.Abs(pitch); } }
 
 		public bool isPlaying { get { return playing && clip != null && (loop || Time.time - startedAt < Length); } }
-		public float time
-		{
-			get
-			{
-				if (!playing || clip == null || clip.length <= 0f) return pausedAt;
-				return (float)((Time.time - startedAt) * Math.Abs(pitch) % clip.length);
-			}
-		}
 
 		public void Play()
 		{
 			if (clip == null || !isActiveAndEnabled) { playing = false; return; }
 			playing = true;
 			startedAt = Time.time;
-			pausedAt = 0f;
 		}
-		public void Stop() { playing = false; pausedAt = 0f; }
-		public void Pause() { pausedAt = time; playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
+		public void Stop() { playing = false; }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }

@@ -8,10 +8,8 @@ namespace UnityEngine
 	{
 		internal static readonly List<Camera> cameras = new List<Camera>();
 
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public float depth;
-		public Color backgroundColor = Color.black;
 
 		public Camera() { cameras.Add(this); }
 

@@ -43,7 +43,6 @@ namespace UnityEngine
 		public float friction = 0.4f;
 
 		public PhysicsMaterial2D() { }
-		public PhysicsMaterial2D(string name) { this.name = name; }
 	}
 
 	public abstract class Collider2D : Behaviour

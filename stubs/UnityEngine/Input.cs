@@ -27,17 +27,10 @@ namespace UnityEngine
 		{
 			float v;
 			if (s_axes.TryGetValue(axisName, out v)) return v;
-			if (axisName == "Horizontal") return KeyAxis(KeyCode.D, KeyCode.RightArrow, KeyCode.A, KeyCode.LeftArrow);
-			if (axisName == "Vertical") return KeyAxis(KeyCode.W, KeyCode.UpArrow, KeyCode.S, KeyCode.DownArrow);
 			return 0f;
 		}
 
 		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-
-		static float KeyAxis(KeyCode pos, KeyCode pos2, KeyCode neg, KeyCode neg2)
-		{
-			return (GetKey(pos) || GetKey(pos2) ? 1f : 0f) - (GetKey(neg) || GetKey(neg2) ? 1f : 0f);
-		}
 
 		public static bool anyKey { get { return s_held.Count > 0 || s_buttons.Count > 0; } }
 		public static bool anyKeyDown { get { return s_down.Count > 0 || s_buttonsDown.Count > 0; } }

@@ -23,16 +23,5 @@ namespace UnityEngine
 			int layer;
 			return layerName != null && s_layers.TryGetValue(layerName, out layer) ? layer : -1;
 		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string name in layerNames)
-			{
-				int layer = NameToLayer(name);
-				if (layer != -1) mask |= 1 << layer;
-			}
-			return mask;
-		}
 	}
 }

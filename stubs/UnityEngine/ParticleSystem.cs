@@ -7,26 +7,19 @@ namespace UnityEngine
 	{
 		public bool enableEmission = true;
 		public float emissionRate = 10f;
-		public Color startColor = Color.white;
-		public float startSize = 1f;
-		public float startSpeed = 5f;
-		public float startLifetime = 5f;
-		public bool loop = true;
 		public bool playOnAwake = true;
 		[NonSerialized] int count;
-		[NonSerialized] bool playing, paused;
+		[NonSerialized] bool playing;
 
 		public int particleCount { get { return count; } }
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing && !paused; } }
+		public bool isStopped { get { return !playing; } }
 
 		public void Emit(int count) { if (count > 0) this.count += count; }
 		public void Play() { Play(true); }
-		public void Play(bool withChildren) { Each(withChildren, p => { p.playing = true; p.paused = false; }); }
+		public void Play(bool withChildren) { Each(withChildren, p => p.playing = true); }
 		public void Stop() { Stop(true); }
-		public void Stop(bool withChildren) { Each(withChildren, p => { p.playing = false; p.paused = false; }); }
-		public void Pause() { Pause(true); }
-		public void Pause(bool withChildren) { Each(withChildren, p => { if (p.playing) { p.playing = false; p.paused = true; } }); }
+		public void Stop(bool withChildren) { Each(withChildren, p => p.playing = false); }
 		public void Clear() { Clear(true); }
 		public void Clear(bool withChildren) { Each(withChildren, p => p.count = 0); }
 
@@ -37,6 +30,6 @@ namespace UnityEngine
 		}
 
 		internal override void EngineEnable() { if (playOnAwake) Play(false); }
-		internal override void EngineDisable() { playing = paused = false; count = 0; }
+		internal override void EngineDisable() { playing = false; count = 0; }
 	}
 }

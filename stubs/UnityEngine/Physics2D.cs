@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
 
 		public static Vector2 gravity = new Vector2(0f, -9.81f);
 		public static bool raycastsHitTriggers = true;
@@ -118,7 +117,7 @@ namespace UnityEngine
 				hits.Add(new RaycastHit2D
 				{
 					collider = c, point = new Vector2(o.x + dir.x * t, o.y + dir.y * t), normal = new Vector2(nx, ny),
-					distance = t, fraction = max > 0f && !float.IsInfinity(max) ? t / max : 0f
+					distance = t
 				});
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));

@@ -42,17 +42,10 @@ namespace UnityEngine
 			else ignored.Remove(new Pair(collider1, collider2));
 		}
 
-		public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2)
-		{
-			return ignored.Contains(new Pair(collider1, collider2));
-		}
-
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
 		{
 			ignoredLayers[layer1, layer2] = ignoredLayers[layer2, layer1] = ignore;
 		}
-
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignoredLayers[layer1, layer2]; }
 
 		static bool Ignored(Pair pair, Collider2D a, Collider2D b)
 		{
@@ -218,16 +211,13 @@ namespace UnityEngine
 			object arg = other;
 			if (!c.trigger)
 			{
-				Vector2 vs = selfBody != null ? selfBody.velocity : new Vector2(0f, 0f);
-				Vector2 vo = otherBody != null ? otherBody.velocity : new Vector2(0f, 0f);
 				ContactPoint2D point = new ContactPoint2D
 				{
 					point = c.point, normal = new Vector2(c.normal.x * sign, c.normal.y * sign), collider = other, otherCollider = self
 				};
 				arg = new Collision2D
 				{
-					collider = other, otherCollider = self, rigidbody = otherBody, otherRigidbody = selfBody,
-					relativeVelocity = new Vector2(vo.x - vs.x, vo.y - vs.y), contacts = new ContactPoint2D[] { point }
+					collider = other, otherCollider = self, rigidbody = otherBody, contacts = new ContactPoint2D[] { point }
 				};
 			}
 			GameObject go = self.gameObject;

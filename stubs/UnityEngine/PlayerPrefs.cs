@@ -37,13 +37,10 @@ namespace UnityEngine
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return Prefs.ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { float v; return Prefs.floats.TryGetValue(key, out v) ? v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { string v; return Prefs.strings.TryGetValue(key, out v) ? v : defaultValue; }
 
 		public static void SetInt(string key, int value) { DeleteKey(key, false); Prefs.ints[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { DeleteKey(key, false); Prefs.floats[key] = value; Save(); }
 		public static void SetString(string key, string value) { DeleteKey(key, false); Prefs.strings[key] = value ?? ""; Save(); }
 
 		public static bool HasKey(string key)
@@ -52,16 +49,12 @@ namespace UnityEngine
 			return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
 		}
 
-		public static void DeleteKey(string key) { DeleteKey(key, true); }
-
 		static void DeleteKey(string key, bool save)
 		{
 			Store s = Prefs;
 			s.ints.Remove(key); s.floats.Remove(key); s.strings.Remove(key);
 			if (save) Save();
 		}
-
-		public static void DeleteAll() { s_store = new Store(); s_loadedFrom = FilePath; Save(); }
 
 		public static void Save()
 		{

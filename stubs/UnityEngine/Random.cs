@@ -24,25 +24,5 @@ namespace UnityEngine
 			if (max < min) return min - s_rng.Next(min - max);
 			return min;
 		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				double a = s_rng.NextDouble() * 2.0 * Math.PI, r = Math.Sqrt(value);
-				return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r));
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				double z = s_rng.NextDouble() * 2.0 - 1.0, a = s_rng.NextDouble() * 2.0 * Math.PI, r = Math.Sqrt(1.0 - z * z);
-				return new Vector3((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r), (float)z);
-			}
-		}
-
-		public static Vector3 insideUnitSphere { get { return onUnitSphere * (float)Math.Pow(value, 1.0 / 3.0); } }
 	}
 }

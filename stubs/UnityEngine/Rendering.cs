@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine (not Unity): Renderer, SpriteRenderer, Sprite, Texture, Material, Shader, Font; they hold values and draw nothing.
+// A stand-in for the Unity engine (not Unity): Renderer, SpriteRenderer, Sprite, Texture, Material, Font; they hold values and draw nothing.
 using System;
 
 namespace UnityEngine
@@ -13,15 +13,12 @@ namespace UnityEngine
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		public int sortingLayerID;
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public Material material;
 	}
 
 	public sealed class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 
 		public override Bounds bounds
 		{
@@ -54,7 +51,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
 			return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
@@ -74,21 +70,10 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader;
-		public Color color = Color.white;
-
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; color = source.color; name = source.name; }
-	}
-
-	public sealed class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public sealed class Font : Object
 	{
 		public Font() { }
-		public Font(string name) { this.name = name; }
 	}
 }

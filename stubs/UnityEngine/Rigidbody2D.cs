@@ -78,11 +78,7 @@ namespace UnityEngine
 		}
 
 		public bool IsSleeping() { return sleeping; }
-		public bool IsAwake() { return !sleeping; }
 		public void Sleep() { sleeping = true; v = new Vector2(0f, 0f); w = 0f; }
-		public void WakeUp() { sleeping = false; }
-
-		public void MovePosition(Vector2 p) { position = p; }
 
 		// One fixed step of motion: kinematic bodies follow their velocity, dynamic ones also gravity, forces and drag.
 		internal void Integrate(float dt, Vector2 gravity)

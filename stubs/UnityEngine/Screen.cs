@@ -23,8 +23,6 @@ namespace UnityEngine
 		public static bool lockCursor { get; set; }
 		public static bool showCursor { get; set; } = true;
 
-		public static Resolution currentResolution { get { return Res(s_width, s_height); } }
-
 		public static Resolution[] resolutions
 		{
 			get { return new[] { Res(800, 600), Res(1024, 768), Res(1280, 720), Res(1366, 768), Res(1600, 900), Res(1920, 1080) }; }

@@ -10,7 +10,6 @@ namespace UnityEngine
 
 		public static float time { get { return (float)(inFixed ? fixedTime : frameTime); } }
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : delta; } }
-		public static float unscaledDeltaTime { get { return unscaledDelta; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static float realtimeSinceStartup { get { return (float)realTime; } }

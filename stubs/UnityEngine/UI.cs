@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine (not Unity): UnityEngine.UI Graphic, Text and Image, and the UnityEngine.SceneManagement SceneManager; nothing drawn.
+// A stand-in for the Unity engine (not Unity): UnityEngine.UI Graphic, Text and Image, and the UnityEngine.SceneManagement namespace; nothing drawn.
 namespace UnityEngine.UI
 {
 	public class Graphic : MonoBehaviour
@@ -22,9 +22,8 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.SceneManagement
 {
+	// Empty: the game only imports the namespace (VsyncTerminal.cs).
 	public static class SceneManager
 	{
-		public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(sceneBuildIndex); }
-		public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName); }
 	}
 }
