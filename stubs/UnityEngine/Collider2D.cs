@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine (not Unity): 2D colliders (box, circle, polygon) as axis-aligned shapes, and PhysicsMaterial2D.
+// A stand-in for the Unity engine (not Unity): 2D colliders (box, circle, polygon) as axis-aligned shapes (a box turned a quarter turn lies on its side), and PhysicsMaterial2D.
 using System;
 
 namespace UnityEngine
@@ -43,7 +43,6 @@ namespace UnityEngine
 		public float friction = 0.4f;
 
 		public PhysicsMaterial2D() { }
-		public PhysicsMaterial2D(string name) { this.name = name; }
 	}
 
 	public abstract class Collider2D : Behaviour
@@ -70,6 +69,7 @@ namespace UnityEngine
 			shape.y = w.y;
 			shape.circle = this is CircleCollider2D;
 			if (shape.circle) shape.hx = shape.hy = hx * Math.Max(ax, ay);
+			else if (Math.Round(t.eulerAngles.z / 90f) % 2 != 0) { shape.hx = hy * ay; shape.hy = hx * ax; }	// a quarter turn (90 or 270 degrees) stands the box on its side
 			else { shape.hx = hx * ax; shape.hy = hy * ay; }
 			return shape;
 		}
