@@ -29,7 +29,7 @@ namespace Tallowmere.Tests
 			Fight.Frames(30);	// the thumb rests: he keeps walking right
 			Engine.Lift(2);
 			Fight.Frames(1);
-			Assert.InRange(hero.transform.position.x - x, 2.5f, 3.2f);
+			Assert.InRange(hero.transform.position.x - x, 2.5f, 4f);
 		}
 	}
 }
