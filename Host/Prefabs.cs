@@ -182,6 +182,14 @@ namespace Host
 			pm.defaultHair.GetComponent<Hair>().spriteHitFlasher = Flasher(Kit.Sprite(pm.defaultHair, 14));
 			Outfit outfit = p.Make<Outfit>("TreasureHunterOutfit");
 			outfit.spriteHitFlasher = Flasher(Kit.Sprite(outfit.gameObject, 11));
+			RarityNames outfitNames = outfit.gameObject.AddComponent<RarityNames>();
+			outfitNames.names1 = new List<string> { "Treasure Hunter Outfit" };
+			outfitNames.names2 = new List<string> { "Fine Treasure Hunter Outfit" };
+			outfitNames.names3 = new List<string> { "Sturdy Treasure Hunter Outfit" };
+			outfitNames.names4 = new List<string> { "Explorer's Outfit" };
+			outfitNames.names5 = new List<string> { "Heroic Treasure Hunter Outfit" };
+			outfitNames.names6 = new List<string> { "Legendary Treasure Hunter Outfit" };
+			outfitNames.names7 = new List<string> { "Mythical Treasure Hunter Outfit" };
 			pm.treasureHunterOutfit = outfit.gameObject;
 
 			// Services made when the scene holds none.
@@ -480,6 +488,7 @@ namespace Host
 			{
 				Gib gib = Kit.Child<Gib>(gibs.transform, "Gib" + (i + 1), i * 0.3f, 0);
 				Kit.Sprite(gib.gameObject, 7);
+				gib.gameObject.layer = ProjectSettings.Gib;
 				gib.gameObject.AddComponent<Rigidbody2D>().gravityScale = 4;
 				Kit.Circle(gib.gameObject, 0.2f);
 			}
@@ -571,7 +580,7 @@ namespace Host
 			// The elevator: the cab with its button panel, and the doors at the top and bottom of the shaft.
 			Elevator elevator = p.Make<Elevator>("Elevator", "Elevator");
 			Kit.Sprite(elevator.gameObject, 3);
-			Kit.Box(elevator.gameObject, 9, 0.5f);
+			Kit.Box(elevator.gameObject, 9, 1);	// RoomCreator places it 1 above the shaft's floor row: its top meets the floor at both ends.
 			ElevatorButtonPanel panel = Kit.Child<ElevatorButtonPanel>(elevator.transform, "ElevatorButtonPanel", 3, 1.5f);
 			panel.gameObject.tag = "ElevatorButtonPanel";
 			panel.gameObject.layer = Kit.InteractionLayer;

@@ -25,8 +25,8 @@ namespace Host
 			return 0;
 		}
 
-		// Set by a scene that cannot be built, or by Application.Quit().
-		public static bool Finished => Engine.QuitRequested || Scenes.Unbuilt != null;
+		// Set by Application.Quit().
+		public static bool Finished => Engine.QuitRequested;
 
 		static void Run(string line, ScreenPrinter screen)
 		{
@@ -55,6 +55,15 @@ namespace Host
 				case "up":
 					Engine.Release(Key(words[1]));
 					break;
+				case "button":	// a gamepad button, e.g. "button P1 A / Cross 2"
+					Engine.SetButton(Name(words), true);
+					Frames(int.Parse(words[words.Length - 1]), screen);
+					Engine.SetButton(Name(words), false);
+					Frames(1, screen);
+					break;
+				case "axis":	// a gamepad axis, kept until set again, e.g. "axis P1 D-Pad X Axis 1"
+					Engine.SetAxis(Name(words), float.Parse(words[words.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
+					break;
 				case "wait":
 					Frames(words.Length > 1 ? int.Parse(words[1]) : 1, screen);
 					break;
@@ -62,7 +71,7 @@ namespace Host
 					Console.WriteLine(Scenes.Status());
 					break;
 				default:
-					Console.WriteLine("? commands: press KEY | hold KEY N | down KEY | up KEY | wait N | status | (empty line: one frame)");
+					Console.WriteLine("? commands: press KEY | hold KEY N | down KEY | up KEY | button NAME N | axis NAME VALUE | wait N | status | (empty line: one frame)");
 					break;
 			}
 		}
@@ -70,6 +79,12 @@ namespace Host
 		static KeyCode Key(string name)
 		{
 			return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+		}
+
+		// The words between the command and its number: a button's or axis's name (they hold spaces).
+		static string Name(string[] words)
+		{
+			return string.Join(" ", words, 1, words.Length - 2);
 		}
 
 		static void Frames(int count, ScreenPrinter screen)

@@ -9,22 +9,12 @@ namespace Host
 	{
 		public const string Dungeon = "Dungeon-Day14";
 
-		// The scene that was asked for and is not built yet, if any.
-		public static string Unbuilt;
-
 		public static void Register()
 		{
-			Unbuilt = null;
 			ProjectSettings.Apply();
 			Engine.RegisterScene(0, "Title", BuildTitle);
 			Engine.RegisterScene(1, Dungeon, DungeonScene.Build);
 			Engine.RegisterScene(2, LocalCoopScene.Name, LocalCoopScene.Build);
-		}
-
-		static void NotBuilt(string scene)
-		{
-			Unbuilt = scene;
-			Console.WriteLine("Scene " + scene + " is not built yet.");
 		}
 
 		public static string Status()

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 namespace Host
@@ -16,16 +17,19 @@ namespace Host
 
 		public void Print()
 		{
-			foreach (GUIText text in UnityEngine.Object.FindObjectsOfType<GUIText>()) Show(text, text.enabled ? text.text : "");
-			foreach (UnityEngine.UI.Text text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>()) Show(text, text.enabled ? text.text : "");
+			var found = new HashSet<Component>();
+			foreach (GUIText text in UnityEngine.Object.FindObjectsOfType<GUIText>()) Show(found, text, text.enabled ? text.text : "");
+			foreach (UnityEngine.UI.Text text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>()) Show(found, text, text.enabled ? text.text : "");
+			shown.Keys.Where(text => !found.Contains(text)).ToList().ForEach(text => shown.Remove(text));	// gone from the screen: cleared
 			MyUI ui = GameObject.Find("/UI") ? MyUI.GetUI() : null;
 			if (ui != null && ui.combatLog != null)
 				foreach (CombatLogEvent entry in ui.combatLog.events)
 					if (logged.Add(entry)) output.WriteLine("[combat log " + entry.time.ToString("0.0") + "] " + entry.description);
 		}
 
-		void Show(Component component, string text)
+		void Show(HashSet<Component> found, Component component, string text)
 		{
+			found.Add(component);
 			string before;
 			if (shown.TryGetValue(component, out before) && before == text) return;
 			shown[component] = text;

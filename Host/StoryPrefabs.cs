@@ -63,7 +63,10 @@ namespace Host
 			statue.purpleSoulPrefab = StatueSoul(p, "PurpleSoul", 3);
 
 			// Old Man Mazaar's vials (red, green, purple) stand beside him; he gives the laxative from his conversation.
+			// He keeps the way RoomCreator turns him, and his vials with him, until his soul door opens (SoulGroup.OpenDoor
+			// then lets him face the hero).
 			OldMan1 oldMan = lc.oldMan1Prefab.GetComponent<OldMan1>();
+			oldMan.GetComponent<ObjectAlwaysFacesHero>().enabled = false;
 			oldMan.soulDoorExplosionPrefab = explosion;
 			pm.levelUpVial = Vial(p, statue);
 			LevelUpVialType[] types = { LevelUpVialType.MaxHealth, LevelUpVialType.AttackPower, LevelUpVialType.Mystery };

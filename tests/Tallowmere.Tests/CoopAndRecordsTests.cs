@@ -113,7 +113,8 @@ namespace Tallowmere.Tests
 			return GameObject.Find("/Hero").GetComponent<Hero>();
 		}
 
-		// J16: the hero dies; the summary shows, the score is saved in order to its kittens' list and its row is highlighted.
+		// J16: the hero dies, alone: no revive trigger; the summary shows, the score is saved in order to its kittens'
+		// list and its row is highlighted.
 		[Fact]
 		public void DeathShowsTheRunAndSavesTheScore()
 		{
@@ -131,6 +132,7 @@ namespace Tallowmere.Tests
 			}
 			YouHaveDied died = hero.ui.youHaveDied;
 			Assert.True(died.gameObject.activeSelf);
+			Assert.False(hero.reviveTrigger.activeSelf || hero.CanTakeDamage());
 			Assert.Equal("<color=#f00000>You have died.</color>", hero.ui.combatLog.events.Last().description);
 			Frames(130);
 			Press(KeyCode.Return);

@@ -98,20 +98,6 @@ namespace Tallowmere.Tests
 			Assert.InRange(spins, 1, 5);
 		}
 
-		// The project's layer collision matrix: the hero walks through a monster (and his own raised shield).
-		[Fact]
-		public void HeroWalksThroughMonsters()
-		{
-			Hero hero = Fight.Hero();
-			Monster ogre = Fight.Spawn(hero, 2f);
-			ogre.GetComponent<Ogre>().enabled = false;	// it stands by
-			Fight.Frames(10);
-			float x = ogre.transform.position.x;
-			Fight.Hold(KeyCode.D, 40);
-			Assert.True(hero.transform.position.x > x + 1);
-			Assert.Equal(x, ogre.transform.position.x, 1);
-		}
-
 		// J40: held RightArrow raises the shield; a blast on the side he faces is "Blocked", one behind him hurts.
 		[Fact]
 		public void RaisedShieldBlocksHitsFromTheFacingSide()

@@ -232,19 +232,6 @@ namespace Tallowmere.Tests
 			Assert.Equal(12, camera.orthographicSize, 2);
 		}
 
-		// J47: alone, the hero's fall ends the run: no revive trigger, the death screen.
-		[Fact]
-		public void TheLastHeroToFallEndsTheRun()
-		{
-			Hero hero = Dungeon();
-			while (hero.health > 0) hero.DealDamage(hero.maxHealth, ElementType.Physical);
-			Assert.False(hero.isAlive);
-			Assert.False(hero.CanTakeDamage());
-			Assert.False(hero.reviveTrigger.activeSelf);
-			Assert.True(hero.ui.youHaveDied.gameObject.activeSelf);
-			Assert.Contains(Log(hero), e => e.Contains("You have died."));
-		}
-
 		// J47: in co-op a fallen hero shows a revive trigger; the partner holds Interact on it and revives them
 		// with a third of their health.
 		[Fact]

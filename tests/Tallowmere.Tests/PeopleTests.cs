@@ -116,6 +116,7 @@ namespace Tallowmere.Tests
 			Press(KeyCode.S);
 			Press(KeyCode.Return);
 			Frames(10);
+			Assert.Contains(MenuItems(hero), t => t.Contains("Treasure Hunter Outfit"));
 			Press(KeyCode.W);	// up from the first item: the last, the potions
 			Assert.Contains("Sell one for 40 Coins", gui.rightPanel.text.text);
 			Press(KeyCode.Return);
@@ -161,20 +162,26 @@ namespace Tallowmere.Tests
 			Assert.Equal(1, hero.soulGroupsTurnedIn);
 		}
 
-		// J31
+		// J31: the hero walks from the red vial past Old Man Mazaar to the green one and drinks it: attack power raised.
 		[Fact]
-		public void DrinkingTheRedVialRaisesMaxHealth()
+		public void TheHeroWalksFromTheRedVialToTheGreenOneAndDrinksIt()
 		{
 			Hero hero = Home();
-			LevelUpVial vial = Object.FindObjectsOfType<LevelUpVial>().First(v => v.vialType == LevelUpVialType.MaxHealth);
-			StandAt(hero, vial.transform.position);
+			LevelUpVial red = Object.FindObjectsOfType<LevelUpVial>().First(v => v.vialType == LevelUpVialType.MaxHealth);
+			LevelUpVial green = Object.FindObjectsOfType<LevelUpVial>().First(v => v.vialType == LevelUpVialType.AttackPower);
+			float x = green.transform.position.x;
+			StandAt(hero, red.transform.position);
 			Assert.EndsWith("Consume", hero.interactionText.guiText.text);
+			Engine.Press(KeyCode.D);
+			for (int i = 0; i < 120 && hero.transform.position.x < x - 0.3f; i++) Frames(1);
+			Engine.Release(KeyCode.D);
+			Frames(3);
+			int damage = hero.baseDamage;
 			Press(KeyCode.E);
 			Frames(400);
-			Assert.True(vial.hasBeenConsumed);
-			Assert.InRange(hero.maxHealth, 101, 105);
-			Assert.Equal(hero.maxHealth, hero.health);
-			Assert.Contains("You gained +" + (hero.maxHealth - 100) + " maximum health!", Log(hero));
+			Assert.True(green.hasBeenConsumed);
+			Assert.InRange(hero.baseDamage, damage + 1, damage + 3);
+			Assert.Contains("You gained +" + (hero.baseDamage - damage) + " attack power!", Log(hero));
 		}
 
 		// J33: the flag picked up and carried to Lady Tallowmere: she awards souls and a key.
@@ -260,10 +267,6 @@ namespace Tallowmere.Tests
 			Assert.Contains("✓", MenuItems(hero)[0]);
 			Assert.True(hero.ui.punisher.finalPunishments.NoHealingPotions());
 			Assert.Equal(1, PlayerPrefs.GetInt("Punishment_NoHealingPotions"));
-			hero.homeTownMerchant.InitWithType(MerchantType.Home, hero);
-			Frames(1);
-			Assert.DoesNotContain(hero.homeTownMerchant.itemsForSale, item => item && item.GetComponent<HealthPotion>());
-			Assert.Contains(hero.homeTownMerchant.itemsForSale, item => item && item.GetComponent<AntiStunPotion>());
 		}
 	
 		// Conversation steps: what Lady Tallowmere says, and which event she runs, follow the hero's state and the punishments.

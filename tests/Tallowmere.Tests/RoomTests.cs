@@ -152,7 +152,8 @@ namespace Tallowmere.Tests
 			Assert.Contains("You used a <color=#f0e34e>Key</color> and unlocked the door.", Log());
 		}
 
-		// J26: the elevator's button takes the cab and the hero in it 54 down the shaft; the bottom door opens.
+		// J26: the elevator's button takes the cab and the hero in it 54 down the shaft; the bottom door opens and the
+		// hero walks out onto the floor of the bottom passage, past the dead guard's head bits.
 		[Fact]
 		public void TheElevatorCarriesTheHeroDownTheShaft()
 		{
@@ -169,7 +170,12 @@ namespace Tallowmere.Tests
 			Assert.True(elevator.bottomDoor.isOpen);
 			Assert.False(elevator.topDoor.isOpen);
 			Assert.Null(hero.transform.parent);
-			Assert.InRange(hero.transform.position.y - elevator.transform.position.y, 0, 3);
+			float y = hero.transform.position.y;
+			Engine.Press(KeyCode.D);
+			Frames(90);
+			Engine.Release(KeyCode.D);
+			Assert.True(hero.transform.position.x > elevator.transform.position.x + 10);
+			Assert.Equal(y, hero.transform.position.y, 2);
 		}
 
 		// J24: a hero who walked through a room's waypoint uses it and is taken to the home town's waypoint.
