@@ -78,7 +78,7 @@ namespace Host
 					Engine.Lift(int.Parse(words[1]));
 					break;
 				default:
-					Console.WriteLine("? commands: press KEY | hold KEY N | down KEY | up KEY | button NAME N | axis NAME VALUE | wait N | status | (empty line: one frame)");
+					Console.WriteLine("? commands: press KEY | hold KEY N | down KEY | up KEY | button NAME N | axis NAME VALUE | touch ID X Y | lift ID | wait N | status | (empty line: one frame)");
 					break;
 			}
 		}
