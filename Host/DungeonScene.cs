@@ -305,6 +305,12 @@ namespace Host
 			lc.pinwheelStats = new MonsterStats();
 			for (int room = 5; room <= 100; room += 5) lc.roomNumbersToLevelUpEnemyStats.Add(room);
 			lc.roomToCreate = Rooms.Home(go.transform, prefabs);
+			// Ixre Nex's gamepad-setup corner stands in the home town, as the Scorekeeper does: its terminal on tile
+			// (-3, 0), the ledge up from the start, clear of the town's people.
+			GameObject corner = ControllerSetupPrefabs.Build(prefabs);
+			corner.transform.parent = lc.roomToCreate.transform;
+			corner.transform.localPosition = new Vector3(-3 * 3, 0, 0);
+			Kit.Go("ShowVersionia", go.transform, "SHOW_VERSIONIA");	// the RoomCreator places Versionia in the home town
 			return lc;
 		}
 

@@ -122,8 +122,9 @@ namespace Host
 			return room;
 		}
 
-		// The dungeon's common room: a drunken walk of floor with monsters, traps, a chest and two passages.
-		public static LevelCreatorRoom Forest(Prefabs prefabs, GameObject treasureChest, GameObject waypoint)
+		// The dungeon's common room: a drunken walk of floor with monsters, traps, a chest and two passages; the demon
+		// statue (once a hero has souls to turn in) and the jailed merchant (once a hero has coins) in some.
+		public static LevelCreatorRoom Forest(Prefabs prefabs, GameObject treasureChest, GameObject waypoint, GameObject levelUpStatue)
 		{
 			LevelCreatorRoom room = Room(prefabs.Make("ForestRoom"), LevelCreatorRoomPrefab.Forest, "", LevelCreatorRoomType.DrunkenWalk);
 			room.monstersToSpawn = new Vector2(1, 1);
@@ -132,7 +133,21 @@ namespace Host
 			room.requiredObjects.Add(Passage(prefabs, LevelCreatorPassageSide.Right, false));
 			room.requiredObjects.Add(treasureChest);
 			room.requiredObjects.Add(waypoint);
+			room.requiredObjects.Add(levelUpStatue);
+			room.requiredObjects.Add(prefabs.Make("MerchantJailPlaceholder", "MerchantJailPlaceholder"));
 			// Saved inactive: a new room starts (and saves the run) once LevelCreator.RevealRoom shows it.
+			room.gameObject.SetActive(false);
+			return room;
+		}
+
+		// A zone's room (PassageFadeToBlack loads it by its prefab value): a drunken walk holding the given objects,
+		// entered by its left passage and left by its right one (placed last, about the zone's own floor).
+		public static LevelCreatorRoom Zone(Prefabs prefabs, string goName, LevelCreatorRoomPrefab prefab, string name, params GameObject[] objects)
+		{
+			LevelCreatorRoom room = Room(prefabs.Make(goName), prefab, name, LevelCreatorRoomType.DrunkenWalk);
+			room.requiredObjects.AddRange(objects);
+			room.requiredObjects.Add(Passage(prefabs, LevelCreatorPassageSide.Left, true));
+			room.requiredObjects.Add(Passage(prefabs, LevelCreatorPassageSide.Right, false));
 			room.gameObject.SetActive(false);
 			return room;
 		}
@@ -559,7 +574,7 @@ namespace Host
 			chest.possibleLoot.Add(pm.antiStunPotion);
 			pm.treasureChest = chest.gameObject;
 
-			pm.forestRoom = Rooms.Forest(p, chest.gameObject, pm.waypoint).gameObject;
+			pm.forestRoom = Rooms.Forest(p, chest.gameObject, pm.waypoint, statue.gameObject).gameObject;
 
 			VsyncTerminal terminal = p.Make<VsyncTerminal>("VsyncTerminal", "VsyncTerminal", Kit.InteractionLayer);
 			Kit.Box(terminal.gameObject, 2, 3, true);
