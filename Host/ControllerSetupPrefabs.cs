@@ -18,7 +18,7 @@ namespace Host
 			bubble.whitePadding = 8;
 			bubble.spawnPoint = Kit.Go("SpawnPoint", bubble.transform);
 
-			GameObject wizardGo = Kit.Go("IxreNex", t, "NPC", 8, 0);
+			GameObject wizardGo = Kit.Go("IxreNex", t, "NPC", 3, 0);	// beside the terminal, a tile to its right
 			Kit.Sprite(wizardGo, 6);
 			Kit.Box(wizardGo, 1, 2.5f, true);
 			wizardGo.AddComponent<NPC>().npcName = "Ixre Nex";

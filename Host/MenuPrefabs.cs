@@ -42,17 +42,24 @@ namespace Host
 			generating.guiText.enabled = false;
 			generating.AddComponent<GeneratingNewDungeon>();
 
+			// A person as the town's others are (the hero's interact code finds the NPC above the "Conversation …" trigger).
 			// The conversation sits before Versionia on the same object: it has its hero when Versionia fills it in OnEnable.
-			GameObject versionia = p.Make("Versionia", "Conversation", Kit.InteractionLayer);
+			GameObject versionia = p.Make("Versionia", "NPC");
 			Kit.Sprite(versionia, 6);
-			Kit.Circle(versionia, 2.5f, true);
-			Conversation conversation = versionia.AddComponent<Conversation>();
+			versionia.AddComponent<NPC>().npcName = "Versionia";
+			GameObject trigger = Kit.Go("Conversation Versionia", versionia.transform, "Conversation");
+			trigger.layer = Kit.InteractionLayer;
+			Kit.Circle(trigger, 2.5f, true);
+			Conversation conversation = trigger.AddComponent<Conversation>();
 			conversation.speechBubblePrefab = ui.prefabMaster.questGiver.GetComponentsInChildren<Conversation>(true)[0].speechBubblePrefab;
 			conversation.enabled = false;
-			Versionia teller = versionia.AddComponent<Versionia>();
+			Versionia teller = trigger.AddComponent<Versionia>();
 			teller.conversation = conversation;
 			teller.talkingPoint = Kit.Child<TalkingPoint>(versionia.transform, "TalkingPoint", 0, 1.5f);
 			teller.talkingPoint.character = versionia;
+			teller.talkingPoint.vocalSource = teller.talkingPoint.gameObject.AddComponent<AudioSource>();
+			teller.talkingPoint.gameObject.AddComponent<TalkingPointCharacterIsLookingAtTarget>().talkingPoint = teller.talkingPoint;
+			teller.talkingPoint.GetComponent<TalkingPointCharacterIsLookingAtTarget>().enabled = false;
 			ui.prefabMaster.versionia = versionia;
 		}
 

@@ -287,17 +287,16 @@ namespace Tallowmere.Tests
 			return conversation.currentSpeechBubble ? conversation.currentSpeechBubble.words : null;
 		}
 
-		// J11: at the "ButtonsController" Ixre Nex prompts for each button; the buttons pressed (a joystick button, a
-		// D-pad axis, or skipped with Space) are kept under Player1_PS3Controller_<button>.
+		// J11: at the "ButtonsController" in the home town's corner Ixre Nex prompts for each button; the buttons pressed
+		// (a joystick button, a D-pad axis, or skipped with Space) are kept under Player1_PS3Controller_<button>.
 		[Fact]
 		public void GamepadSetupKeepsThePressedButtons()
 		{
 			Hero hero = LoadDungeon();
 			Frames(60);
-			var prefabs = new Host.Prefabs();
-			hero.transform.position += new Vector3(-12, 0, 0);	// the corner stands away from the town's people
-			GameObject corner = (GameObject)UnityEngine.Object.Instantiate(Host.ControllerSetupPrefabs.Build(prefabs), hero.transform.position, Quaternion.identity);
-			Conversation conversation = corner.GetComponentInChildren<IxreNex>().conversation;
+			ControllerSetup terminal = GameObject.FindWithTag("ButtonsController").GetComponent<ControllerSetup>();
+			hero.transform.position = terminal.transform.position;	// on the ledge up from the start
+			Conversation conversation = terminal.ixreNex.conversation;
 			Frames(2);
 			Press(KeyCode.E);
 			Assert.Same(conversation, hero.currentConversation);

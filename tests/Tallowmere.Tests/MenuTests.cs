@@ -399,17 +399,19 @@ namespace Tallowmere.Tests
 			Assert.Equal(new[] { "Best weapon ever", "+99 awesomeness" }, tooltip.paragraphs.Select(t => t.text));
 		}
 
+		// J20: Versionia, whom the dungeon scene shows in the home town, tells the version notice when talked to.
 		[Fact]
 		public void VersioniaTellsWhetherTheGameIsOutdatedOfflineOrUpToDate()
 		{
 			File.WriteAllText(feed, "version\t304\n");
-			var marker = new GameObject("ShowVersionia");
-			marker.tag = "SHOW_VERSIONIA";
-			UnityEngine.Object.DontDestroyOnLoad(marker);
 			string Says()
 			{
 				LoadDungeon();
-				return string.Join(" ", UnityEngine.Object.FindObjectOfType<Versionia>().conversation.sentences.Select(s => s.words));
+				Hero hero = Hero.GetHero();
+				hero.transform.position = UnityEngine.Object.FindObjectOfType<Versionia>().transform.position;
+				Frames(3);
+				Press(KeyCode.E);
+				return string.Join(" ", hero.currentConversation.sentences.Select(s => s.words));
 			}
 			Assert.Contains("You're using version 303.  Version 304 has been released.", Says());
 			File.WriteAllText(feed, "version\t303\n");

@@ -296,6 +296,25 @@ namespace Tallowmere.Tests
 			Assert.Equal(hero.maxHealth - 3 * spikes.damage, hero.health);
 		}
 
+		// J49: a pinwheel, one of the monsters a room of the dungeon may hold, sweeps its row or column and strikes a
+		// hero in its way at most once a second, with the pinwheel trap's damage.
+		[Fact]
+		public void APinwheelStrikesAHeroInItsWayAtMostOnceASecond()
+		{
+			Engine.LoadScene(Host.Scenes.Dungeon);
+			Frames(60);
+			Hero hero = Hero.GetHero();
+			Pinwheel pinwheel = null;
+			for (int n = 0; n < 8 && !(pinwheel = hero.levelCreator.currentLevelContainer.GetComponentInChildren<Pinwheel>()); n++)
+				EnterPassage(hero, LevelCreatorPassageSide.Right);
+			Assert.Equal(hero.levelCreator.pinwheelStats.damage, pinwheel.damage);
+			Func<int> strikes = () => Log(hero).Count(e => e.Contains("Pinwheel</color> struck you for"));
+			for (int i = 0; i < 120 && strikes() == 0; i++) { hero.transform.position = pinwheel.transform.position; Frames(1); }
+			Assert.Equal(1, strikes());
+			for (int i = 0; i < 90; i++) { hero.transform.position = pinwheel.transform.position; Frames(1); }	// 1.5 s more in its way
+			Assert.Equal(2, strikes());
+		}
+
 		// J52: a hit shows "-N Health" floating up and fading, reddens the screen's edges and updates the health text.
 		[Fact]
 		public void AHitFloatsItsDamageAndUpdatesTheHealthText()
@@ -337,29 +356,16 @@ namespace Tallowmere.Tests
 			Assert.Contains(Log(hero), e => e.Contains("Poison Trap</color> poisoned you"));
 		}
 
-		// J50: Jazza, placed as the room creator places him with his waypoints and the chest he locks, casts
-		// glowballs at the hero; hits on his body hurt him, halfway he drops a health globe, and his death opens
-		// the chest and drops his loot.
+		// J50: in Jazza's lair, reached through the passages, Jazza floats between his waypoints casting glowballs at
+		// the hero at its entrance; hits on his body hurt him, halfway he drops a health globe, and his death opens the
+		// chest he locks and drops his loot.
 		[Fact]
 		public void JazzaAttacksIsHurtThroughHisBodyAndHisDeathOpensTheChest()
 		{
-			Hero hero = Dungeon();
-			LevelCreator lc = hero.levelCreator;
-			Jazza jazza = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.jazza, hero.transform.position + new Vector3(6, 3, 0), Quaternion.identity)).GetComponent<Jazza>();
-			jazza.hero = hero;
-			jazza.transform.parent = lc.currentLevelContainer.transform;
-			jazza.baseDamage = lc.jazzaStats.damage;
-			jazza.maxHealth = lc.jazzaStats.health * hero.ui.gameInfo.heroes.Count;
-			jazza.health = jazza.maxHealth;
-			foreach (float dx in new[] { 4f, 6f, 8f }) jazza.CreateWaypointAtPosition(hero.transform.position + new Vector3(dx, 3, 0));
-			TreasureChest chest = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, hero.transform.position + new Vector3(-4, -0.25f, 0), Quaternion.identity)).GetComponent<TreasureChest>();
-			chest.transform.parent = lc.currentLevelContainer.transform;
-			chest.lockedByBoss = true;
-			jazza.treasureChests.Add(chest);
-			chest.Init(hero);
-			jazza.SetNewTargetPosition();
-
-			for (int i = 0; i < 60 && hero.health == hero.maxHealth; i++) Frames(10);
+			Hero hero = WalkToRoom("JazzaRoomSequence", LevelCreatorRoomPrefab.JazzaLair);
+			Jazza jazza = hero.levelCreator.currentLevelContainer.GetComponentInChildren<Jazza>();
+			TreasureChest chest = Assert.Single(jazza.treasureChests);
+			for (int i = 0; i < 100 && !Log(hero).Any(e => e.Contains("Jazza's Glowball</color> jazzed you")); i++) Frames(10);
 			Assert.Contains(Log(hero), e => e.Contains("Jazza's Glowball</color> jazzed you"));
 
 			int globes = Count<HealthGlobe>(), coins = Count<Coin>();
@@ -377,25 +383,28 @@ namespace Tallowmere.Tests
 			Assert.Contains(UnityEngine.Object.FindObjectsOfType<SmallKey>(), k => k.name.StartsWith("SmallKey"));
 		}
 
-		// J50: Mr Bigguns turned boss shoots his spikes at the hero; hits on his body hurt him and his death opens
-		// the chests, drops two keys and his loot, and marks him dead for the town.
+		// J50: in the kidnapping boss room, reached through the passages, Mr Bigguns given the laxative turns boss and
+		// shoots his spikes at the hero; hits on his body hurt him and his death opens the chests, drops two keys and his
+		// loot, and marks him dead for the town.
 		[Fact]
 		public void MrBiggunsShootsSpikesAndHisDeathOpensTheChests()
 		{
-			Hero hero = Dungeon();
+			Hero hero = WalkToRoom("KidnappingRoomSequence", LevelCreatorRoomPrefab.KidnappingBoss);
 			LevelCreator lc = hero.levelCreator;
-			TreasureChest chest = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, hero.transform.position + new Vector3(-4, -0.25f, 0), Quaternion.identity)).GetComponent<TreasureChest>();
-			lc.AddToCurrentLevel(chest.gameObject);
-			chest.lockedByBoss = true;
-			chest.Init(hero);
-			RhinoCatBoss boss = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.rhinoCatBoss, hero.transform.position + new Vector3(8, 0.5f, 0), Quaternion.identity)).GetComponent<RhinoCatBoss>();
-			lc.AddToCurrentLevel(boss.gameObject);
-			boss.treasureChests.Add(chest);
-			Frames(2);
+			HomeTownManager story = hero.ui.homeTownManager;
+			story.biggunsNeedsLaxative = story.heroHasLaxativeForBigguns = true;	// as Lady Tallowmere's plea and Old Man Mazaar's laxative leave them
+			RhinoCat bigguns = lc.currentLevelContainer.GetComponentInChildren<RhinoCat>();
+			hero.transform.position = bigguns.conversation.transform.position;
+			Frames(60);
+			Press(KeyCode.E);
+			for (int i = 0; i < 300 && !lc.currentLevelContainer.GetComponentInChildren<RhinoCatBoss>(); i++) { Frames(10); Press(KeyCode.Space); }	// the cutscene
+			RhinoCatBoss boss = lc.currentLevelContainer.GetComponentInChildren<RhinoCatBoss>();
+			TreasureChest chest = boss.treasureChests.First();
+			Frames(60);
 			Assert.Equal(lc.biggunsStats.health, boss.maxHealth);
 
 			// He picks a leap or his spikes at random, and answers each raised shield with his next pick.
-			for (int i = 0; i < 20 && hero.health == hero.maxHealth; i++) { Press(KeyCode.RightArrow); Frames(28); }
+			for (int i = 0; i < 20 && !Log(hero).Any(e => e.Contains("Mr Bigguns' Pointy Spike</color> thwacked you")); i++) { Press(KeyCode.RightArrow); Frames(28); }
 			Assert.Contains(Log(hero), e => e.Contains("Mr Bigguns' Pointy Spike</color> thwacked you"));
 
 			RhinoCatBossBody body = boss.body.GetComponent<RhinoCatBossBody>();
@@ -412,36 +421,16 @@ namespace Tallowmere.Tests
 			Assert.Contains("Mr Bigguns has been slain!", Log(hero));
 		}
 
-		// J50: the Hydra lair's three hydras, placed as the room creator places them with their manager and chest,
-		// vomit at the hero; hits on their necks and heads hurt them, and only the last one's death opens the chest
-		// and drops the loot.
+		// J50: in the Hydra lair, reached through the passages, its three hydras vomit at the hero by the chest they lock;
+		// hits on their necks and heads hurt them, and only the last one's death opens the chest and drops the loot.
 		[Fact]
 		public void TheHydrasVomitAndTheLastOnesDeathOpensTheChest()
 		{
-			Hero hero = Dungeon();
-			LevelCreator lc = hero.levelCreator;
-			HydraLairRoom lair = lc.prefabMaster.hydraLairRoom.GetComponent<HydraLairRoom>();
-			TreasureChest chest = ((GameObject)UnityEngine.Object.Instantiate(lc.prefabMaster.treasureChest, hero.transform.position + new Vector3(-4, -0.25f, 0), Quaternion.identity)).GetComponent<TreasureChest>();
-			lc.AddToCurrentLevel(chest.gameObject);
-			chest.lockedByBoss = true;
-			chest.Init(hero);
-			HydraManager manager = ((GameObject)UnityEngine.Object.Instantiate(lair.managerPrefab, hero.transform.position, Quaternion.identity)).GetComponent<HydraManager>();
-			lc.AddToCurrentLevel(manager.gameObject);
-			for (int i = 0; i < 3; i++)
-			{
-				Hydra hydra = ((GameObject)UnityEngine.Object.Instantiate(lair.hydraPrefab, hero.transform.position + new Vector3(6 + i * 2, -1, 0), Quaternion.identity)).GetComponent<Hydra>();
-				hydra.hero = hero;
-				hydra.head.hydra = hydra;
-				hydra.baseDamage = lc.hydraStats.damage;
-				hydra.maxHealth = lc.hydraStats.health * hero.ui.gameInfo.heroes.Count;
-				hydra.health = hydra.maxHealth;
-				lc.AddToCurrentLevel(hydra.gameObject);
-				hydra.treasureChests.Add(chest);
-				manager.hydras[i] = hydra;
-			}
-			manager.Init(hero);
-
-			for (int i = 0; i < 60 && hero.health == hero.maxHealth; i++) Frames(10);
+			Hero hero = WalkToRoom("HydraRoomSequence", LevelCreatorRoomPrefab.HydraLair);
+			HydraManager manager = hero.levelCreator.currentLevelContainer.GetComponentInChildren<HydraManager>();
+			TreasureChest chest = Assert.Single(manager.hydras[0].treasureChests);
+			hero.transform.position = chest.transform.position + new Vector3(0, 1.25f, 0);
+			for (int i = 0; i < 60 && !Log(hero).Any(e => e.Contains("Hydra's Vomit</color> singed you")); i++) Frames(10);
 			Assert.Contains(Log(hero), e => e.Contains("Hydra's Vomit</color> singed you"));
 
 			Hydra first = manager.hydras[0], last = manager.hydras[2];

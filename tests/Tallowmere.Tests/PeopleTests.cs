@@ -48,13 +48,14 @@ namespace Tallowmere.Tests
 			return heard;
 		}
 
-		// A spot on the floor beside the hero's start with nothing to interact with (where a room would hold a chest).
+		// A spot on the town's floor (a tile over a wall) with nothing to interact with (where a room would hold a chest).
 		static Vector3 FreeSpot(Hero hero)
 		{
-			for (float dx = 1; dx < 12; dx += 0.5f)
+			LevelCreator lc = hero.levelCreator;
+			foreach (Vector2 tile in lc.floorVectors)
 			{
-				Vector3 spot = hero.transform.position + new Vector3(dx, 0, 0);
-				if (!Physics2D.OverlapCircle(spot, 1f, 1 << 23) && !Physics2D.OverlapPoint(spot, 1)) return spot - new Vector3(0, 1.25f, 0);
+				Vector3 spot = tile * lc.scale - new Vector2(0, 0.25f);
+				if (lc.wallVectors.Contains(tile + Vector2.down) && !Physics2D.OverlapCircle(spot, 1f, 1 << 23)) return spot - new Vector3(0, 1.25f, 0);
 			}
 			throw new InvalidOperationException("no free spot");
 		}
@@ -177,26 +178,28 @@ namespace Tallowmere.Tests
 			Assert.Contains("You gained +" + (hero.maxHealth - 100) + " maximum health!", Log(hero));
 		}
 
-		// J33: the flag picked up and carried to Lady Tallowmere: she awards souls and a key.
+		// J33: the flag found in its room of the dungeon, picked up and carried home (by the waypoint of the room
+		// before) to Lady Tallowmere: she awards souls and a key.
 		[Fact]
 		public void TheFlagTurnedInToLadyTallowmereEarnsSoulsAndAKey()
 		{
-			Hero hero = Home();
-			GameObject flagPrefab = hero.ui.prefabMaster.ctfRoom.GetComponent<LevelCreatorRoom>().requiredObjects.Find(o => o.tag == "FlagBanner");
-			GameObject flag = Object.Instantiate(flagPrefab, FreeSpot(hero) + new Vector3(0, 1.5f, 0), Quaternion.identity);
-			flag.transform.parent = hero.levelCreator.currentLevelContainer.transform;
-			flag.GetComponent<FlagBanner>().Init(hero);
-			Frames(30);
+			Hero hero = WalkToRoom("CTFRoomSequence", LevelCreatorRoomPrefab.CTF);
+			FlagBanner flag = hero.levelCreator.currentLevelContainer.GetComponentInChildren<FlagBanner>();
 			StandAt(hero, flag.transform.position);
 			Assert.EndsWith("Pick up Lady Tallowmere's flag", hero.interactionText.guiText.text);
 			Press(KeyCode.E);
 			Frames(10);
-			Assert.Same(flag.GetComponent<FlagBanner>(), hero.inventory.equippedItem);
+			Assert.Same(flag, hero.inventory.equippedItem);
+			Enter(hero, Passage(hero, LevelCreatorPassageSide.Left));
+			StandAt(hero, hero.levelCreator.currentLevelContainer.GetComponentInChildren<Waypoint>().transform.position);
+			Press(KeyCode.E);
+			Frames(240);	// the waypoint's journey
+			int souls = hero.souls;
 			Interact(hero, "LadyTallowmere");
 			Assert.Equal(new[] { "My flag!  You found it!", "Please, take these souls as thanks.", "And a key, for your troubles.  Good luck!" }, Listen(hero));
 			Frames(200);
-			Assert.Equal((10, 1, 1), (hero.souls, hero.smallKeys, hero.flagsTurnedIn));
-			Assert.True(flag.GetComponent<FlagBanner>().hasBeenTurnedIn);
+			Assert.Equal((souls + 10, 1, 1), (hero.souls, hero.smallKeys, hero.flagsTurnedIn));
+			Assert.True(flag.hasBeenTurnedIn);
 		}
 
 		// J34
@@ -424,15 +427,6 @@ namespace Tallowmere.Tests
 			return Object.FindObjectsOfType<PassageFadeToBlack>().First(x => x.passage.side == side && x.transform.parent == hero.levelCreator.currentLevelContainer.transform);
 		}
 
-		// The hero leaves the home town by its right passage into a room of the story (as if the room sequence held it next).
-		static PassageFadeToBlack EnterNext(Hero hero, GameObject room)
-		{
-			PassageFadeToBlack exit = Passage(hero, LevelCreatorPassageSide.Right);
-			exit.passage.nextRoom = room.GetComponent<LevelCreatorRoom>();
-			Enter(hero, exit);
-			return exit;
-		}
-
 		// Reads a cutscene's lines as a player does: a key finishes the typing, the next key brings the next line.
 		static List<(string line, float cameraSize)> Watch(Hero hero)
 		{
@@ -464,9 +458,9 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void MrBiggunsSendsTheHeroHomeForALaxative()
 		{
-			Hero hero = Home();
+			Hero hero = WalkToRoom("KidnappingRoomSequence", LevelCreatorRoomPrefab.KidnappingBoss);
 			HomeTownManager story = hero.ui.homeTownManager;
-			PassageFadeToBlack exit = EnterNext(hero, hero.ui.prefabMaster.kidnappingBossRoom);
+			GameObject bossRoom = hero.levelCreator.currentLevelContainer;
 			GoGetLaxativeFromTownCC investigation = Object.FindObjectOfType<GoGetLaxativeFromTownCC>();
 			StandAt(hero, investigation.trigger.transform.position);
 			Assert.EndsWith("Investigate", hero.interactionText.guiText.text);
@@ -479,14 +473,24 @@ namespace Tallowmere.Tests
 			Assert.Equal("Return home and talk to Old Man Mazaar.", hero.ui.collectablesText.instructionsText.text);
 			Assert.Same(hero.transform, hero.ui.cameraContainer.target.transform.parent);
 
+			// Home by the waypoint of the room before, and back.
 			Enter(hero, Passage(hero, LevelCreatorPassageSide.Left));
+			Waypoint far = hero.levelCreator.currentLevelContainer.GetComponentInChildren<Waypoint>();
+			StandAt(hero, far.transform.position);
+			Press(KeyCode.E);
+			Frames(240);	// the waypoint's journey
 			Interact(hero, "OldMan1");
 			Assert.Equal(new[] { "...  Mr Bigguns needs a laxative?", "Again?", "What's he eaten this time?", "...  Oh bother, nevermind.", "Give this elixir to him; usually does the trick." }, Listen(hero));
 			Assert.Equal(new[] { "You got the laxative!", "Hopefully this will help Mr Bigguns." }, Watch(hero).Select(l => l.line));
 			Assert.True(story.heroHasLaxativeForBigguns);
 			Assert.Equal("Give the laxative to Mr Bigguns.", hero.ui.collectablesText.instructionsText.text);
 
-			Enter(hero, exit);
+			StandAt(hero, hero.ui.waypointManager.waypointA.transform.position);
+			Press(KeyCode.E);
+			Frames(240);	// the waypoint's journey
+			Assert.Same(far.transform.parent.gameObject, hero.levelCreator.currentLevelContainer);
+			Enter(hero, Passage(hero, LevelCreatorPassageSide.Right));
+			Assert.Same(bossRoom, hero.levelCreator.currentLevelContainer);
 			RhinoCat bigguns = hero.levelCreator.currentLevelContainer.GetComponentsInChildren<RhinoCat>().First();
 			StandAt(hero, bigguns.conversation.transform.position);
 			Frames(60);	// the camera shows him
@@ -505,10 +509,9 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void ALeaperKidnapsLadyTallowmere()
 		{
-			Hero hero = Home();
+			Hero hero = WalkToRoom("KidnappingRoomSequence", LevelCreatorRoomPrefab.KidnappingRoom);
 			HomeTownManager story = hero.ui.homeTownManager;
 			hero.health = 50;
-			EnterNext(hero, hero.ui.prefabMaster.kidnappingRoom);
 			Assert.False(story.showLadyT || story.showMrBigguns);
 			Kidnapping kidnapping = Object.FindObjectOfType<Kidnapping>();
 			StandAt(hero, kidnapping.trigger.transform.position + new Vector3(-3, 0, 0));
@@ -528,8 +531,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void TheFinaleCutsceneBringsTheFinalWaves()
 		{
-			Hero hero = Home();
-			EnterNext(hero, hero.ui.prefabMaster.finaleRoom);
+			Hero hero = WalkToRoom("KidnappingRoomSequence", LevelCreatorRoomPrefab.Finale);
 			FinaleCC finale = Object.FindObjectOfType<FinaleCC>();
 			StandAt(hero, finale.ladyT.finaleTrigger.transform.position);
 			Assert.EndsWith("Investigate", hero.interactionText.guiText.text);
@@ -547,10 +549,9 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void FreedFromHerCageLadyTallowmereLandsAndMournsMrBigguns()
 		{
-			Hero hero = Home();
+			Hero hero = WalkToRoom("KidnappingRoomSequence", LevelCreatorRoomPrefab.KidnappingBoss);
 			HomeTownManager story = hero.ui.homeTownManager;
 			story.ladyTIsCaged = true;	// as the kidnapping leaves it
-			EnterNext(hero, hero.ui.prefabMaster.kidnappingBossRoom);
 			QuestGiver ladyT = hero.levelCreator.currentLevelContainer.GetComponentInChildren<QuestGiver>();
 			ladyT.cageUnlockTrigger.SetActive(true);	// as Mr Bigguns' death leaves it
 			hero.smallKeys = 1;

@@ -136,8 +136,8 @@ namespace Tallowmere.Tests
 			foreach (Monster m in new[] { first, second, far }) m.maxHealth = m.health = 20;
 			Fight.Frames(30);
 			Fight.Hold(KeyCode.LeftArrow, 20);
-			Assert.Equal(18, first.health);
-			Assert.Equal(18, second.health);
+			Assert.InRange(first.health, 1, 19);	// the blast's damage, rolled with the launcher's attributes
+			Assert.Equal(first.health, second.health);
 			Assert.Equal(20, far.health);
 		}
 

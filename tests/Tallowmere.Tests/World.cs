@@ -35,6 +35,39 @@ namespace Tallowmere.Tests
 			Frames(1);
 		}
 
+		// From the home town the hero walks right through the passages to the first room of that prefab: past the
+		// town's forest rooms into the one room sequence kept to come (the level creator picks no other).
+		protected static Hero WalkToRoom(string sequence, LevelCreatorRoomPrefab prefab)
+		{
+			Engine.LoadScene(Host.Scenes.Dungeon);
+			Frames(60);
+			LevelCreator lc = LevelCreator.GetLevelCreator();
+			lc.roomSequences.RemoveAll(s => s.name != sequence);
+			for (int n = 0; n < 12 && lc.currentLevelContainer.GetComponent<LevelCreatorRoom>().prefab != prefab; n++)
+				EnterPassage(lc.hero, LevelCreatorPassageSide.Right);
+			Assert.Equal(prefab, lc.currentLevelContainer.GetComponent<LevelCreatorRoom>().prefab);
+			return lc.hero;
+		}
+
+		// The hero walks up to the current room's passage on that side (watching through a cutscene that starts on the
+		// way, a key for each line), steps into it and waits for the next room to be shown.
+		protected static void EnterPassage(Hero hero, LevelCreatorPassageSide side)
+		{
+			LevelCreator lc = hero.levelCreator;
+			GameObject before = lc.currentLevelContainer;
+			LevelCreatorPassage passage = before.GetComponent<LevelCreatorRoom>().passages.Find(p => p.side == side);
+			hero.transform.position = passage.heroSpawnVector * lc.scale;
+			Frames(10);
+			if (hero.cutsceneController && hero.cutsceneController.isRunning)
+			{
+				for (int i = 0; i < 300 && hero.cutsceneController.isRunning; i++) { Frames(10); Press(KeyCode.Space); }
+				Frames(150);
+			}
+			hero.transform.position = passage.fadeToBlack.transform.position;
+			for (int i = 0; i < 60 && (lc.currentLevelContainer == before || lc.state != LevelCreatorState.Idle); i++) Frames(10);
+			Frames(30);
+		}
+
 		public void Dispose()
 		{
 			Engine.Reset();
