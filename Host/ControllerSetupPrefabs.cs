@@ -1,6 +1,6 @@
-// The gamepad setup corner a room prefab holds: Ixre Nex (the little wizard, "Conversation Wizard") and the
-// "ButtonsController" terminal the hero interacts with (ControllerSetup with its sixteen PS3 buttons and the
-// SaveControllerButtons ending), the room's centre point for the camera. Only construction and wiring.
+// The gamepad setup corner the home town holds (DungeonScene places it): Ixre Nex (the little wizard, "Conversation
+// Wizard") and the "ButtonsController" terminal the hero interacts with (ControllerSetup with its sixteen PS3 buttons
+// and the SaveControllerButtons ending), the room's centre point for the camera. Only construction and wiring.
 using System;
 using UnityEngine;
 
