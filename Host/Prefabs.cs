@@ -141,7 +141,8 @@ namespace Host
 		}
 
 		// A zone's room (PassageFadeToBlack loads it by its prefab value): a drunken walk holding the given objects,
-		// entered by its left passage and left by its right one (placed last, about the zone's own floor).
+		// entered by its left passage and left by its right one, both placed last, at the ends of the floor the
+		// objects add.
 		public static LevelCreatorRoom Zone(Prefabs prefabs, string goName, LevelCreatorRoomPrefab prefab, string name, params GameObject[] objects)
 		{
 			LevelCreatorRoom room = Room(prefabs.Make(goName), prefab, name, LevelCreatorRoomType.DrunkenWalk);
