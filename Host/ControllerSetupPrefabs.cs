@@ -1,6 +1,6 @@
-// The gamepad setup corner a room prefab holds: Ixre Nex (the little wizard, "Conversation Wizard") and the
-// "ButtonsController" terminal the hero interacts with (ControllerSetup with its sixteen PS3 buttons and the
-// SaveControllerButtons ending), the room's centre point for the camera. Only construction and wiring.
+// The gamepad setup corner the home town holds (DungeonScene places it): Ixre Nex (the little wizard, "Conversation
+// Wizard") and the "ButtonsController" terminal the hero interacts with (ControllerSetup with its sixteen PS3 buttons
+// and the SaveControllerButtons ending), the room's centre point for the camera. Only construction and wiring.
 using System;
 using UnityEngine;
 
@@ -18,7 +18,7 @@ namespace Host
 			bubble.whitePadding = 8;
 			bubble.spawnPoint = Kit.Go("SpawnPoint", bubble.transform);
 
-			GameObject wizardGo = Kit.Go("IxreNex", t, "NPC", 8, 0);
+			GameObject wizardGo = Kit.Go("IxreNex", t, "NPC", 3, 0);	// beside the terminal, a tile to its right
 			Kit.Sprite(wizardGo, 6);
 			Kit.Box(wizardGo, 1, 2.5f, true);
 			wizardGo.AddComponent<NPC>().npcName = "Ixre Nex";
