@@ -208,16 +208,10 @@ namespace Host
 			pm.defaultShield = DefaultShield(p);
 			pm.defaultHair = p.Make<Hair>("DefaultHair").gameObject;
 			pm.defaultHair.GetComponent<Hair>().spriteHitFlasher = Flasher(Kit.Sprite(pm.defaultHair, 14));
+			GarmentNames(pm.defaultHair, "Hair");
 			Outfit outfit = p.Make<Outfit>("TreasureHunterOutfit");
 			outfit.spriteHitFlasher = Flasher(Kit.Sprite(outfit.gameObject, 11));
-			RarityNames outfitNames = outfit.gameObject.AddComponent<RarityNames>();
-			outfitNames.names1 = new List<string> { "Treasure Hunter Outfit" };
-			outfitNames.names2 = new List<string> { "Fine Treasure Hunter Outfit" };
-			outfitNames.names3 = new List<string> { "Sturdy Treasure Hunter Outfit" };
-			outfitNames.names4 = new List<string> { "Explorer's Outfit" };
-			outfitNames.names5 = new List<string> { "Heroic Treasure Hunter Outfit" };
-			outfitNames.names6 = new List<string> { "Legendary Treasure Hunter Outfit" };
-			outfitNames.names7 = new List<string> { "Mythical Treasure Hunter Outfit" };
+			GarmentNames(outfit.gameObject, "Treasure Hunter Outfit");
 			pm.treasureHunterOutfit = outfit.gameObject;
 
 			// Services made when the scene holds none.
@@ -266,6 +260,19 @@ namespace Host
 			SpriteHitFlasher flasher = sprite.gameObject.AddComponent<SpriteHitFlasher>();
 			flasher.sprites.Add(sprite);
 			return flasher;
+		}
+
+		// A garment's names by rarity, as the weapons have them (the merchant and the menu show them).
+		static void GarmentNames(GameObject go, string name)
+		{
+			RarityNames names = go.AddComponent<RarityNames>();
+			names.names1 = new List<string> { name };
+			names.names2 = new List<string> { "Fine " + name };
+			names.names3 = new List<string> { "Sturdy " + name };
+			names.names4 = new List<string> { "Splendid " + name };
+			names.names5 = new List<string> { "Heroic " + name };
+			names.names6 = new List<string> { "Legendary " + name };
+			names.names7 = new List<string> { "Mythical " + name };
 		}
 
 		static GameObject Axe(Prefabs p)

@@ -199,7 +199,7 @@ namespace Tallowmere.Tests
 			Assert.Same(flag, hero.inventory.equippedItem);
 			Enter(hero, Passage(hero, LevelCreatorPassageSide.Left));
 			StandAt(hero, hero.levelCreator.currentLevelContainer.GetComponentInChildren<Waypoint>().transform.position);
-			Press(KeyCode.E);
+			for (int i = 0; i < 10 && !hero.GetComponent<HeroIsWaypointing>().enabled; i++) Press(KeyCode.E);	// again while a monster's hit makes him flinch
 			Frames(240);	// the waypoint's journey
 			int souls = hero.souls;
 			Interact(hero, "LadyTallowmere");
