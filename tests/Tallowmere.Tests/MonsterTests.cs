@@ -34,11 +34,12 @@ namespace Tallowmere.Tests
 			return monster;
 		}
 
-		static GameObject Trap(Hero hero, string tag, Vector3 position)
+		// The dungeon with its first room, the home town, made.
+		static Hero Town()
 		{
-			GameObject trap = (GameObject)UnityEngine.Object.Instantiate(hero.levelCreator.blockTrapPrefabs.First(t => t.tag == tag), position, Quaternion.identity);
-			hero.levelCreator.AddToCurrentLevel(trap);
-			return trap;
+			Engine.LoadScene(Host.Scenes.Dungeon);
+			Frames(60);
+			return Hero.GetHero();
 		}
 
 		static List<string> Log(Hero hero) { return hero.ui.combatLog.events.Select(e => e.description).ToList(); }
@@ -112,23 +113,18 @@ namespace Tallowmere.Tests
 			Assert.Equal(hero.maxHealth, hero.health);
 		}
 
-		// J48: an elite (every finale monster) glows with its eyes lit, and its death unlocks the chest it guards.
+		// J48: an elite (one monster of a room in twenty) glows with its eyes lit, and its death unlocks the chest the
+		// room creator locked by it.
 		[Fact]
 		public void AnElitesDeathUnlocksItsChest()
 		{
-			Hero hero = Dungeon();
-			GameObject prefab = hero.levelCreator.monsterPrefabs.First(m => m.name == "Ogre");
-			Monster ogre = ((GameObject)UnityEngine.Object.Instantiate(prefab, hero.transform.position + new Vector3(8, 0.25f, 0), Quaternion.identity)).GetComponent<Monster>();
-			ogre.isForFinale = true;
-			Monster.InitMonster(ogre, hero, true);
-			Assert.True(ogre.isElite);
-			EliteMonster elite = ogre.GetComponent<EliteMonster>();
+			Hero hero = Town();
+			Monster monster = WalkRightTo(hero, room => room.GetComponentsInChildren<Monster>().FirstOrDefault(m => m.isElite));
+			EliteMonster elite = monster.GetComponent<EliteMonster>();
 			Assert.True(elite.glow.gameObject.activeSelf && elite.eyes.All(e => e.gameObject.activeSelf));
-			TreasureChest chest = ((GameObject)UnityEngine.Object.Instantiate(hero.levelCreator.prefabMaster.treasureChest, hero.transform.position + new Vector3(-4, -0.25f, 0), Quaternion.identity)).GetComponent<TreasureChest>();
-			chest.lockedByElite = true;	// as the room creator ties it to the elite
-			ogre.eliteChest = chest;
-			chest.Init(hero);
-			ogre.DealDamage(ogre.maxHealth, DamageImpactType.Melee, hero.gameObject, false, hero);
+			TreasureChest chest = monster.eliteChest;
+			Assert.True(chest.lockedByElite);
+			monster.DealDamage(monster.maxHealth, DamageImpactType.Melee, hero.gameObject, false, hero);
 			Assert.False(chest.lockedByElite);
 			Assert.True(chest.unbossedGlow.activeSelf);
 		}
@@ -270,17 +266,17 @@ namespace Tallowmere.Tests
 			Assert.False(ann.reviveTrigger.activeSelf);
 		}
 
-		// J49: spikes hurt a hero touching them at most every 0.75 s, with the spike trap's damage.
+		// J49: spikes on a room's block hurt a hero touching them at most every 0.75 s, with the spike trap's damage.
 		[Fact]
 		public void SpikesHurtAtMostEveryThreeQuarterSeconds()
 		{
-			Hero hero = Dungeon();
-			Spikes spikes = Trap(hero, "Spikes", new Vector3(0, -148.25f, 0)).GetComponent<Spikes>();
-			spikes.damage = hero.levelCreator.spikeTrapStats.damage;
-			hero.transform.position = new Vector3(0, -146.5f, 0);
-			Frames(100);	// 1.67 s on the spikes: hit at once, after 0.75 s and after 1.5 s
+			Hero hero = Town();
+			Spikes spikes = WalkRightTo(hero, room => room.GetComponentInChildren<Spikes>());
+			Assert.Equal(hero.levelCreator.spikeTrapStats.damage, spikes.damage);
+			int health = hero.health;
+			for (int i = 0; i < 100; i++) { hero.transform.position = spikes.transform.position; Frames(1); }	// 1.67 s on the spikes: hit at once, after 0.75 s and after 1.5 s
 			Assert.Equal(3, Log(hero).Count(e => e.Contains("Spike Trap</color> punctured you")));
-			Assert.Equal(hero.maxHealth - 3 * spikes.damage, hero.health);
+			Assert.Equal(health - 3 * spikes.damage, hero.health);
 		}
 
 		// J49: a pinwheel, one of the monsters a room of the dungeon may hold, sweeps its row or column and strikes a
@@ -325,22 +321,27 @@ namespace Tallowmere.Tests
 			Assert.False(text.gameObject.activeSelf);	// back in the pool
 		}
 
-		// J49: a poison trap lets out a cloud that hurts a hero inside it at most every 0.75 s.
+		// J49: a poison trap on a room's block lets out a cloud that hurts a hero inside it at most every 0.75 s.
 		[Fact]
 		public void APoisonTrapsCloudHurtsAtItsRate()
 		{
-			Hero hero = Dungeon();
-			PoisonTrap trap = Trap(hero, "PoisonTrap", hero.transform.position + new Vector3(0, 2.5f, 0)).GetComponent<PoisonTrap>();
-			trap.damage = hero.levelCreator.poisonTrapStats.damage;
-			trap.Init(hero);
-			for (int i = 0; i < 400 && hero.health == hero.maxHealth; i++) Frames(1);
+			Hero hero = Town();
+			PoisonTrap trap = WalkRightTo(hero, room =>
+			{
+				PoisonTrap[] traps = room.GetComponentsInChildren<PoisonTrap>();	// one whose cloud no other trap's cloud reaches
+				return traps.FirstOrDefault(t => traps.All(o => o == t || Vector3.Distance(o.transform.position, t.transform.position) > 9));
+			});
+			Assert.Equal(hero.levelCreator.poisonTrapStats.damage, trap.damage);
+			Func<int> hurt = () => Log(hero).Count(e => e.Contains("Poison Trap</color> poisoned you for " + trap.damage + " damage"));
+			Action stay = () => { hero.transform.position = trap.transform.position - trap.transform.rotation * Vector3.up * 2; hero.rigidbody2D.velocity = Vector2.zero; Frames(1); };	// in front of it
+			for (int i = 0; i < 600 && hurt() == 0; i++) stay();
 			Assert.True(trap.cloud);
-			Assert.Equal(hero.maxHealth - trap.damage, hero.health);
-			Frames(40);	// 0.67 s: not yet
-			Assert.Equal(hero.maxHealth - trap.damage, hero.health);
-			Frames(10);
-			Assert.Equal(hero.maxHealth - 2 * trap.damage, hero.health);
-			Assert.Contains(Log(hero), e => e.Contains("Poison Trap</color> poisoned you"));
+			int health = hero.health;
+			for (int i = 0; i < 40; i++) stay();	// 0.67 s: not yet
+			Assert.Equal(1, hurt());
+			for (int i = 0; i < 10; i++) stay();
+			Assert.Equal(2, hurt());
+			Assert.Equal(health - trap.damage, hero.health);
 		}
 
 		// J50: in Jazza's lair, reached through the passages, Jazza floats between his waypoints casting glowballs at

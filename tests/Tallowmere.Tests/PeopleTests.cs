@@ -48,16 +48,10 @@ namespace Tallowmere.Tests
 			return heard;
 		}
 
-		// A spot on the town's floor (a tile over a wall) with nothing to interact with (where a room would hold a chest).
-		static Vector3 FreeSpot(Hero hero)
+		// The hero walks right through the passages to the next room holding a chest that is not locked, with loot in it.
+		static TreasureChest WalkToAChest(Hero hero)
 		{
-			LevelCreator lc = hero.levelCreator;
-			foreach (Vector2 tile in lc.floorVectors)
-			{
-				Vector3 spot = tile * lc.scale - new Vector2(0, 0.25f);
-				if (lc.wallVectors.Contains(tile + Vector2.down) && !Physics2D.OverlapCircle(spot, 1f, 1 << 23)) return spot - new Vector3(0, 1.25f, 0);
-			}
-			throw new InvalidOperationException("no free spot");
+			return WalkRightTo(hero, room => room.GetComponentsInChildren<TreasureChest>().FirstOrDefault(c => !c.lockedByElite && !c.lockedByBoss && c.loot));
 		}
 
 		static List<string> Log(Hero hero)
@@ -229,11 +223,8 @@ namespace Tallowmere.Tests
 		public void AChestOpensAndItsLootGoesToTheHero()
 		{
 			Hero hero = Home();
-			GameObject chestGo = Object.Instantiate(hero.ui.prefabMaster.treasureChest, FreeSpot(hero), Quaternion.identity);
-			TreasureChest chest = chestGo.GetComponent<TreasureChest>();
-			hero.needToSpawnChestWithWeapon = true;	// as after a level-up: the chest holds a weapon
-			chest.Init(hero);
-			chest.transform.parent = hero.levelCreator.currentLevelContainer.transform;
+			hero.needToSpawnChestWithWeapon = true;	// as after a level-up: the next chest holds a weapon
+			TreasureChest chest = WalkToAChest(hero);
 			GameObject loot = chest.loot;
 			EquipmentAttributes attributes = loot.GetComponent<EquipmentAttributes>();
 			StandAt(hero, chest.transform.position + new Vector3(0, 1.25f, 0));
@@ -579,7 +570,7 @@ namespace Tallowmere.Tests
 		public void ChestLootLiesInertUntilTakenThenAttacks()
 		{
 			Hero hero = Home();
-			Vector3 spot = FreeSpot(hero);
+			List<GameObject> possibleLoot = hero.ui.prefabMaster.treasureChest.GetComponent<TreasureChest>().possibleLoot, all = possibleLoot.ToList();
 			System.IO.TextWriter stderr = Console.Error;
 			System.IO.StringWriter errors = new System.IO.StringWriter();
 			Console.SetError(errors);	// the engine prints exceptions thrown in messages here
@@ -587,12 +578,11 @@ namespace Tallowmere.Tests
 			{
 				foreach (string tag in new[] { "EmeraldDagger", "SpikedClub", "RocketLauncher" })
 				{
-					GameObject chestGo = Object.Instantiate(hero.ui.prefabMaster.treasureChest, spot, Quaternion.identity);
-					TreasureChest chest = chestGo.GetComponent<TreasureChest>();
-					chest.possibleLoot.RemoveAll(item => item.tag != tag);
-					chest.Init(hero);
-					chest.transform.parent = hero.levelCreator.currentLevelContainer.transform;
+					possibleLoot.Clear();	// the chests of the rooms to come hold that weapon
+					possibleLoot.AddRange(all.Where(item => item.tag == tag));
+					TreasureChest chest = WalkToAChest(hero);
 					GameObject loot = chest.loot;
+					Assert.Equal(tag, loot.tag);
 					StandAt(hero, chest.transform.position + new Vector3(0, 1.25f, 0));
 					Press(KeyCode.E);
 					Frames(30);
@@ -606,8 +596,6 @@ namespace Tallowmere.Tests
 					Engine.Release(KeyCode.Mouse0);
 					Frames(20);
 					Assert.Equal(attacks + 1, hero.stats.attacksPerformed);
-					Object.Destroy(chestGo);
-					Frames(1);
 				}
 			}
 			finally { Console.SetError(stderr); }

@@ -49,6 +49,16 @@ namespace Tallowmere.Tests
 			return lc.hero;
 		}
 
+		// The hero walks right through the passages until the current room holds what find looks for there.
+		protected static T WalkRightTo<T>(Hero hero, Func<GameObject, T> find) where T : Component
+		{
+			T found = null;
+			for (int n = 0; n < 8 && !(found = find(hero.levelCreator.currentLevelContainer)); n++)
+				EnterPassage(hero, LevelCreatorPassageSide.Right);
+			Assert.True(found, "no room holds a " + typeof(T).Name);
+			return found;
+		}
+
 		// The hero walks up to the current room's passage on that side (watching through a cutscene that starts on the
 		// way, a key for each line), steps into it and waits for the next room to be shown.
 		protected static void EnterPassage(Hero hero, LevelCreatorPassageSide side)
