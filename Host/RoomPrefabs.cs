@@ -78,9 +78,10 @@ namespace Host
 			Pinwheel pinwheel = p.Make<Pinwheel>("Pinwheel", "Pinwheel", 14);
 			Kit.Sprite(pinwheel.gameObject, 7);
 			pinwheel.mainSprite = Kit.Sprite(Kit.Go("MainSprite", pinwheel.transform), 8);
-			pinwheel.gameObject.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-4, -4), new Vector2(4, -4), new Vector2(4, 4), new Vector2(-4, 4) };
-			pinwheel.GetComponent<PolygonCollider2D>().isTrigger = true;
-			pinwheel.GetComponent<PolygonCollider2D>().enabled = false;
+			PolygonCollider2D blade = pinwheel.gameObject.AddComponent<PolygonCollider2D>();
+			blade.points = new[] { new Vector2(-4, -4), new Vector2(4, -4), new Vector2(4, 4), new Vector2(-4, 4) };
+			blade.isTrigger = true;
+			blade.enabled = false;
 			pinwheel.rotationSpeed = 360;
 			pinwheel.hitSound = pinwheel.gameObject.AddComponent<AudioSource>();
 			pinwheel.aboutFaceSound = pinwheel.gameObject.AddComponent<AudioSource>();

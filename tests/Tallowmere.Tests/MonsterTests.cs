@@ -34,14 +34,6 @@ namespace Tallowmere.Tests
 			return monster;
 		}
 
-		// The dungeon with its first room, the home town, made.
-		static Hero Town()
-		{
-			Engine.LoadScene(Host.Scenes.Dungeon);
-			Frames(60);
-			return Hero.GetHero();
-		}
-
 		static List<string> Log(Hero hero) { return hero.ui.combatLog.events.Select(e => e.description).ToList(); }
 
 		static int Count<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
@@ -118,7 +110,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void AnElitesDeathUnlocksItsChest()
 		{
-			Hero hero = Town();
+			Hero hero = Home();
 			Monster monster = WalkRightTo(hero, room => room.GetComponentsInChildren<Monster>().FirstOrDefault(m => m.isElite));
 			EliteMonster elite = monster.GetComponent<EliteMonster>();
 			Assert.True(elite.glow.gameObject.activeSelf && elite.eyes.All(e => e.gameObject.activeSelf));
@@ -270,7 +262,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void SpikesHurtAtMostEveryThreeQuarterSeconds()
 		{
-			Hero hero = Town();
+			Hero hero = Home();
 			Spikes spikes = WalkRightTo(hero, room => room.GetComponentInChildren<Spikes>());
 			Assert.Equal(hero.levelCreator.spikeTrapStats.damage, spikes.damage);
 			int health = hero.health;
@@ -284,12 +276,8 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void APinwheelStrikesAHeroInItsWayAtMostOnceASecond()
 		{
-			Engine.LoadScene(Host.Scenes.Dungeon);
-			Frames(60);
-			Hero hero = Hero.GetHero();
-			Pinwheel pinwheel = null;
-			for (int n = 0; n < 8 && !(pinwheel = hero.levelCreator.currentLevelContainer.GetComponentInChildren<Pinwheel>()); n++)
-				EnterPassage(hero, LevelCreatorPassageSide.Right);
+			Hero hero = Home();
+			Pinwheel pinwheel = WalkRightTo(hero, room => room.GetComponentInChildren<Pinwheel>());
 			Assert.Equal(hero.levelCreator.pinwheelStats.damage, pinwheel.damage);
 			Func<int> strikes = () => Log(hero).Count(e => e.Contains("Pinwheel</color> struck you for"));
 			for (int i = 0; i < 120 && strikes() == 0; i++) { hero.transform.position = pinwheel.transform.position; Frames(1); }
@@ -325,7 +313,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void APoisonTrapsCloudHurtsAtItsRate()
 		{
-			Hero hero = Town();
+			Hero hero = Home();
 			PoisonTrap trap = WalkRightTo(hero, room =>
 			{
 				PoisonTrap[] traps = room.GetComponentsInChildren<PoisonTrap>();	// one whose cloud no other trap's cloud reaches

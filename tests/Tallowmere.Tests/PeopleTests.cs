@@ -12,13 +12,6 @@ namespace Tallowmere.Tests
 	public class PeopleTests : World
 	{
 		// The dungeon scene with its first room, the home town, made.
-		static Hero Home()
-		{
-			Engine.LoadScene(Host.Scenes.Dungeon);
-			Frames(60);
-			return GameObject.Find("/Hero").GetComponent<Hero>();
-		}
-
 		// The hero walks up to something of the home town (by its prefab's name) and presses E.
 		static void Interact(Hero hero, string name)
 		{

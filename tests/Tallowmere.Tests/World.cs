@@ -35,13 +35,19 @@ namespace Tallowmere.Tests
 			Frames(1);
 		}
 
+		// The dungeon with its first room, the home town, made.
+		protected static Hero Home()
+		{
+			Engine.LoadScene(Host.Scenes.Dungeon);
+			Frames(60);
+			return Hero.GetHero();
+		}
+
 		// From the home town the hero walks right through the passages to the first room of that prefab: past the
 		// town's forest rooms into the one room sequence kept to come (the level creator picks no other).
 		protected static Hero WalkToRoom(string sequence, LevelCreatorRoomPrefab prefab)
 		{
-			Engine.LoadScene(Host.Scenes.Dungeon);
-			Frames(60);
-			LevelCreator lc = LevelCreator.GetLevelCreator();
+			LevelCreator lc = Home().levelCreator;
 			lc.roomSequences.RemoveAll(s => s.name != sequence);
 			for (int n = 0; n < 12 && lc.currentLevelContainer.GetComponent<LevelCreatorRoom>().prefab != prefab; n++)
 				EnterPassage(lc.hero, LevelCreatorPassageSide.Right);
