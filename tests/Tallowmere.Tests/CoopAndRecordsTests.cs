@@ -37,8 +37,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void LocalCoopSetupMakesOneHeroPerPlayer()
 		{
-			LoadDungeon();
-			Frames(60);
+			Home();
 			Press(KeyCode.Escape);
 			Frames(20);
 			Choose("New Game...");
@@ -99,22 +98,6 @@ namespace Tallowmere.Tests
 			Assert.Equal(1, Time.timeScale);
 		}
 
-		// Moves down the menu's current category to the item and confirms it.
-		static void Choose(string item)
-		{
-			MassiveGui gui = MyUI.GetUI().massiveGui;
-			for (int i = 0; i <= gui.currentCategory.items.Count && gui.currentCategory.selectedItem.textOrig != item; i++) Press(KeyCode.DownArrow);
-			Assert.Equal(item, gui.currentCategory.selectedItem.textOrig);
-			Press(KeyCode.Return);
-		}
-
-		static Hero LoadDungeon()
-		{
-			Engine.LoadScene(Host.Scenes.Dungeon);
-			Frames(2);
-			return GameObject.Find("/Hero").GetComponent<Hero>();
-		}
-
 		// J16: the hero dies, alone: no revive trigger; the summary shows, the score is saved in order to its kittens'
 		// list and its row is highlighted.
 		[Fact]
@@ -125,8 +108,7 @@ namespace Tallowmere.Tests
 			earlier.highScores.Add(new HighScore { roomsCleared = 2, secondsPlayed = 900, dateTime = new DateTime(2015, 1, 3) });
 			string listFile = Path.Combine(dataPath, "HighScoreList_KittensSacrificed_0.tallowmere");
 			SaveLoad.SaveFile(listFile, earlier);
-			Hero hero = LoadDungeon();
-			Frames(60);
+			Hero hero = Home();
 			while (hero.isAlive)	// a hit takes at most a quarter of the hero's health
 			{
 				hero.DealDamage(hero.maxHealth, ElementType.Physical);
@@ -155,39 +137,30 @@ namespace Tallowmere.Tests
 			Assert.Equal(Color.white, scores.highScoreRows[2].roomsCleared.color);
 		}
 
-		static void StepOntoRightPassage(Hero hero, int frames)
-		{
-			LevelCreatorRoom room = hero.levelCreator.currentLevelContainer.GetComponent<LevelCreatorRoom>();
-			hero.transform.position = room.passages.First(p => p.side == LevelCreatorPassageSide.Right).fadeToBlack.transform.position;
-			Frames(frames);
-		}
-
 		// J15: entering a room past a cleared one saves the run; the next run resumes it (hero, gear, coins, souls,
 		// rooms); death deletes the save.
 		[Fact]
 		public void ARunIsSavedAndResumed()
 		{
-			Hero hero = LoadDungeon();
-			Frames(60);
+			Hero hero = Home();
 			hero.GiveCoins(37);
 			hero.souls = 6;
 			hero.maxHealth = 130;
 			string axe = hero.inventory.equippedItem.GetComponent<EquipmentAttributes>().equipmentName;
-			StepOntoRightPassage(hero, 120);
+			EnterPassage(hero, LevelCreatorPassageSide.Right);
 			string file = Path.Combine(dataPath, "SavedGame_1Player.tallowmere");
 			Assert.False(File.Exists(file));
-			StepOntoRightPassage(hero, 120);
+			EnterPassage(hero, LevelCreatorPassageSide.Right);
 			Assert.True(File.Exists(file));
 
-			hero = LoadDungeon();
-			Frames(60);
+			hero = Home();
 			Assert.Equal(37, hero.coins);
 			Assert.Equal(6, hero.souls);
 			Assert.Equal(130, hero.maxHealth);
 			Assert.Equal(axe, hero.inventory.equippedItem.GetComponent<EquipmentAttributes>().equipmentName);
 			Assert.Equal(new[] { "Axe", "HealthPotion" }, hero.inventory.items.Select(i => i.tag).OrderBy(t => t));
 			Assert.Equal(1, hero.levelCreator.roomsClearedInPreviousGame);
-			StepOntoRightPassage(hero, 120);
+			EnterPassage(hero, LevelCreatorPassageSide.Right);
 			Assert.Equal("Room 2", hero.ui.roomName.guiText.text);
 
 			while (hero.isAlive)
@@ -211,7 +184,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void ActionsFollowTheDefaultsAndRebinding()
 		{
-			Hero hero = LoadDungeon();
+			Hero hero = Home();
 			var defaults = new Dictionary<MimAction, KeyCode>
 			{
 				{ MimAction.MoveLeft, KeyCode.A }, { MimAction.MoveRight, KeyCode.D }, { MimAction.Jump, KeyCode.Space },
@@ -243,20 +216,11 @@ namespace Tallowmere.Tests
 			Assert.True(Held(KeyCode.E, MimAction.Interact, hero));
 		}
 
-		static void Hold(KeyCode key, int frames)
-		{
-			Engine.Press(key);
-			Frames(frames);
-			Engine.Release(key);
-			Frames(1);
-		}
-
 		// J18: a first run teaches the moves one instruction at a time, each passed by doing it; then it is finished.
 		[Fact]
 		public void TheTutorialAdvancesWithThePlayersMoves()
 		{
-			Hero hero = LoadDungeon();
-			Frames(60);
+			Hero hero = Home();
 			GUIText text = hero.ui.tutorial.instructionText;
 			Assert.StartsWith("Welcome to Tallowmere.  To move, press <color=#00deff>A</color>", text.text);
 			Press(KeyCode.A);
@@ -296,8 +260,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void GamepadSetupKeepsThePressedButtons()
 		{
-			Hero hero = LoadDungeon();
-			Frames(60);
+			Hero hero = Home();
 			ControllerSetup terminal = GameObject.FindWithTag("ButtonsController").GetComponent<ControllerSetup>();
 			hero.transform.position = terminal.transform.position;	// on the ledge up from the start
 			Conversation conversation = terminal.ixreNex.conversation;
@@ -339,8 +302,7 @@ namespace Tallowmere.Tests
 			var three = new HighScoreList { kittensSacrificed = 3 };
 			three.highScores.Add(new HighScore { roomsCleared = 7, secondsPlayed = 3725, soulsAcquired = 1200, kittensSacrificed = 3, dateTime = new DateTime(2015, 3, 9) });
 			SaveLoad.SaveFile(Path.Combine(dataPath, "HighScoreList_KittensSacrificed_3.tallowmere"), three);
-			Hero hero = LoadDungeon();
-			Frames(60);
+			Hero hero = Home();
 			Press(KeyCode.Escape);
 			Frames(20);
 			Choose("High Scores");
@@ -365,10 +327,9 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void TheScorekeeperGreetsTheHeroAndTellsHisBestRoom()
 		{
-			Hero hero = LoadDungeon();
-			Frames(60);
-			StepOntoRightPassage(hero, 120);
-			StepOntoRightPassage(hero, 120);
+			Hero hero = Home();
+			EnterPassage(hero, LevelCreatorPassageSide.Right);
+			EnterPassage(hero, LevelCreatorPassageSide.Right);
 			while (hero.isAlive)
 			{
 				hero.DealDamage(hero.maxHealth, ElementType.Physical);

@@ -29,12 +29,6 @@ namespace Tallowmere.Tests
 		static MyUI UI => MyUI.GetUI();
 		static MassiveGui Gui => UI.massiveGui;
 
-		static void LoadDungeon()
-		{
-			Engine.LoadScene(Host.Scenes.Dungeon);
-			Frames(60);
-		}
-
 		// Opens the menu with a key and lets it slide up.
 		static void Open(KeyCode key = KeyCode.Escape)
 		{
@@ -42,24 +36,11 @@ namespace Tallowmere.Tests
 			Frames(20);
 		}
 
-		// Moves down the current category until the item is selected.
-		static void Select(string item)
-		{
-			for (int i = 0; i <= Gui.currentCategory.items.Count && Gui.currentCategory.selectedItem.textOrig != item; i++) Press(KeyCode.DownArrow);
-			Assert.Equal(item, Gui.currentCategory.selectedItem.textOrig);
-		}
-
-		static void Choose(string item)
-		{
-			Select(item);
-			Press(KeyCode.Return);
-		}
-
 		// J2
 		[Fact]
 		public void EscOpensTheMenuWhoseTextsFollowTheSelectionAndEscGoesBackThenCloses()
 		{
-			LoadDungeon();
+			Home();
 			Assert.False(Gui.gameObject.activeSelf);
 			Open();
 			Assert.True(Gui.gameObject.activeSelf);
@@ -81,7 +62,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void AboutShowsTheVersionAndIOpensTheInventory()
 		{
-			LoadDungeon();
+			Home();
 			Open();
 			Select("About");
 			Assert.Contains("Version 303", Gui.rightPanel.text.text);
@@ -95,7 +76,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void TipsAndTricksCountNewsUntilEachIsRead()
 		{
-			LoadDungeon();
+			Home();
 			Open();
 			Select("Tips & Tricks... (2 new)");	// the first tip, selected as it is listed, counts as read
 			Press(KeyCode.Return);
@@ -108,7 +89,7 @@ namespace Tallowmere.Tests
 			Assert.True(PlayerPrefs.HasKey("NewsUpdate_3"));
 			Assert.Equal("Tips & Tricks...", Gui.newsPanelItem.textOrig);
 
-			LoadDungeon();
+			Home();
 			Frames(5);
 			Assert.Equal("Tips & Tricks...", Gui.newsPanelItem.textOrig);
 		}
@@ -117,7 +98,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void StartSingleplayerGameShowsGeneratingAndReloadsTheDungeon()
 		{
-			LoadDungeon();
+			Home();
 			Hero oldHero = Hero.GetHero();
 			Open();
 			Choose("New Game...");
@@ -142,7 +123,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void QuickRestartFromTheDeathScreenKeepsTheKittens()
 		{
-			LoadDungeon();
+			Home();
 			Hero hero = Hero.GetHero();
 			hero.kittensSacrificed = 2;	// The run that ends had sacrificed two kittens.
 			hero.Die();
@@ -165,7 +146,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void ExitTallowmereQuitsAfterTheFade()
 		{
-			LoadDungeon();
+			Home();
 			Open();
 			Choose("Exit Tallowmere");
 			Assert.False(Engine.QuitRequested);
@@ -184,7 +165,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void ChangingTheInputTypeAlertsAndIsSavedWithTheBindings()
 		{
-			LoadDungeon();
+			Home();
 			OpenOptions();
 			Choose("Change Input Type...");
 			Choose("Xbox Gamepad");
@@ -200,7 +181,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void EditControlsRebindsAKeyAndTheNextStartReadsItBack()
 		{
-			LoadDungeon();
+			Home();
 			OpenOptions();
 			Choose("Edit Controls...");
 			Frames(20);
@@ -220,7 +201,7 @@ namespace Tallowmere.Tests
 			Assert.False(edit.gameObject.activeSelf);
 			Assert.True(File.Exists(Path.Combine(dataPath, "HeroInput_Player1.tallowmere")));
 
-			LoadDungeon();
+			Home();
 			Assert.Equal(KeyCode.J, Hero.GetHero().input.jump.keyboardKeyCode);
 		}
 
@@ -228,7 +209,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void VolumeLevelsRescaleTheMusicAndAreSaved()
 		{
-			LoadDungeon();
+			Home();
 			AudioSource music = Hero.GetHero().levelCreator.currentLevelContainer.audio;
 			Assert.Contains(music, UI.vm.musicAudioSources);
 			float full = UI.vm.origMusicVolumes[UI.vm.musicAudioSources.IndexOf(music)];
@@ -246,7 +227,7 @@ namespace Tallowmere.Tests
 			Press(KeyCode.LeftArrow);
 			Assert.Equal(9, PlayerPrefs.GetInt("SfxVolumeLevel"));
 
-			LoadDungeon();
+			Home();
 			Assert.Equal((0, 9), (UI.vm.musicLevel, UI.vm.sfxLevel));
 		}
 
@@ -254,7 +235,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void DisplayOptionsChangeTheScreenTheFontSizeAndTheDecalLimit()
 		{
-			LoadDungeon();
+			Home();
 			OpenOptions();
 			Choose("Screen Resolution...");
 			// Only the usual aspect ratios are listed: 1366 × 768 is not.
@@ -290,7 +271,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void TheVsyncTerminalTogglesVsync()
 		{
-			LoadDungeon();
+			Home();
 			Hero hero = Hero.GetHero();
 			VsyncTerminal terminal = UnityEngine.Object.FindObjectOfType<VsyncTerminal>();
 			Assert.Equal(1, QualitySettings.vSyncCount);
@@ -308,7 +289,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void AutoEquipAndItemComparisonAreSavedAndTheMarkersFollow()
 		{
-			LoadDungeon();
+			Home();
 			Hero hero = Hero.GetHero();
 			Shield old = hero.shield;
 			Shield better = UnityEngine.Object.Instantiate(UI.prefabMaster.defaultShield).GetComponent<Shield>();
@@ -354,7 +335,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void HoldingTabShowsTheCombatLogWithTimesWelcomeFirst()
 		{
-			LoadDungeon();
+			Home();
 			Engine.Press(KeyCode.Tab);
 			Frames(2);
 			CombatLog log = UI.combatLog;
@@ -372,7 +353,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void LowHealthWarnsAndTheTooltipShowsItsText()
 		{
-			LoadDungeon();
+			Home();
 			Hero hero = Hero.GetHero();
 			WarningMessage warning = UnityEngine.Object.FindObjectOfType<WarningMessage>();
 			Frames(1);
@@ -404,7 +385,7 @@ namespace Tallowmere.Tests
 			File.WriteAllText(feed, "version\t304\n");
 			string Says()
 			{
-				LoadDungeon();
+				Home();
 				Hero hero = Hero.GetHero();
 				hero.transform.position = UnityEngine.Object.FindObjectOfType<Versionia>().transform.position;
 				Frames(3);
@@ -422,7 +403,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void TheDevConsoleOpensAndClosesAndStopsMenuInputWhileOpen()
 		{
-			LoadDungeon();
+			Home();
 			Open();
 			DevConsole console = UI.devConsole;
 			Press(KeyCode.BackQuote);

@@ -24,18 +24,6 @@ namespace Tallowmere.Tests
 			return hero;
 		}
 
-		// A monster of the level creator's set, made as the room creator makes it, dx from the hero.
-		static Monster Spawn(Hero hero, string name, float dx)
-		{
-			GameObject prefab = hero.levelCreator.monsterPrefabs.First(m => m.name == name);
-			Monster monster = ((GameObject)UnityEngine.Object.Instantiate(prefab, hero.transform.position + new Vector3(dx, 0.25f, 0), Quaternion.identity)).GetComponent<Monster>();
-			Monster.InitMonster(monster, hero, false);
-			monster.transform.parent = hero.levelCreator.currentLevelContainer.transform;
-			return monster;
-		}
-
-		static List<string> Log(Hero hero) { return hero.ui.combatLog.events.Select(e => e.description).ToList(); }
-
 		static int Count<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
 
 		// J48: each kind of monster sees the hero and hurts them in its own way (flail, bottle, flame ball, blades,

@@ -11,7 +11,6 @@ namespace Tallowmere.Tests
 	// kittens, the flag, coins, chests, punishments, and the rules they rest on.
 	public class PeopleTests : World
 	{
-		// The dungeon scene with its first room, the home town, made.
 		// The hero walks up to something of the home town (by its prefab's name) and presses E.
 		static void Interact(Hero hero, string name)
 		{
@@ -45,11 +44,6 @@ namespace Tallowmere.Tests
 		static TreasureChest WalkToAChest(Hero hero)
 		{
 			return WalkRightTo(hero, room => room.GetComponentsInChildren<TreasureChest>().FirstOrDefault(c => !c.lockedByElite && !c.lockedByBoss && c.loot));
-		}
-
-		static List<string> Log(Hero hero)
-		{
-			return hero.ui.combatLog.events.Select(e => e.description).ToList();
 		}
 
 		static List<string> MenuItems(Hero hero)
@@ -184,9 +178,9 @@ namespace Tallowmere.Tests
 			Press(KeyCode.E);
 			Frames(10);
 			Assert.Same(flag, hero.inventory.equippedItem);
-			Enter(hero, Passage(hero, LevelCreatorPassageSide.Left));
+			EnterPassage(hero, LevelCreatorPassageSide.Left);
 			StandAt(hero, hero.levelCreator.currentLevelContainer.GetComponentInChildren<Waypoint>().transform.position);
-			for (int i = 0; i < 10 && !hero.GetComponent<HeroIsWaypointing>().enabled; i++) Press(KeyCode.E);	// again while a monster's hit makes him flinch
+			for (int i = 0; i < 30 && !hero.GetComponent<HeroIsWaypointing>().enabled; i++) Press(KeyCode.E);	// again while a monster's hit makes him flinch
 			Frames(240);	// the waypoint's journey
 			int souls = hero.souls;
 			Interact(hero, "LadyTallowmere");
@@ -400,20 +394,6 @@ namespace Tallowmere.Tests
 			Assert.Equal(100, hero.maxHealth);
 		}
 	
-		// Walks into a passage's fade and waits for the next room to be shown.
-		static void Enter(Hero hero, PassageFadeToBlack passage)
-		{
-			GameObject before = hero.levelCreator.currentLevelContainer;
-			StandAt(hero, passage.transform.position);
-			for (int i = 0; i < 60 && (hero.levelCreator.currentLevelContainer == before || hero.levelCreator.state != LevelCreatorState.Idle); i++) Frames(10);
-			Frames(30);
-		}
-
-		static PassageFadeToBlack Passage(Hero hero, LevelCreatorPassageSide side)
-		{
-			return Object.FindObjectsOfType<PassageFadeToBlack>().First(x => x.passage.side == side && x.transform.parent == hero.levelCreator.currentLevelContainer.transform);
-		}
-
 		// Reads a cutscene's lines as a player does: a key finishes the typing, the next key brings the next line.
 		static List<(string line, float cameraSize)> Watch(Hero hero)
 		{
@@ -461,7 +441,7 @@ namespace Tallowmere.Tests
 			Assert.Same(hero.transform, hero.ui.cameraContainer.target.transform.parent);
 
 			// Home by the waypoint of the room before, and back.
-			Enter(hero, Passage(hero, LevelCreatorPassageSide.Left));
+			EnterPassage(hero, LevelCreatorPassageSide.Left);
 			Waypoint far = hero.levelCreator.currentLevelContainer.GetComponentInChildren<Waypoint>();
 			StandAt(hero, far.transform.position);
 			Press(KeyCode.E);
@@ -476,7 +456,7 @@ namespace Tallowmere.Tests
 			Press(KeyCode.E);
 			Frames(240);	// the waypoint's journey
 			Assert.Same(far.transform.parent.gameObject, hero.levelCreator.currentLevelContainer);
-			Enter(hero, Passage(hero, LevelCreatorPassageSide.Right));
+			EnterPassage(hero, LevelCreatorPassageSide.Right);
 			Assert.Same(bossRoom, hero.levelCreator.currentLevelContainer);
 			RhinoCat bigguns = hero.levelCreator.currentLevelContainer.GetComponentsInChildren<RhinoCat>().First();
 			StandAt(hero, bigguns.conversation.transform.position);

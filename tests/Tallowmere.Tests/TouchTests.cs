@@ -10,25 +10,25 @@ namespace Tallowmere.Tests
 		public void TouchBuildJumpsAndAttacksByTapsAndWalksBySwipe()
 		{
 			Engine.Platform = RuntimePlatform.IPhonePlayer;
-			Hero hero = Fight.Hero();
+			Hero hero = Home();
 			float x = hero.transform.position.x, y = hero.transform.position.y;
 			Engine.Touch(1, new Vector2(1200, 100));	// Jump, bottom right
-			Fight.Frames(10);
+			Frames(10);
 			Engine.Lift(1);
 			Assert.True(hero.transform.position.y > y + 1);
 			Assert.Equal(1, hero.stats.jumps);
-			Fight.Frames(60);
+			Frames(60);
 			Engine.Touch(1, new Vector2(1000, 100));	// Attack, left of Jump
-			Fight.Frames(1);
+			Frames(1);
 			Engine.Lift(1);
-			Fight.Frames(1);
+			Frames(1);
 			Assert.Equal(1, hero.stats.attacksPerformed);
 			Engine.Touch(2, new Vector2(200, 200));	// the movement area, bottom left
-			Fight.Frames(1);
+			Frames(1);
 			Engine.Touch(2, new Vector2(260, 200));
-			Fight.Frames(30);	// the thumb rests: he keeps walking right
+			Frames(30);	// the thumb rests: he keeps walking right
 			Engine.Lift(2);
-			Fight.Frames(1);
+			Frames(1);
 			Assert.InRange(hero.transform.position.x - x, 2.5f, 4f);
 		}
 	}

@@ -17,14 +17,14 @@ namespace Tallowmere.Tests
 		[InlineData("EmeraldDagger", 2)]
 		public void MeleeWeaponHurtsTheMonsterInReach(string weapon, int times)
 		{
-			Hero hero = Fight.Hero();
-			if (weapon != "Axe") Fight.Give(hero, weapon);
+			Hero hero = Home();
+			if (weapon != "Axe") Give(hero, weapon);
 			hero.passives.critChance = 0;
-			Monster ogre = Fight.Spawn(hero, 1.6f);
+			Monster ogre = Spawn(hero, "Ogre", 1.6f);
 			ogre.maxHealth = ogre.health = 20;
-			Fight.Frames(2);
+			Frames(2);
 			Press(KeyCode.LeftArrow);
-			Fight.Frames(30);
+			Frames(30);
 			Assert.Equal(20 - times * hero.GetCurrentBaseDamageWithWeapon(), ogre.health);
 			Assert.Equal(2, hero.GetCurrentBaseDamageWithWeapon());	// the hero's 0, the weapon's 1, its +1 Base Damage
 		}
@@ -33,15 +33,15 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void CritsDoubleTheDamage()
 		{
-			Hero hero = Fight.Hero();
+			Hero hero = Home();
 			hero.passives.critChance = 100;
 			Assert.Equal(6, hero.GetAdjustedDamage(3));
-			Monster ogre = Fight.Spawn(hero, 1.6f);
+			Monster ogre = Spawn(hero, "Ogre", 1.6f);
 			ogre.maxHealth = ogre.health = 20;
-			Fight.Frames(2);
+			Frames(2);
 			Press(KeyCode.LeftArrow);
 			Assert.Equal(16, ogre.health);
-			Assert.True(Fight.Shows("-4 Health"));
+			Assert.True(Shows("-4 Health"));
 			hero.passives.critChance = 0;
 			hero.passives.gear_critChance = 0;
 			Assert.Equal(3, hero.GetAdjustedDamage(3));
@@ -51,19 +51,19 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void KatanaTeleportsBesideAMonsterAndSlicesIt()
 		{
-			Hero hero = Fight.Hero();
-			Fight.Give(hero, "Katana");
-			Monster ogre = Fight.Spawn(hero, 6f);
+			Hero hero = Home();
+			Give(hero, "Katana");
+			Monster ogre = Spawn(hero, "Ogre", 6f);
 			ogre.maxHealth = ogre.health = 20;
-			Fight.Frames(2);
+			Frames(2);
 			float x = hero.transform.position.x;
 			Engine.Press(KeyCode.LeftArrow);
-			Fight.Frames(1);
+			Frames(1);
 			Assert.Equal(2 * ogre.GetComponent<BoxCollider2D>().size.x, Mathf.Abs(hero.transform.position.x - ogre.transform.position.x), 1);	// two widths off
 			Assert.True(hero.transform.position.x > x + 2);
 			Engine.Release(KeyCode.LeftArrow);
 			Assert.True(ogre.health < 20);
-			Assert.True(Fight.Logged(hero, "teleported you beside"));
+			Assert.True(Logged(hero, "teleported you beside"));
 		}
 
 		// J41: standing still with the emerald dagger the hero fades into stealth; a stealthy stab in a monster's
@@ -71,27 +71,27 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void EmeraldDaggerStealthBackstabSlays()
 		{
-			Hero hero = Fight.Hero();
-			Fight.Give(hero, "EmeraldDagger");
+			Hero hero = Home();
+			Give(hero, "EmeraldDagger");
 			hero.passives.critChance = 0;
 			Assert.False(hero.isStealthed);
-			Fight.Frames(150);
+			Frames(150);
 			Assert.True(hero.isStealthed);
-			Monster front = Fight.Spawn(hero, 1.6f);
+			Monster front = Spawn(hero, "Ogre", 1.6f);
 			front.maxHealth = front.health = 50;
 			front.transform.localScale = new Vector3(-1, 1, 1);	// facing the hero
-			Fight.Frames(1);
+			Frames(1);
 			Press(KeyCode.LeftArrow);
 			Assert.Equal(48, front.health);
 			Assert.False(hero.isStealthed);
 			UnityEngine.Object.Destroy(front.gameObject);
-			Fight.Frames(150);
+			Frames(150);
 			Assert.True(hero.isStealthed);
-			Monster back = Fight.Spawn(hero, 1.6f);
+			Monster back = Spawn(hero, "Ogre", 1.6f);
 			back.maxHealth = back.health = 50;
-			Fight.Frames(1);
+			Frames(1);
 			Press(KeyCode.LeftArrow);
-			Assert.True(Fight.Logged(hero, "shanked <color=#a061da>Ogre</color> for 50 damage"));
+			Assert.True(Logged(hero, "shanked <color=#a061da>Ogre</color> for 50 damage"));
 			Assert.False(back);
 		}
 
@@ -103,15 +103,15 @@ namespace Tallowmere.Tests
 		[InlineData("Flamethrower", 1.6f)]
 		public void RangedWeaponHitsWithItsEffect(string weapon, float dx)
 		{
-			Hero hero = Fight.Hero();
-			Fight.Give(hero, weapon);
+			Hero hero = Home();
+			Give(hero, weapon);
 			hero.passives.critChance = 0;
-			Monster ogre = Fight.Spawn(hero, dx);
+			Monster ogre = Spawn(hero, "Ogre", dx);
 			ogre.maxHealth = ogre.health = 20;
-			Fight.Frames(30);
+			Frames(30);
 			float x = ogre.transform.position.x;
-			Fight.Hold(KeyCode.LeftArrow, 20);
-			Fight.Frames(20);
+			Hold(KeyCode.LeftArrow, 20);
+			Frames(20);
 			Assert.True(ogre.health <= 18);
 			if (weapon == "IceWand") Assert.True(ogre.iciclesAreActive);
 			if (weapon == "RocketLauncher") Assert.True(ogre.transform.position.x > x + 1);
@@ -119,9 +119,9 @@ namespace Tallowmere.Tests
 			{
 				Assert.True(ogre.onFire);
 				int health = ogre.health;
-				Fight.Frames(60);
+				Frames(60);
 				Assert.True(ogre.health < health);	// still burning
-				Assert.True(Fight.Logged(hero, "was burnt for 2 damage"));
+				Assert.True(Logged(hero, "was burnt for 2 damage"));
 			}
 		}
 
@@ -129,13 +129,13 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void RocketBlastHurtsEveryMonsterNearIt()
 		{
-			Hero hero = Fight.Hero();
-			Fight.Give(hero, "RocketLauncher");
+			Hero hero = Home();
+			Give(hero, "RocketLauncher");
 			hero.passives.critChance = 0;
-			Monster first = Fight.Spawn(hero, 5f), second = Fight.Spawn(hero, 6f), far = Fight.Spawn(hero, 9.5f);
+			Monster first = Spawn(hero, "Ogre", 5f), second = Spawn(hero, "Ogre", 6f), far = Spawn(hero, "Ogre", 9.5f);
 			foreach (Monster m in new[] { first, second, far }) m.maxHealth = m.health = 20;
-			Fight.Frames(30);
-			Fight.Hold(KeyCode.LeftArrow, 20);
+			Frames(30);
+			Hold(KeyCode.LeftArrow, 20);
 			Assert.InRange(first.health, 1, 19);	// how much follows the rolls of the gear
 			Assert.Equal(first.health, second.health);
 			Assert.Equal(20, far.health);
@@ -145,16 +145,16 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void BombExplodesAfterItsFuse()
 		{
-			Hero hero = Fight.Hero();
+			Hero hero = Home();
 			GameObject bomb = (GameObject)UnityEngine.Object.Instantiate(hero.bombPrefab, hero.transform.position + new Vector3(1, 0, 0), Quaternion.identity);
-			Fight.Frames(170);
-			Monster ogre = Fight.Spawn(hero, 2f);	// comes by as the fuse burns down
+			Frames(170);
+			Monster ogre = Spawn(hero, "Ogre", 2f);	// comes by as the fuse burns down
 			ogre.maxHealth = ogre.health = 20;
-			Fight.Frames(10);
+			Frames(10);
 			float heroY = hero.transform.position.y, ogreX = ogre.transform.position.x;
 			Assert.True(bomb);
 			Assert.Equal(20, ogre.health);
-			Fight.Frames(10);
+			Frames(10);
 			Assert.False(bomb);
 			Assert.Equal(10, ogre.health);
 			Assert.Equal(100 - hero.stats.damageTaken, hero.health);
@@ -166,15 +166,15 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void HealthPotionRestoresHealth()
 		{
-			Hero hero = Fight.Hero();
+			Hero hero = Home();
 			hero.health = 30;
 			Press(KeyCode.UpArrow);	// the next item: the potion
 			Assert.NotNull(hero.inventory.equippedItem.GetComponent<HealthPotion>());
 			Press(KeyCode.LeftArrow);
-			Assert.True(Fight.Shows("Restoring health..."));
-			Fight.Frames(150);
+			Assert.True(Shows("Restoring health..."));
+			Frames(150);
 			Assert.Equal(80, hero.health);
-			Assert.True(Fight.Logged(hero, "Health Potion</color> took effect"));
+			Assert.True(Logged(hero, "Health Potion</color> took effect"));
 			Assert.NotNull(hero.inventory.equippedItem.GetComponent<Axe>());	// used up, back to the axe
 		}
 
@@ -182,25 +182,25 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void AntiStunPotionGivesStunImmunity()
 		{
-			Hero hero = Fight.Hero();
-			Fight.Give(hero, "AntiStunPotion");
+			Hero hero = Home();
+			Give(hero, "AntiStunPotion");
 			while (!hero.inventory.equippedItem.GetComponent<AntiStunPotion>()) Press(KeyCode.UpArrow);
 			Press(KeyCode.LeftArrow);
 			Assert.True(hero.buffs.antiStunPotionEnabled);
 			Assert.InRange(hero.buffs.antiStunPotionEndTime - Time.time, 299.9f, 300f);
-			Assert.True(Fight.Shows("Unstunnable!"));
+			Assert.True(Shows("Unstunnable!"));
 		}
 
 		// J45: a slain monster drops a heart or a health globe (a sure drop here); walking into it heals, "+N Health".
 		[Fact]
 		public void HeartOrGlobeFromASlainMonsterHeals()
 		{
-			Hero hero = Fight.Hero();
+			Hero hero = Home();
 			hero.health = 40;
 			hero.passives.extraHealthDropChance = 100;
-			Monster ogre = Fight.Spawn(hero, 1.6f);
+			Monster ogre = Spawn(hero, "Ogre", 1.6f);
 			ogre.health = 1;
-			Fight.Frames(2);
+			Frames(2);
 			Press(KeyCode.LeftArrow);
 			Assert.False(ogre);
 			Component drop = (Component)UnityEngine.Object.FindObjectOfType<Heart>() ?? UnityEngine.Object.FindObjectOfType<HealthGlobe>();
@@ -209,10 +209,10 @@ namespace Tallowmere.Tests
 			for (int i = 0; i < 300 && hero.health == 40; i++)
 			{
 				KeyCode key = drop.transform.position.x > hero.transform.position.x ? KeyCode.D : KeyCode.A;
-				Fight.Hold(key, 2);
+				Hold(key, 2);
 			}
 			Assert.Equal(40 + heal, hero.health);
-			Assert.True(Fight.Shows("+" + heal + " Health"));
+			Assert.True(Shows("+" + heal + " Health"));
 		}
 
 		// J51: held LeftShift shows the wheel; D picks the right-hand slot, letting go equips its weapon. Interact
@@ -220,28 +220,28 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void WeaponWheelChoosesAndAssignsSlots()
 		{
-			Hero hero = Fight.Hero();
-			GameObject katana = Fight.Give(hero, "Katana");
+			Hero hero = Home();
+			GameObject katana = Give(hero, "Katana");
 			Press(KeyCode.DownArrow);
 			WeaponWheel wheel = hero.ui.weaponWheel;
 			Assert.Same(katana.GetComponent<Katana>(), wheel.slots[2].correspondingInventoryItem);
-			Fight.Hold(KeyCode.D, 1);
+			Hold(KeyCode.D, 1);
 			Engine.Press(KeyCode.LeftShift);
-			Fight.Frames(2);
+			Frames(2);
 			Assert.True(wheel.IsActive());
-			Fight.Hold(KeyCode.D, 2);
+			Hold(KeyCode.D, 2);
 			Engine.Release(KeyCode.LeftShift);
-			Fight.Frames(20);
+			Frames(20);
 			Assert.False(wheel.IsActive());
 			Assert.Same(katana.GetComponent<Katana>(), hero.inventory.equippedItem);
 
 			Engine.Press(KeyCode.LeftShift);
-			Fight.Frames(2);
+			Frames(2);
 			Press(KeyCode.E);
 			Assert.Equal(WeaponWheelMode.Edit, wheel.mode);
-			Fight.Hold(KeyCode.S, 2);
+			Hold(KeyCode.S, 2);
 			Engine.Release(KeyCode.LeftShift);
-			Fight.Frames(20);
+			Frames(20);
 			Assert.Same(katana.GetComponent<Katana>(), wheel.slots[4].correspondingInventoryItem);
 			Assert.Null(wheel.slots[2].correspondingInventoryItem);
 		}

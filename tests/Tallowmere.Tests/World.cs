@@ -1,6 +1,7 @@
 // A fresh engine world for each test: its own data folder, the host's scenes registered.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,28 @@ namespace Tallowmere.Tests
 			Frames(1);
 			Engine.Release(key);
 			Frames(1);
+		}
+
+		protected static void Hold(KeyCode key, int frames)
+		{
+			Engine.Press(key);
+			Frames(frames);
+			Engine.Release(key);
+			Frames(1);
+		}
+
+		// Moves down the menu's current category until the item is selected.
+		protected static void Select(string item)
+		{
+			MassiveGui gui = MyUI.GetUI().massiveGui;
+			for (int i = 0; i <= gui.currentCategory.items.Count && gui.currentCategory.selectedItem.textOrig != item; i++) Press(KeyCode.DownArrow);
+			Assert.Equal(item, gui.currentCategory.selectedItem.textOrig);
+		}
+
+		protected static void Choose(string item)
+		{
+			Select(item);
+			Press(KeyCode.Return);
 		}
 
 		// The dungeon with its first room, the home town, made.
@@ -82,6 +105,50 @@ namespace Tallowmere.Tests
 			hero.transform.position = passage.fadeToBlack.transform.position;
 			for (int i = 0; i < 60 && (lc.currentLevelContainer == before || lc.state != LevelCreatorState.Idle); i++) Frames(10);
 			Frames(30);
+		}
+
+		// A treasure chest's loot of this kind, as the chest makes it and hands it over (equipped).
+		protected static GameObject Give(Hero hero, string tag)
+		{
+			TreasureChest chest = hero.ui.prefabMaster.treasureChest.GetComponent<TreasureChest>();
+			GameObject loot = (GameObject)UnityEngine.Object.Instantiate(chest.possibleLoot.First(l => l.tag == tag));
+			if (loot.GetComponent<Weapon2>()) loot.AddComponent<EquipmentAttributes>().AssignRandomAttributes(1, hero);
+			TreasureChest.InitLootForHero(chest, loot, hero, true);
+			Frames(2);
+			return loot;
+		}
+
+		// A monster of the level creator's set, made as the room creator makes it, dx from the hero.
+		protected static Monster Spawn(Hero hero, string name, float dx)
+		{
+			GameObject prefab = hero.levelCreator.monsterPrefabs.First(m => m.name == name);
+			Monster monster = ((GameObject)UnityEngine.Object.Instantiate(prefab, hero.transform.position + new Vector3(dx, 0.5f, 0), Quaternion.identity)).GetComponent<Monster>();
+			Monster.InitMonster(monster, hero, false);
+			monster.transform.parent = hero.levelCreator.currentLevelContainer.transform;
+			return monster;
+		}
+
+		protected static bool Shows(string text)
+		{
+			return UnityEngine.Object.FindObjectsOfType<FloatingText>().Any(t => t.text.text == text);
+		}
+
+		protected static System.Collections.Generic.List<string> Log(Hero hero)
+		{
+			return hero.ui.combatLog.events.Select(e => e.description).ToList();
+		}
+
+		protected static bool Logged(Hero hero, string part)
+		{
+			return hero.ui.combatLog.events.Any(e => e.description.Contains(part));
+		}
+
+		// What an explosion at dx from the hero does, through the game's area damage.
+		protected static void Explode(Hero hero, float dx, int damage)
+		{
+			GameObject source = new GameObject("Blast");
+			source.transform.position = hero.transform.position + new Vector3(dx, 0, 0);
+			PrefabMaster.PushRigidbodiesFromExplosion(Physics2D.OverlapCircleAll(source.transform.position, 2, 4334336), source, damage, hero, false);
 		}
 
 		public void Dispose()
