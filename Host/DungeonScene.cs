@@ -20,7 +20,7 @@ namespace Host
 			MyUI ui = BuildUI(gameInfo, prefabs);
 			GameObject cornerGUIs = BuildCornerGUIs(ui);
 			LevelCreator lc = BuildLevelCreator(prefabs);
-			// Wakes after the level creator and before the hero (the co-op heroes it copies wake at once).
+			// Wakes before the level creator and the hero (the co-op heroes it copies wake at once).
 			GameObject initialiserGo = Kit.Root("GameModeInitialiser");
 			GameModeInitialiser initialiser = initialiserGo.AddComponent<GameModeInitialiser>();
 			Hero hero = BuildHero(ui, lc);

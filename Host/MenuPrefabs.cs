@@ -42,24 +42,12 @@ namespace Host
 			generating.guiText.enabled = false;
 			generating.AddComponent<GeneratingNewDungeon>();
 
-			// A person as the town's others are (the hero's interact code finds the NPC above the "Conversation …" trigger).
-			// The conversation sits before Versionia on the same object: it has its hero when Versionia fills it in OnEnable.
-			GameObject versionia = p.Make("Versionia", "NPC");
-			Kit.Sprite(versionia, 6);
-			versionia.AddComponent<NPC>().npcName = "Versionia";
-			GameObject trigger = Kit.Go("Conversation Versionia", versionia.transform, "Conversation");
-			trigger.layer = Kit.InteractionLayer;
-			Kit.Circle(trigger, 2.5f, true);
-			Conversation conversation = trigger.AddComponent<Conversation>();
-			conversation.speechBubblePrefab = ui.prefabMaster.questGiver.GetComponentsInChildren<Conversation>(true)[0].speechBubblePrefab;
-			conversation.enabled = false;
-			Versionia teller = trigger.AddComponent<Versionia>();
+			// A person as the town's others are. The conversation sits before Versionia on the same object: it has its
+			// hero when Versionia fills it in OnEnable.
+			GameObject versionia = HomeTownPrefabs.Npc(p.Make("Versionia", "NPC"), "Versionia", "Versionia", ui.prefabMaster.questGiver.GetComponentsInChildren<Conversation>(true)[0].speechBubblePrefab, out Conversation conversation, out TalkingPoint talkingPoint);
+			Versionia teller = conversation.gameObject.AddComponent<Versionia>();
 			teller.conversation = conversation;
-			teller.talkingPoint = Kit.Child<TalkingPoint>(versionia.transform, "TalkingPoint", 0, 1.5f);
-			teller.talkingPoint.character = versionia;
-			teller.talkingPoint.vocalSource = teller.talkingPoint.gameObject.AddComponent<AudioSource>();
-			teller.talkingPoint.gameObject.AddComponent<TalkingPointCharacterIsLookingAtTarget>().talkingPoint = teller.talkingPoint;
-			teller.talkingPoint.GetComponent<TalkingPointCharacterIsLookingAtTarget>().enabled = false;
+			teller.talkingPoint = talkingPoint;
 			ui.prefabMaster.versionia = versionia;
 		}
 

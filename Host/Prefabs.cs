@@ -468,7 +468,7 @@ namespace Host
 		{
 			GameObject speechBubble = SpeechBubble(p);
 
-			OldMan1 oldMan = Npc<OldMan1>(p, "OldMan1", "Old Man", speechBubble, out Conversation c1, out TalkingPoint tp1);
+			OldMan1 oldMan = Npc(p.Make("OldMan1", "NPC"), "Old Man", "OldMan1", speechBubble, out Conversation c1, out TalkingPoint tp1).AddComponent<OldMan1>();
 			oldMan.conversation = c1;
 			oldMan.talkingPoint = tp1;
 			oldMan.stickTip = Kit.Go("StickTip", oldMan.transform, null, 0.6f, 0.8f);
@@ -476,7 +476,7 @@ namespace Host
 			oldMan.laxativeSpawnPoint = Kit.Go("LaxativeSpawnPoint", oldMan.transform, null, 1, 0);
 			lc.oldMan1Prefab = oldMan.gameObject;
 
-			QuestGiver ladyT = Npc<QuestGiver>(p, "LadyTallowmere", "Lady Tallowmere", speechBubble, out Conversation c2, out TalkingPoint tp2);
+			QuestGiver ladyT = Npc(p.Make("LadyTallowmere", "NPC"), "Lady Tallowmere", "QuestGiver", speechBubble, out Conversation c2, out TalkingPoint tp2).AddComponent<QuestGiver>();
 			ladyT.conversation = c2;
 			ladyT.talkingPoint = tp2;
 			ladyT.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
@@ -488,25 +488,25 @@ namespace Host
 			ladyT.finaleTrigger.SetActive(false);
 			pm.questGiver = ladyT.gameObject;
 
-			CatLady catLady = Npc<CatLady>(p, "CatLady", "Cat Lady", speechBubble, out Conversation c3, out TalkingPoint tp3);
+			CatLady catLady = Npc(p.Make("CatLady", "NPC"), "Cat Lady", "CatLady", speechBubble, out Conversation c3, out TalkingPoint tp3).AddComponent<CatLady>();
 			catLady.conversation = c3;
 			catLady.talkingPoint = tp3;
 			pm.catLady = catLady.gameObject;
 
-			RhinoCat bigguns = Npc<RhinoCat>(p, "MrBigguns", "Mr Bigguns", speechBubble, out Conversation c4, out TalkingPoint tp4);
+			RhinoCat bigguns = Npc(p.Make("MrBigguns", "NPC"), "Mr Bigguns", "RhinoCat", speechBubble, out Conversation c4, out TalkingPoint tp4).AddComponent<RhinoCat>();
 			bigguns.conversation = c4;
 			bigguns.talkingPoint = tp4;
 			bigguns.head = tp4.neck;
 			pm.mrBigguns = bigguns.gameObject;
 			pm.rhinoCat = bigguns.gameObject;
 
-			Punisher punisher = Npc<Punisher>(p, "Punisher", "The Punisher", speechBubble, out Conversation c5, out TalkingPoint tp5);
+			Punisher punisher = Npc(p.Make("Punisher", "NPC"), "The Punisher", "Punisher", speechBubble, out Conversation c5, out TalkingPoint tp5).AddComponent<Punisher>();
 			punisher.conversation = c5;
 			punisher.talkingPoint = tp5;
 			Kit.Child<ShowPunishments>(c5.transform, "ShowPunishments").punisher = punisher;
 			pm.punisher = punisher.gameObject;
 
-			Merchant merchant = Npc<Merchant>(p, "WanderingMerchant", "Merchant", speechBubble, out Conversation c6, out TalkingPoint tp6);
+			Merchant merchant = Npc(p.Make("WanderingMerchant", "NPC"), "Merchant", "Merchant", speechBubble, out Conversation c6, out TalkingPoint tp6).AddComponent<Merchant>();
 			merchant.conversation = c6;
 			c6.sentences.Add(new ConversationSentence { talkingPoint = tp6, words = "Care to see my wares?", vocalPlays = 4 });
 			c6.sentences.Add(new ConversationSentence { talkingPoint = tp6, words = "Only the finest goods.", vocalPlays = 4 });
@@ -645,10 +645,10 @@ namespace Host
 			return bubble.gameObject;
 		}
 
-		// A person: sprite, body, a talking point with a neck, a conversation trigger the hero interacts with.
-		static T Npc<T>(Prefabs p, string name, string npcName, GameObject speechBubble, out Conversation conversation, out TalkingPoint talkingPoint) where T : Component
+		// A person: sprite, body, a talking point with a neck, a conversation trigger the hero interacts with, named
+		// "Conversation " + who (the names Hero's interact code tells people apart by).
+		internal static GameObject Npc(GameObject go, string npcName, string who, GameObject speechBubble, out Conversation conversation, out TalkingPoint talkingPoint)
 		{
-			GameObject go = p.Make(name, "NPC");
 			Kit.Sprite(go, 6);
 			// The body: the hero walks through people. Those that stand still keep a trigger body; one that moves
 			// (Lady T) is made solid on the NPC layer, which the hero ignores (ProjectSettings).
@@ -658,7 +658,6 @@ namespace Host
 			ObjectAlwaysFacesHero faces = go.AddComponent<ObjectAlwaysFacesHero>();
 			faces.spriteRenderer = go.GetComponent<SpriteRenderer>();
 			faces.requireLineOfSight = true;
-			T component = go.AddComponent<T>();
 			talkingPoint = Kit.Child<TalkingPoint>(go.transform, "TalkingPoint", 0, 1.5f);
 			talkingPoint.character = go;
 			talkingPoint.neck = Kit.Go("Neck", go.transform, null, 0, 0.8f);
@@ -666,14 +665,14 @@ namespace Host
 			TalkingPointCharacterIsLookingAtTarget looking = talkingPoint.gameObject.AddComponent<TalkingPointCharacterIsLookingAtTarget>();
 			looking.talkingPoint = talkingPoint;
 			looking.enabled = false;
-			conversation = Kit.Child<Conversation>(go.transform, "Conversation " + typeof(T).Name);	// The names Hero's interact code tells people apart by.
+			conversation = Kit.Child<Conversation>(go.transform, "Conversation " + who);
 			conversation.gameObject.tag = "Conversation";
 			conversation.gameObject.layer = Kit.InteractionLayer;
 			Kit.Circle(conversation.gameObject, 2.5f, true);
 			conversation.speechBubblePrefab = speechBubble;
 			conversation.sentences = new List<ConversationSentence>();
 			conversation.enabled = false;	// The hero's Interact starts it.
-			return component;
+			return go;
 		}
 	}
 }

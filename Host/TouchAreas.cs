@@ -20,18 +20,18 @@ namespace Host
 			Transform t = buttons.transform;
 			buttons.hero = hero;
 			buttons.panel = Kit.Go("Panel", t);
-			buttons.top = Image(buttons.panel.transform, "Top");
-			buttons.bottomLeft = Image(buttons.panel.transform, "BottomLeft");
+			buttons.top = Kit.Child<Image>(buttons.panel.transform, "Top");
+			buttons.bottomLeft = Kit.Child<Image>(buttons.panel.transform, "BottomLeft");
 			buttons.bottomLeftText = Kit.Child<Text>(buttons.bottomLeft.transform, "BottomLeftText");
-			buttons.bottomRight = Image(buttons.panel.transform, "BottomRight");
-			buttons.interactImage = Image(buttons.panel.transform, "InteractImage");
+			buttons.bottomRight = Kit.Child<Image>(buttons.panel.transform, "BottomRight");
+			buttons.interactImage = Kit.Child<Image>(buttons.panel.transform, "InteractImage");
 			buttons.pauseText = Kit.Child<Text>(t, "PauseText");
 			buttons.trianglePanel = Kit.Go("TrianglePanel", t);
-			buttons.triangleUpImage = Image(buttons.trianglePanel.transform, "TriangleUp");
-			buttons.triangleDownImage = Image(buttons.trianglePanel.transform, "TriangleDown");
-			buttons.escapeImage = Image(buttons.trianglePanel.transform, "Escape");
+			buttons.triangleUpImage = Kit.Child<Image>(buttons.trianglePanel.transform, "TriangleUp");
+			buttons.triangleDownImage = Kit.Child<Image>(buttons.trianglePanel.transform, "TriangleDown");
+			buttons.escapeImage = Kit.Child<Image>(buttons.trianglePanel.transform, "Escape");
 			buttons.escapeImage.gameObject.AddComponent<RectTransform>();
-			buttons.confirmImage = Image(buttons.trianglePanel.transform, "Confirm");
+			buttons.confirmImage = Kit.Child<Image>(buttons.trianglePanel.transform, "Confirm");
 			buttons.confirmImage.gameObject.AddComponent<RectTransform>();
 			buttons.youAcquiredAnItem = Kit.Go("YouAcquiredAnItem", t);
 			buttons.youAcquiredAnItem.SetActive(false);
@@ -45,13 +45,6 @@ namespace Host
 
 			hero.mobileButtonArea = buttons;
 			hero.mobileMovementArea = movement;
-		}
-
-		static Image Image(Transform parent, string name)
-		{
-			Image image = Kit.Child<Image>(parent, name);
-			image.color = new Color(1, 1, 1, 0.25f);
-			return image;
 		}
 	}
 }

@@ -54,7 +54,7 @@ namespace UnityEngine
 		internal static void SetAxis(string name, float value) { s_axes[name] = value; }
 		internal static void SetMousePosition(Vector3 position) { s_mouse = position; }
 
-		// A finger put down at a screen point (Began) or moved there (Moved, by deltaPosition since the last frame); a
+		// A finger put down at a screen point (Began) or moved there (Moved); a
 		// finger left in place is Stationary the next frame, a lifted one Ended for one frame. The first finger down
 		// holds mouse button 0 at its position, as Unity simulates the mouse with touches.
 		internal static void SetTouch(int fingerId, Vector2 position)
@@ -63,12 +63,12 @@ namespace UnityEngine
 			if (i < 0)
 			{
 				if (s_touches.TrueForAll(t => t.phase == TouchPhase.Ended)) SetKey(KeyCode.Mouse0, true);
-				s_touches.Add(new Touch { fingerId = fingerId, position = position, tapCount = 1, phase = TouchPhase.Began });
+				s_touches.Add(new Touch { fingerId = fingerId, position = position, phase = TouchPhase.Began });
 			}
 			else
 			{
 				Touch t = s_touches[i];
-				if (t.phase != TouchPhase.Began) { t.deltaPosition += position - t.position; t.phase = TouchPhase.Moved; }
+				if (t.phase != TouchPhase.Began) t.phase = TouchPhase.Moved;
 				t.position = position;
 				s_touches[i] = t;
 			}
@@ -93,7 +93,6 @@ namespace UnityEngine
 			{
 				Touch t = s_touches[i];
 				t.phase = TouchPhase.Stationary;
-				t.deltaPosition = Vector2.zero;
 				s_touches[i] = t;
 			}
 		}

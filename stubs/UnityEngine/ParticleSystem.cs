@@ -11,7 +11,6 @@ namespace UnityEngine
 		[NonSerialized] int count;
 		[NonSerialized] bool playing;
 
-		public int particleCount { get { return count; } }
 		public bool isPlaying { get { return playing; } }
 		public bool isStopped { get { return !playing; } }
 

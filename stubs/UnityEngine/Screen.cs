@@ -18,7 +18,6 @@ namespace UnityEngine
 
 		public static int width { get { return s_width; } }
 		public static int height { get { return s_height; } }
-		public static float dpi { get { return 96f; } }
 		public static bool fullScreen { get; set; }
 		public static bool lockCursor { get; set; }
 		public static bool showCursor { get; set; } = true;

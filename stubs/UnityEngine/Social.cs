@@ -8,11 +8,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		string id { get; set; }
 	}
-
-	public interface ILocalUser
-	{
-		bool authenticated { get; }
-	}
 }
 
 namespace UnityEngine
@@ -20,9 +15,6 @@ namespace UnityEngine
 	public sealed class Social
 	{
 		sealed class Leaderboard : ILeaderboard { public string id { get; set; } }
-		sealed class LocalUser : ILocalUser { public bool authenticated { get { return false; } } }
-
-		public static ILocalUser localUser { get; } = new LocalUser();
 
 		public static ILeaderboard CreateLeaderboard() { return new Leaderboard(); }
 
