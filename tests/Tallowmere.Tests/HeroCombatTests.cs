@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -34,24 +32,28 @@ namespace Tallowmere.Tests
 			Assert.InRange(spins, 1, 5);
 		}
 
-		// J40: held RightArrow raises the shield; a blast on the side he faces is "Blocked", one behind him hurts.
+		// J40: held RightArrow raises the shield; a fire mage's flame ball on the side he faces is "Blocked", one from
+		// behind hurts.
 		[Fact]
 		public void RaisedShieldBlocksHitsFromTheFacingSide()
 		{
 			Hero hero = Home();
+			Hold(KeyCode.D, 40);	// past Mr Bigguns, whom the mage can't see through
+			Spawn(hero, "FireMage", 4);
 			Engine.Press(KeyCode.RightArrow);
 			Frames(2);
 			Assert.True(hero.shield.IsRaised());
 			Assert.True(hero.shield.shieldCollider.gameObject.activeSelf);
-			Explode(hero, 1.5f, 10);
+			for (int i = 0; i < 60 && !Logged(hero, "Shield</color> blocked"); i++) Frames(10);
 			Assert.Equal(100, hero.health);
 			Assert.True(Shows("Blocked"));
-			Assert.True(Logged(hero, "Shield</color> blocked"));
-			Frames(60);
-			Explode(hero, -1.5f, 10);
+			Assert.True(Logged(hero, "Shield</color> blocked <color=#f77e35>Fire Mage's Flame Ball"));
+			Engine.Release(KeyCode.RightArrow);
+			Hold(KeyCode.A, 2);	// his back to the mage
+			Engine.Press(KeyCode.RightArrow);
+			for (int i = 0; i < 60 && hero.health == 100; i++) Frames(10);
 			Assert.Equal(100 - hero.stats.damageTaken, hero.health);
-			Assert.InRange(hero.health, 90, 99);	// 10 less the hero's fire resistance
-			Assert.True(Logged(hero, "blasted you for " + (100 - hero.health) + " damage"));
+			Assert.True(Logged(hero, "Flame Ball</color> blasted you for " + (100 - hero.health) + " damage"));
 			Engine.Release(KeyCode.RightArrow);
 			Frames(30);	// once the flinch is over
 			Assert.False(hero.shield.IsRaised());

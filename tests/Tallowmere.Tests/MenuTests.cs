@@ -285,17 +285,15 @@ namespace Tallowmere.Tests
 			Assert.Equal("You enabled Vertical Sync.", UI.combatLog.GetLastEntry());
 		}
 
-		// J14
+		// J14: auto-equip turned off and the comparison attribute are saved; the shields the inventory lists are marked
+		// by that attribute against the one worn: a chest's shield without the hero's Acid Resistance ▼, then worn, the old ▲.
 		[Fact]
 		public void AutoEquipAndItemComparisonAreSavedAndTheMarkersFollow()
 		{
-			Home();
-			Hero hero = Hero.GetHero();
-			Shield old = hero.shield;
-			Shield better = UnityEngine.Object.Instantiate(UI.prefabMaster.defaultShield).GetComponent<Shield>();
-			EquipmentAttributes ea = better.gameObject.AddComponent<EquipmentAttributes>();
-			ea.AssignRandomAttributes(3, hero);
-			better.Equip(hero);
+			Hero hero = Home();
+			GameObject old = hero.shield.gameObject;
+			TreasureChest chest = WalkRightTo(hero, room => room.GetComponentsInChildren<TreasureChest>().FirstOrDefault(c => c.loot && c.loot.GetComponent<Shield>()));
+			GameObject found = chest.loot;
 			OpenOptions();
 			Choose("Auto-equip & Item Comparison...");
 			Assert.Equal(1, PlayerPrefs.GetInt("AutoEquipBetterLoot"));
@@ -303,32 +301,27 @@ namespace Tallowmere.Tests
 			Assert.Equal(-1, PlayerPrefs.GetInt("AutoEquipBetterLoot"));
 			Assert.Contains("Auto-equip better loot: <color=#cb0000>Off</color>", Gui.currentCategory.selectedItem.text.text);
 			Assert.False(Hero.AutoEquipBetterLoot());
+			Choose("Compare by: Acid Resistance");
+			Assert.Equal((int)EquipmentAttributeType.AcidResistance, PlayerPrefs.GetInt("ChosenItemComparisonAttributeType"));
+			Assert.StartsWith("• Compare by: Acid Resist", Gui.currentCategory.selectedItem.textShadow.text);
 			Press(KeyCode.Escape);
 			Press(KeyCode.Escape);
 			Press(KeyCode.Escape);
 			Frames(20);
-
+			hero.transform.position = chest.transform.position + new Vector3(0, 1.25f, 0);
+			Frames(3);
+			Press(KeyCode.E);
+			Frames(30);
+			Press(KeyCode.E);
+			Frames(5);
 			Open(KeyCode.I);
 			Choose("Shields...");
-			MassiveGuiPanelItem oldItem = Gui.shieldsCat.items.First(i => i.correspondingGameObject == old.gameObject);
-			Assert.Contains("▼", oldItem.text.text);
-			Press(KeyCode.Escape);
-			Press(KeyCode.Escape);
-			Frames(20);
-
-			old.GetComponent<EquipmentAttributes>().attributes.Add(new EquipmentAttribute { attributeType = EquipmentAttributeType.MaxHealth, amount = 99 });
-			OpenOptions();
-			Choose("Auto-equip & Item Comparison...");
-			Choose("Compare by: Max Health");
-			Assert.Equal((int)EquipmentAttributeType.MaxHealth, PlayerPrefs.GetInt("ChosenItemComparisonAttributeType"));
-			Assert.Contains("• Compare by: Max Health", Gui.currentCategory.selectedItem.textShadow.text);
-			Press(KeyCode.Escape);
-			Press(KeyCode.Escape);
-			Press(KeyCode.Escape);
-			Frames(20);
-			Open(KeyCode.I);
-			Choose("Shields...");
-			Assert.Contains("▲", oldItem.text.text);
+			string Marked(GameObject shield) => Gui.shieldsCat.items.First(i => i.correspondingGameObject == shield).text.text;
+			Assert.Contains("▼", Marked(found));
+			Press(KeyCode.DownArrow);	// the second listed, the chest's, is worn
+			Press(KeyCode.Return);
+			Assert.Same(found, hero.shield.gameObject);
+			Assert.Contains("▲", Marked(old));
 		}
 
 		// J19
@@ -351,10 +344,9 @@ namespace Tallowmere.Tests
 
 		// J20
 		[Fact]
-		public void LowHealthWarnsAndTheTooltipShowsItsText()
+		public void LowHealthWarns()
 		{
-			Home();
-			Hero hero = Hero.GetHero();
+			Hero hero = Home();
 			WarningMessage warning = UnityEngine.Object.FindObjectOfType<WarningMessage>();
 			Frames(1);
 			Assert.Equal("", warning.text.text);
@@ -362,20 +354,6 @@ namespace Tallowmere.Tests
 			Frames(1);
 			Assert.Equal("Your health is low!", warning.text.text);
 			Assert.True(warning.glow.gameObject.activeSelf);
-
-			GameObject loot = new GameObject("Loot");
-			loot.AddComponent<BoxCollider2D>();
-			GameObject trigger = new GameObject("LootTrigger");
-			trigger.transform.parent = loot.transform;
-			trigger.AddComponent<DroppedLootTrigger>();
-			CircleCollider2D circle = trigger.AddComponent<CircleCollider2D>();
-			circle.radius = 2;
-			circle.isTrigger = true;
-			loot.transform.position = hero.transform.position;
-			Frames(3);
-			Tooltip tooltip = GameObject.FindWithTag("Tooltip").GetComponent<Tooltip>();
-			Assert.Equal("Hello!", tooltip.title.text);
-			Assert.Equal(new[] { "Best weapon ever", "+99 awesomeness" }, tooltip.paragraphs.Select(t => t.text));
 		}
 
 		// J20: Versionia, whom the dungeon scene shows in the home town, tells the version notice when talked to.

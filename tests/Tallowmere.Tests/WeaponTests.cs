@@ -136,7 +136,7 @@ namespace Tallowmere.Tests
 			foreach (Monster m in new[] { first, second, far }) m.maxHealth = m.health = 20;
 			Frames(30);
 			Hold(KeyCode.LeftArrow, 20);
-			Assert.InRange(first.health, 1, 19);	// how much follows the rolls of the gear
+			Assert.Equal(17, first.health);	// 3: the hero's 0, the launcher's 1, its +1 Base Damage, the outfit's +1 Explosion Damage
 			Assert.Equal(first.health, second.health);
 			Assert.Equal(20, far.health);
 		}

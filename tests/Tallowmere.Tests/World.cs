@@ -143,14 +143,6 @@ namespace Tallowmere.Tests
 			return hero.ui.combatLog.events.Any(e => e.description.Contains(part));
 		}
 
-		// What an explosion at dx from the hero does, through the game's area damage.
-		protected static void Explode(Hero hero, float dx, int damage)
-		{
-			GameObject source = new GameObject("Blast");
-			source.transform.position = hero.transform.position + new Vector3(dx, 0, 0);
-			PrefabMaster.PushRigidbodiesFromExplosion(Physics2D.OverlapCircleAll(source.transform.position, 2, 4334336), source, damage, hero, false);
-		}
-
 		public void Dispose()
 		{
 			Engine.Reset();
