@@ -9,21 +9,6 @@ namespace Tallowmere.Tests
 	// Monsters, traps, bosses, the hero's hurt and death, and the feedback of a hit (J46-J50, J52).
 	public class MonsterTests : World
 	{
-		// The dungeon with its first room made, the hero on a flat stretch of the level's wall blocks far below the
-		// town and its elevator shaft (clear of its people, whose bodies block a monster's sight).
-		static Hero Dungeon()
-		{
-			Engine.LoadScene(Host.Scenes.Dungeon);
-			Frames(2);
-			Hero hero = GameObject.Find("/Hero").GetComponent<Hero>();
-			for (int i = 0; i < 40 && !hero.ui.punisher; i++) Frames(10);
-			for (int x = -6; x <= 6; x++)
-				hero.levelCreator.AddToCurrentLevel((GameObject)UnityEngine.Object.Instantiate(hero.levelCreator.wallPrefab, new Vector3(x * 3, -150, 0), Quaternion.identity));
-			hero.transform.position = new Vector3(0, -147.25f, 0);
-			Frames(30);
-			return hero;
-		}
-
 		static int Count<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
 
 		// J48: each kind of monster sees the hero and hurts them in its own way (flail, bottle, flame ball, blades,
@@ -37,7 +22,8 @@ namespace Tallowmere.Tests
 		[InlineData("Conductor", 6, "Conductor's Lightning</color> blasted you")]
 		public void EachMonsterSeesTheHeroAndAttacksInItsOwnWay(string name, float dx, string attack)
 		{
-			Hero hero = Dungeon();
+			Hero hero = Home();
+			Hold(KeyCode.D, 20);	// past Mr Bigguns, whose body would block a monster's sight
 			Monster monster = Spawn(hero, name, dx);
 			Assert.True(monster.health > 0 && monster.health == monster.maxHealth);
 			for (int i = 0; i < 60 && hero.health == hero.maxHealth; i++) Frames(10);
@@ -49,7 +35,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void ASlainMonsterFallsApartAndDropsItsLoot()
 		{
-			Hero hero = Dungeon();
+			Hero hero = Home();
 			Monster knight = Spawn(hero, "FlailKnight", 8);
 			Sprite unhurt = knight.spriteRenderer.sprite;
 			int coins = Count<Coin>(), souls = Count<Soul>();
@@ -73,23 +59,23 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void AMonsterPatrolsTurningAtWallsAndLedges()
 		{
-			Hero hero = Dungeon();
-			for (int y = 0; y < 3; y++)	// a wall between the hero and the knight's stretch
-				hero.levelCreator.AddToCurrentLevel((GameObject)UnityEngine.Object.Instantiate(hero.levelCreator.wallPrefab, new Vector3(3, -147 + y * 3, 0), Quaternion.identity));
-			Monster knight = Spawn(hero, "FlailKnight", 10);
-			float least = knight.transform.position.x, most = least;
-			int turns = 0;
+			Hero hero = Home();
+			EnterPassage(hero, LevelCreatorPassageSide.Right);
+			EnterPassage(hero, LevelCreatorPassageSide.Right);	// the second forest room: a block right of the hero hides a shelf ending in a ledge
+			Monster knight = Spawn(hero, "FlailKnight", 12);
+			Func<Vector3, bool> block = p => Physics2D.OverlapCircleAll(p, 0.05f).Any(c => c.tag == "Block");
+			int walls = 0, ledges = 0;
 			float facing = Mathf.Sign(knight.transform.localScale.x);
 			for (int i = 0; i < 900; i++)
 			{
 				Frames(1);
-				least = Mathf.Min(least, knight.transform.position.x);
-				most = Mathf.Max(most, knight.transform.position.x);
-				if (Mathf.Sign(knight.transform.localScale.x) != facing) { turns++; facing = -facing; }
+				if (Mathf.Sign(knight.transform.localScale.x) == facing) continue;
+				Vector3 ahead = knight.transform.position + new Vector3(facing * 1.2f, 0, 0);	// half its width and a half on where it went
+				if (block(ahead)) walls++;
+				else if (!block(ahead + new Vector3(0, -1.6f, 0))) ledges++;	// the floor below its feet
+				facing = -facing;
 			}
-			Assert.True(turns >= 2, "turned " + turns);
-			Assert.True(least > 4.5f && least < 7, "came back at " + least);	// the wall ends at 4.5
-			Assert.True(most > 16 && most < 19.5f, "went as far as " + most);	// the floor ends at 19.5
+			Assert.True(walls >= 1 && ledges >= 1, walls + " walls, " + ledges + " ledges");
 			Assert.Equal(hero.maxHealth, hero.health);
 		}
 
@@ -113,7 +99,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void PunishmentsWithholdLootAndPassivesRaiseTheHealthDropChance()
 		{
-			Hero hero = Dungeon();
+			Hero hero = Home();
 			Punishments punishments = hero.ui.punisher.finalPunishments;
 			punishments.activeTypes.Add(PunishmentType.NoCoinsFromSlainEnemies);
 			hero.passives.extraHealthDropChance = 90;	// with the base 10: always
@@ -139,7 +125,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void TheHeroIsHurtFlinchesAndRegeneratesAfterThreeSeconds()
 		{
-			Hero hero = Dungeon();
+			Hero hero = Home();
 			hero.passives.healthRegen = 2;
 			Frames(60);
 			Assert.Equal(hero.maxHealth, hero.health);
@@ -160,7 +146,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void ResistancesAndTheCapLimitTheDamageTaken()
 		{
-			Hero hero = Dungeon();
+			Hero hero = Home();
 			hero.passives.physicalResistance = 6;
 			hero.passives.gear_resistAll = 4;
 			Assert.Equal(15, hero.DealDamage(20, ElementType.Physical));	// 20 - (6 + 4) / 2
@@ -178,7 +164,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void AStunStopsTheHeroForItsReducedDuration()
 		{
-			Hero hero = Dungeon();
+			Hero hero = Home();
 			HeroIsStunned stun = hero.GetComponent<HeroIsStunned>();
 			hero.passives.reducedStunDuration = 50;
 			stun.Stun(2f);
@@ -196,7 +182,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void TheStealthKillZoomNarrowsAndWidensTheView()
 		{
-			Hero hero = Dungeon();
+			Hero hero = Home();
 			StealthKillZoom zoom = hero.ui.cameraContainer.stealthKillZoom;
 			Camera camera = hero.ui.cameraContainer.cameras[0];
 			zoom.Zoom(true);
@@ -278,7 +264,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void AHitFloatsItsDamageAndUpdatesTheHealthText()
 		{
-			Hero hero = Dungeon();
+			Hero hero = Home();
 			GUIText healthText = GameObject.Find("HeroHealthText").guiText;
 			Assert.Equal("      100 / 100", healthText.text);
 			Monster zaerie = Spawn(hero, "Zaerie", 3);
