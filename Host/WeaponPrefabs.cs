@@ -1,6 +1,6 @@
 // The hero's other weapons and their parts, as their prefab files would hold them: spiked club, katana, emerald
-// dagger, ice wand, rocket launcher, flamethrower (the treasure chests' loot), the bomb, the health potion's effect,
-// and the scene's parts they use (the autoaim red arrows, the hero's bomb, blood splash and shield spark prefabs).
+// dagger, ice wand, rocket launcher, flamethrower (the treasure chests' loot), the health potion's effect, and the
+// scene's parts they use (the autoaim red arrows, the hero's blood splash and shield spark prefabs).
 // A weapon prefab is saved inactive: it wakes when the chest opens or when the inventory equips it in the hero's arm
 // (its Awake looks at its parent and its hero). Reach shapes are disabled colliders: only their radius is read.
 using System;
@@ -11,8 +11,6 @@ namespace Host
 {
 	public static class WeaponPrefabs
 	{
-		public const int BigObjectLayer = 17;	// Bomb.cs: bombs set each other off on layer 17.
-
 		public static void Build(MyUI ui, Hero hero, Prefabs p)
 		{
 			PrefabMaster pm = ui.prefabMaster;
@@ -21,7 +19,6 @@ namespace Host
 			hero.shieldBlockSparkPrefab = sparks;
 			hero.bloodSplashPrefab = p.Make<BloodSpout>("BloodSplash").gameObject;
 			hero.bloodSplashPrefab.AddComponent<ParticleSystem>();
-			hero.bombPrefab = Bomb(p);
 			// The hero's neck bobs; drinking a potion holds it still.
 			CreatureNeck neck = hero.neck.AddComponent<CreatureNeck>();
 			neck.creature = hero;
@@ -218,20 +215,6 @@ namespace Host
 			flamethrower.trigger = trigger;
 			flamethrower.triggerCollider = triggerCollider;
 			return flamethrower.gameObject;
-		}
-
-		// Lit when it appears: it reddens along its fuse and explodes.
-		static GameObject Bomb(Prefabs p)
-		{
-			Bomb bomb = p.Make<Bomb>("Bomb", "Bomb", BigObjectLayer);
-			bomb.spriteRenderer = Kit.Sprite(bomb.gameObject, 8);
-			bomb.gameObject.AddComponent<Rigidbody2D>();
-			Kit.Circle(bomb.gameObject, 0.4f);
-			bomb.fuse = Kit.Go("Fuse", bomb.transform, null, 0, 0.5f);
-			bomb.normalColor = Color.white;
-			bomb.redColor = Kit.Rgb(255, 40, 40);
-			bomb.explosionPrefab = p.Make<BombExplosion>("BombExplosion").gameObject;
-			return bomb.gameObject;
 		}
 	}
 }

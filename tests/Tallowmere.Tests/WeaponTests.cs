@@ -141,27 +141,6 @@ namespace Tallowmere.Tests
 			Assert.Equal(20, far.health);
 		}
 
-		// J43: a bomb explodes after its fuse, hurting (10) and pushing the monster and the hero by it.
-		[Fact]
-		public void BombExplodesAfterItsFuse()
-		{
-			Hero hero = Home();
-			GameObject bomb = (GameObject)UnityEngine.Object.Instantiate(hero.bombPrefab, hero.transform.position + new Vector3(1, 0, 0), Quaternion.identity);
-			Frames(170);
-			Monster ogre = Spawn(hero, "Ogre", 2f);	// comes by as the fuse burns down
-			ogre.maxHealth = ogre.health = 20;
-			Frames(10);
-			float heroY = hero.transform.position.y, ogreX = ogre.transform.position.x;
-			Assert.True(bomb);
-			Assert.Equal(20, ogre.health);
-			Frames(10);
-			Assert.False(bomb);
-			Assert.Equal(10, ogre.health);
-			Assert.Equal(100 - hero.stats.damageTaken, hero.health);
-			Assert.InRange(hero.stats.damageTaken, 1, 10);	// 10 fire damage less the hero's fire resistance
-			Assert.True(hero.transform.position.y > heroY + 0.1f && ogre.transform.position.x > ogreX + 0.1f);	// thrown up and away
-		}
-
 		// J44: the health potion, equipped and used, restores half the max health over two seconds.
 		[Fact]
 		public void HealthPotionRestoresHealth()
