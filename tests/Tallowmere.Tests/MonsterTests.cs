@@ -347,44 +347,6 @@ namespace Tallowmere.Tests
 			Assert.Contains(UnityEngine.Object.FindObjectsOfType<SmallKey>(), k => k.name.StartsWith("SmallKey"));
 		}
 
-		// J50: in the kidnapping boss room, reached through the passages, Mr Bigguns given the laxative turns boss and
-		// shoots his spikes at the hero; hits on his body hurt him and his death opens the chests, drops two keys and his
-		// loot, and marks him dead for the town.
-		[Fact]
-		public void MrBiggunsShootsSpikesAndHisDeathOpensTheChests()
-		{
-			Hero hero = WalkToRoom("KidnappingRoomSequence", LevelCreatorRoomPrefab.KidnappingBoss);
-			LevelCreator lc = hero.levelCreator;
-			HomeTownManager story = hero.ui.homeTownManager;
-			story.biggunsNeedsLaxative = story.heroHasLaxativeForBigguns = true;	// as Lady Tallowmere's plea and Old Man Mazaar's laxative leave them
-			RhinoCat bigguns = lc.currentLevelContainer.GetComponentInChildren<RhinoCat>();
-			hero.transform.position = bigguns.conversation.transform.position;
-			Frames(60);
-			Press(KeyCode.E);
-			for (int i = 0; i < 300 && !lc.currentLevelContainer.GetComponentInChildren<RhinoCatBoss>(); i++) { Frames(10); Press(KeyCode.Space); }	// the cutscene
-			RhinoCatBoss boss = lc.currentLevelContainer.GetComponentInChildren<RhinoCatBoss>();
-			TreasureChest chest = boss.treasureChests.First();
-			Frames(60);
-			Assert.Equal(lc.biggunsStats.health, boss.maxHealth);
-
-			// He picks a leap or his spikes at random, and answers each raised shield with his next pick.
-			for (int i = 0; i < 20 && !Log(hero).Any(e => e.Contains("Mr Bigguns' Pointy Spike</color> thwacked you")); i++) { Press(KeyCode.RightArrow); Frames(28); }
-			Assert.Contains(Log(hero), e => e.Contains("Mr Bigguns' Pointy Spike</color> thwacked you"));
-
-			RhinoCatBossBody body = boss.body.GetComponent<RhinoCatBossBody>();
-			body.DealDamageAndStuff(boss.maxHealth - 1, body.transform.position, true, false);
-			Assert.Equal(1, boss.health);
-			Assert.True(boss.isAlive && chest.lockedByBoss);
-			int keys = Count<SmallKey>();
-			boss.head.GetComponent<RhinoCatBossBody>().DealDamageAndStuff(5, boss.head.transform.position, true, false);
-			Frames(2);
-			Assert.False(boss.isAlive);
-			Assert.False(chest.lockedByBoss);
-			Assert.True(hero.ui.homeTownManager.biggunsIsDead);
-			Assert.Equal(keys + 2, Count<SmallKey>());
-			Assert.Contains("Mr Bigguns has been slain!", Log(hero));
-		}
-
 		// J50: in the Hydra lair, reached through the passages, its three hydras vomit at the hero by the chest they lock;
 		// hits on their necks and heads hurt them, and only the last one's death opens the chest and drops the loot.
 		[Fact]

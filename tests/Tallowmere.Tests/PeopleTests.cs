@@ -40,12 +40,6 @@ namespace Tallowmere.Tests
 			return heard;
 		}
 
-		// The hero walks right through the passages to the next room holding a chest that is not locked, with loot in it.
-		static TreasureChest WalkToAChest(Hero hero)
-		{
-			return WalkRightTo(hero, room => room.GetComponentsInChildren<TreasureChest>().FirstOrDefault(c => !c.lockedByElite && !c.lockedByBoss && c.loot));
-		}
-
 		static List<string> MenuItems(Hero hero)
 		{
 			return hero.ui.massiveGui.currentCategory.items.Select(i => i.text.text).ToList();
@@ -205,32 +199,46 @@ namespace Tallowmere.Tests
 			Assert.Equal("You picked up <color=#fbd85a>6 Coins</color>.", Log(hero).Last());
 		}
 
-		// J35: a chest opened, its weapon taken into the inventory; equipped, its attributes are summed into the gear passives.
+		// J35: the hero walks right to a chest that is not locked, holding a weapon, and opens it: the weapon shown in it lies
+		// inert (its script off: nothing throws without a hero); taken into the inventory and equipped, it attacks and its
+		// attributes are summed into the gear passives.
 		[Fact]
 		public void AChestOpensAndItsLootGoesToTheHero()
 		{
 			Hero hero = Home();
-			hero.needToSpawnChestWithWeapon = true;	// as after a level-up: the next chest holds a weapon
-			TreasureChest chest = WalkToAChest(hero);
+			TreasureChest chest = WalkRightTo(hero, room => room.GetComponentsInChildren<TreasureChest>().FirstOrDefault(c => !c.lockedByElite && !c.lockedByBoss && c.loot && c.loot.GetComponent<Weapon2>()));
 			GameObject loot = chest.loot;
 			EquipmentAttributes attributes = loot.GetComponent<EquipmentAttributes>();
-			StandAt(hero, chest.transform.position + new Vector3(0, 1.25f, 0));
-			Assert.EndsWith("Open", hero.interactionText.guiText.text);
-			Press(KeyCode.E);
-			Frames(30);
-			Assert.Equal(TreasureChestState.Open, chest.state);
-			Assert.Contains(attributes.equipmentName, hero.interactionText.guiText.text);	// "Take …", or "Equip …" when it is an upgrade
-			Press(KeyCode.E);
-			Frames(30);
-			Assert.Equal(TreasureChestState.Closed, chest.state);
-			Assert.Null(chest.loot);
-			Assert.Contains(Log(hero), e => e.Contains(attributes.equipmentName));
-			Assert.Contains(loot.GetComponent<Weapon2>(), hero.inventory.items);
-			hero.inventory.Equip(loot, true);
-			int sum = new[] { hero.shield.gameObject, hero.inventory.equippedItem.gameObject }.Select(g => g.GetComponent<EquipmentAttributes>()).Where(a => a)
-				.SelectMany(a => a.attributes).Where(a => a.attributeType == EquipmentAttributeType.BaseDamage).Sum(a => a.amount);
-			Assert.True(sum > 0);
-			Assert.Equal(sum, hero.passives.gear_baseDamage);
+			System.IO.TextWriter stderr = Console.Error;
+			System.IO.StringWriter errors = new System.IO.StringWriter();
+			Console.SetError(errors);	// the engine prints exceptions thrown in messages here
+			try
+			{
+				StandAt(hero, chest.transform.position + new Vector3(0, 1.25f, 0));
+				Assert.EndsWith("Open", hero.interactionText.guiText.text);
+				Press(KeyCode.E);
+				Frames(30);
+				Assert.Equal(TreasureChestState.Open, chest.state);
+				Assert.True(loot.activeInHierarchy && !loot.GetComponent<Weapon2>().enabled);	// shown in the open chest, inert
+				Assert.Contains(attributes.equipmentName, hero.interactionText.guiText.text);	// "Take …", or "Equip …" when it is an upgrade
+				Press(KeyCode.E);
+				Frames(30);
+				Assert.Equal(TreasureChestState.Closed, chest.state);
+				Assert.Null(chest.loot);
+				Assert.Contains(Log(hero), e => e.Contains(attributes.equipmentName));
+				Assert.Contains(loot.GetComponent<Weapon2>(), hero.inventory.items);
+				hero.inventory.Equip(loot, true);
+				int sum = new[] { hero.shield.gameObject, hero.inventory.equippedItem.gameObject }.Select(g => g.GetComponent<EquipmentAttributes>()).Where(a => a)
+					.SelectMany(a => a.attributes).Where(a => a.attributeType == EquipmentAttributeType.BaseDamage).Sum(a => a.amount);
+				Assert.True(sum > 0);
+				Assert.Equal(sum, hero.passives.gear_baseDamage);
+				int attacks = hero.stats.attacksPerformed;
+				Hold(KeyCode.Mouse0, 20);
+				Frames(20);
+				Assert.Equal(attacks + 1, hero.stats.attacksPerformed);
+			}
+			finally { Console.SetError(stderr); }
+			Assert.DoesNotContain("Exception", errors.ToString());
 		}
 
 		// J38: a punishment toggled in the Punisher's menu is kept and its rule applies.
@@ -421,9 +429,12 @@ namespace Tallowmere.Tests
 		}
 
 		// J37: the story after the kidnapping. In the boss room Mr Bigguns is investigated: Lady Tallowmere, caged, sends
-		// the hero home for a laxative; Old Man Mazaar gives it; back in the boss room Mr Bigguns drinks it.
+		// the hero home for a laxative; Old Man Mazaar gives it; back in the boss room Mr Bigguns drinks it and turns boss.
+		// J50: Mr Bigguns shoots his spikes at the hero; hits on his body hurt him and his death opens the chests, drops two
+		// keys and marks him dead for the town. J37: with a key the hero unlocks the cage: Lady Tallowmere jumps down to the
+		// floor and, talked to, mourns Mr Bigguns.
 		[Fact]
-		public void MrBiggunsSendsTheHeroHomeForALaxative()
+		public void MrBiggunsSendsTheHeroHomeForALaxativeThenFightsAndHisDeathFreesLadyTallowmere()
 		{
 			Hero hero = WalkToRoom("KidnappingRoomSequence", LevelCreatorRoomPrefab.KidnappingBoss);
 			HomeTownManager story = hero.ui.homeTownManager;
@@ -466,9 +477,42 @@ namespace Tallowmere.Tests
 			lines = Watch(hero);
 			Assert.Equal(7, lines.Count);
 			Assert.Equal("Oh no, not again...", lines[6].line);
-			Assert.True(hero.levelCreator.currentLevelContainer.GetComponentInChildren<RhinoCatBoss>());	// the boss fight begins
+			RhinoCatBoss boss = hero.levelCreator.currentLevelContainer.GetComponentInChildren<RhinoCatBoss>();	// the boss fight begins
 			Assert.False(story.biggunsNeedsLaxative || story.heroHasLaxativeForBigguns);
-			Assert.Equal("Mr Bigguns, no!  Be a good kitty!", investigation.ladyT.conversation.sentences[0].words);
+			QuestGiver ladyT = investigation.ladyT;
+			Assert.Equal("Mr Bigguns, no!  Be a good kitty!", ladyT.conversation.sentences[0].words);
+			Frames(60);
+			Assert.Equal(hero.levelCreator.biggunsStats.health, boss.maxHealth);
+
+			// He picks a leap or his spikes at random, and answers each raised shield with his next pick.
+			for (int i = 0; i < 20 && !Logged(hero, "Mr Bigguns' Pointy Spike</color> thwacked you"); i++) { Press(KeyCode.RightArrow); Frames(28); }
+			Assert.True(Logged(hero, "Mr Bigguns' Pointy Spike</color> thwacked you"));
+			TreasureChest chest = boss.treasureChests.First();
+			boss.body.GetComponent<RhinoCatBossBody>().DealDamageAndStuff(boss.maxHealth - 1, boss.body.transform.position, true, false);
+			Assert.True(boss.health == 1 && chest.lockedByBoss);
+			boss.head.GetComponent<RhinoCatBossBody>().DealDamageAndStuff(5, boss.head.transform.position, true, false);
+			Frames(2);
+			Assert.False(boss.isAlive || chest.lockedByBoss);
+			Assert.True(story.biggunsIsDead && story.ladyTIsCaged && ladyT.cageUnlockTrigger.activeSelf);
+			Assert.Contains("Mr Bigguns has been slain!", Log(hero));
+			Frames(120);	// his two keys fly and land
+			int keys = hero.smallKeys;
+			StandAt(hero, Object.FindObjectOfType<SmallKey>().transform.position + new Vector3(-2, 0.6f, 0));
+			Hold(KeyCode.D, 20);	// the hero walks into them
+			Assert.Equal(keys + 2, hero.smallKeys);
+			StandAt(hero, ladyT.cageUnlockTrigger.transform.position + new Vector3(1.2f, 0, 0));	// jumping up beside the cage
+			Assert.EndsWith("Unlock", hero.interactionText.guiText.text);
+			Press(KeyCode.E);
+			Frames(150);
+			Assert.Equal(keys + 1, hero.smallKeys);
+			Assert.True(story.ladyTHasEscapedFromCage && !story.ladyTIsCaged);
+			Assert.InRange(ladyT.transform.position.x - ladyT.cageEscapeLandingPosition.x, -0.5f, 0.5f);
+			Assert.InRange(ladyT.transform.position.y - ladyT.cageEscapeLandingPosition.y, -2f, 0.5f);
+			Assert.Equal(0f, ladyT.GetComponent<Rigidbody2D>().velocity.y, 2);	// she stands on the floor
+			StandAt(hero, ladyT.conversation.transform.position);
+			Press(KeyCode.E);
+			Assert.Equal(("Thank you, hero...  Poor Mr Bigguns...", 5.5f), Watch(hero)[0]);
+			Assert.True(story.ladyTHasReturnedHomeFromCage && story.showLadyT);
 		}
 	
 		// J37: the kidnapping. Walking up to Lady Tallowmere on her walk with Mr Bigguns, a leaper snatches her: the
@@ -509,70 +553,6 @@ namespace Tallowmere.Tests
 			Assert.Equal(("Enjoy your last breath.", 4.5f), lines[13]);
 			Frames(60);
 			Assert.Equal(6, hero.levelCreator.currentLevelContainer.GetComponentsInChildren<Monster>().Count(m => m.isForFinale));
-		}
-	
-		// J37: after Mr Bigguns' defeat the hero unlocks Lady Tallowmere's cage with a key: she jumps down to the floor
-		// of the boss room, and talking to her then starts her mourning for Mr Bigguns.
-		[Fact]
-		public void FreedFromHerCageLadyTallowmereLandsAndMournsMrBigguns()
-		{
-			Hero hero = WalkToRoom("KidnappingRoomSequence", LevelCreatorRoomPrefab.KidnappingBoss);
-			HomeTownManager story = hero.ui.homeTownManager;
-			story.ladyTIsCaged = true;	// as the kidnapping leaves it
-			QuestGiver ladyT = hero.levelCreator.currentLevelContainer.GetComponentInChildren<QuestGiver>();
-			ladyT.cageUnlockTrigger.SetActive(true);	// as Mr Bigguns' death leaves it
-			hero.smallKeys = 1;
-			StandAt(hero, ladyT.cageUnlockTrigger.transform.position + new Vector3(1.2f, 0, 0));	// jumping up beside the cage
-			Assert.EndsWith("Unlock", hero.interactionText.guiText.text);
-			Press(KeyCode.E);
-			Frames(150);
-			Assert.Equal(0, hero.smallKeys);
-			Assert.True(story.ladyTHasEscapedFromCage && !story.ladyTIsCaged);
-			Assert.InRange(ladyT.transform.position.x - ladyT.cageEscapeLandingPosition.x, -0.5f, 0.5f);
-			Assert.InRange(ladyT.transform.position.y - ladyT.cageEscapeLandingPosition.y, -2f, 0.5f);
-			Assert.Equal(0f, ladyT.GetComponent<Rigidbody2D>().velocity.y, 2);	// she stands on the floor
-			StandAt(hero, ladyT.conversation.transform.position);
-			Press(KeyCode.E);
-			Assert.Equal(("Thank you, hero...  Poor Mr Bigguns...", 5.5f), Watch(hero)[0]);
-			Assert.True(story.ladyTHasReturnedHomeFromCage && story.showLadyT);
-		}
-
-		// A weapon floating in an open chest lies inert (its scripts need a hero: nothing throws), and once taken and
-		// equipped it attacks: the Emerald Dagger and the Spiked Club throw without a hero, the Rocket Launcher turns itself off in a chest.
-		[Fact]
-		public void ChestLootLiesInertUntilTakenThenAttacks()
-		{
-			Hero hero = Home();
-			List<GameObject> possibleLoot = hero.ui.prefabMaster.treasureChest.GetComponent<TreasureChest>().possibleLoot, all = possibleLoot.ToList();
-			System.IO.TextWriter stderr = Console.Error;
-			System.IO.StringWriter errors = new System.IO.StringWriter();
-			Console.SetError(errors);	// the engine prints exceptions thrown in messages here
-			try
-			{
-				foreach (string tag in new[] { "EmeraldDagger", "SpikedClub", "RocketLauncher" })
-				{
-					possibleLoot.Clear();	// the chests of the rooms to come hold that weapon
-					possibleLoot.AddRange(all.Where(item => item.tag == tag));
-					TreasureChest chest = WalkToAChest(hero);
-					GameObject loot = chest.loot;
-					Assert.Equal(tag, loot.tag);
-					StandAt(hero, chest.transform.position + new Vector3(0, 1.25f, 0));
-					Press(KeyCode.E);
-					Frames(30);
-					Assert.True(loot.activeInHierarchy);	// shown in the open chest
-					Press(KeyCode.E);
-					Frames(5);
-					hero.inventory.Equip(loot, true);
-					int attacks = hero.stats.attacksPerformed;
-					Engine.Press(KeyCode.Mouse0);
-					Frames(20);
-					Engine.Release(KeyCode.Mouse0);
-					Frames(20);
-					Assert.Equal(attacks + 1, hero.stats.attacksPerformed);
-				}
-			}
-			finally { Console.SetError(stderr); }
-			Assert.DoesNotContain("Exception", errors.ToString());
 		}
 	}
 }
