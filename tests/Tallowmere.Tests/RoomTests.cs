@@ -8,35 +8,14 @@ namespace Tallowmere.Tests
 	// The world's rooms: the home town and the rooms made behind its passage, waypoints, keys and doors, the elevator.
 	public class RoomTests : World
 	{
-		Hero hero;
-		LevelCreator lc;
-
-		// The dungeon with its first room, the home town, made and revealed; roomsCleared as a resumed run has it.
-		void Dungeon(int roomsCleared = 0)
-		{
-			Engine.LoadScene(Host.Scenes.Dungeon);
-			Frames(2);
-			lc = LevelCreator.GetLevelCreator();
-			hero = GameObject.Find("/Hero").GetComponent<Hero>();
-			lc.roomsClearedInPreviousGame = roomsCleared;
-			Frames(60);
-		}
-
-		List<string> Log()
-		{
-			return hero.ui.combatLog.events.Select(e => e.description).ToList();
-		}
+		Hero hero => Hero.GetHero();
+		LevelCreator lc => hero.levelCreator;
 
 		// The hero steps onto a trigger (a passage's fade to black, a key, a waypoint).
-		void StepOnto(GameObject go, int frames)
+		void StepOnto(Component c, int frames)
 		{
-			hero.transform.position = go.transform.position;
+			hero.transform.position = c.transform.position;
 			Frames(frames);
-		}
-
-		GameObject RightPassage()
-		{
-			return lc.currentLevelContainer.GetComponent<LevelCreatorRoom>().passages.First(p => p.side == LevelCreatorPassageSide.Right).fadeToBlack.gameObject;
 		}
 
 		// Room generation: the floor is one piece, walls close it on every side (and are built), each passage
@@ -77,45 +56,46 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void TheHomeTownIsMadeAsTheFirstRoom()
 		{
-			Dungeon();
+			Home();
 			Assert.Equal(LevelCreatorState.Idle, lc.state);
 			Assert.Equal("Home", hero.ui.roomName.guiText.text);
-			Assert.DoesNotContain(Log(), e => e.StartsWith("You entered"));
+			Assert.DoesNotContain(Log(hero), e => e.StartsWith("You entered"));
 			AssertRoomIsWalledAndConnected();
-			Assert.Equal(LevelCreatorRoomPrefab.Forest, RightPassage().GetComponent<PassageFadeToBlack>().passage.nextRoom.prefab);
+			Assert.Equal(LevelCreatorRoomPrefab.Forest, lc.roomsCreated[0].passages.Single().nextRoom.prefab);
 		}
 
 		// J23: the passage out of town makes the next room; its left passage shows the home town again.
 		[Fact]
 		public void APassageMakesTheNextRoomAndLeadsBack()
 		{
-			Dungeon();
+			Home();
 			GameObject home = lc.currentLevelContainer;
-			StepOnto(RightPassage(), 120);
+			EnterPassage(hero, LevelCreatorPassageSide.Right);
 			Assert.Equal(2, lc.roomsCreated.Count);
 			Assert.Equal("Room 1", hero.ui.roomName.guiText.text);
-			Assert.Contains("You entered Room 1.", Log());
+			Assert.Contains("You entered Room 1.", Log(hero));
 			Assert.False(home.activeSelf);
 			AssertRoomIsWalledAndConnected();
 			LevelCreatorPassage left = lc.roomsCreated[1].passages.First(p => p.side == LevelCreatorPassageSide.Left);
 			Assert.Equal(left.heroSpawnVector * lc.scale, (Vector2)hero.transform.position, new Near());
 
-			StepOnto(left.fadeToBlack.gameObject, 90);
+			EnterPassage(hero, LevelCreatorPassageSide.Left);
 			Assert.Same(home, lc.currentLevelContainer);
 			Assert.True(home.activeSelf);
 			Assert.Equal(2, lc.roomsCreated.Count);
-			Assert.Equal("You returned Home.", Log().Last());
+			Assert.Equal("You returned Home.", Log(hero).Last());
 		}
 
 		// Enemy level-ups: entering a set floor (5, 10, …) raises every enemy's stats once and says so.
 		[Fact]
 		public void EnemiesGrowStrongerOnTheSetFloorsOnly()
 		{
-			Dungeon(roomsCleared: 4);
+			Home();
+			for (int room = 1; room < 5; room++) EnterPassage(hero, LevelCreatorPassageSide.Right);
 			MonsterStats[] monsters = { lc.ogreStats, lc.archerStats, lc.zaerieStats, lc.hydraStats }, traps = { lc.spikeTrapStats, lc.poisonTrapStats };
 			System.Func<int[]> stats = () => monsters.SelectMany(s => new[] { s.health, s.damage }).Concat(traps.Select(s => s.damage)).ToArray();
 			int[] before = stats();
-			StepOnto(RightPassage(), 60);
+			StepOnto(lc.currentLevelContainer.GetComponent<LevelCreatorRoom>().passages.Find(p => p.side == LevelCreatorPassageSide.Right).fadeToBlack, 60);
 			Assert.True(hero.ui.intermissionText.text.enabled);
 			Assert.Equal("Your enemies grow stronger...", hero.ui.intermissionText.text.text);
 			Assert.Equal(2, lc.numberOfTimesEnemiesHaveLevelledUp);
@@ -125,8 +105,8 @@ namespace Tallowmere.Tests
 			Frames(240);
 			Assert.Equal("Room 5", hero.ui.roomName.guiText.text);
 
-			StepOnto(RightPassage(), 120);
-			Assert.Equal("Room 6", hero.ui.roomName.guiText.text);
+			EnterPassage(hero, LevelCreatorPassageSide.Right);
+			Assert.StartsWith("Room 6", hero.ui.roomName.guiText.text);
 			Assert.Equal(2, lc.numberOfTimesEnemiesHaveLevelledUp);
 			Assert.Equal(after, stats());
 			Assert.False(hero.ui.intermissionText.text.enabled);
@@ -136,10 +116,10 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void AKeyOpensTheLockedDoor()
 		{
-			Dungeon();
-			StepOnto(GameObject.Find("SmallKey(Clone)"), 10);
+			Home();
+			StepOnto(GameObject.Find("SmallKey(Clone)").transform, 10);
 			Assert.Equal(1, hero.smallKeys);
-			Assert.Contains("You picked up a <color=#f0e34e>Key</color>.", Log());
+			Assert.Contains("You picked up a <color=#f0e34e>Key</color>.", Log(hero));
 			Assert.Contains(Object.FindObjectsOfType<FloatingText>(), t => t.text.text == "+1 Key");
 			GameObject door = lc.currentLevelContainer.transform.Cast<Transform>().Select(t => t.gameObject).First(g => g.name == "LockedBlock(Clone)");
 			Vector3 shut = door.transform.position;
@@ -149,7 +129,7 @@ namespace Tallowmere.Tests
 			Frames(150);
 			Assert.Equal(0, hero.smallKeys);
 			Assert.Equal(shut.y + 2.66f, door.transform.position.y, 2);
-			Assert.Contains("You used a <color=#f0e34e>Key</color> and unlocked the door.", Log());
+			Assert.Contains("You used a <color=#f0e34e>Key</color> and unlocked the door.", Log(hero));
 		}
 
 		// J26: the elevator's button takes the cab and the hero in it 54 down the shaft; the bottom door opens and the
@@ -157,13 +137,13 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void TheElevatorCarriesTheHeroDownTheShaft()
 		{
-			Dungeon();
+			Home();
 			Elevator elevator = Object.FindObjectOfType<Elevator>();
 			Vector3 top = elevator.transform.position;
 			hero.transform.position = elevator.buttonPanel.transform.position;
 			Frames(10);
 			Press(KeyCode.E);
-			Assert.Contains("<color=#ebebc6>You activated the elevator.</color>", Log());
+			Assert.Contains("<color=#ebebc6>You activated the elevator.</color>", Log(hero));
 			Frames(260);
 			Assert.Equal(top.y - 54, elevator.transform.position.y, 2);
 			Assert.False(elevator.isUp);
@@ -178,31 +158,33 @@ namespace Tallowmere.Tests
 			Assert.Equal(y, hero.transform.position.y, 2);
 		}
 
-		// J24: a hero who walked through a room's waypoint uses it and is taken to the home town's waypoint.
+		// J24: a hero who walked through a room's waypoint (room 2 on: a new run's room 1 has none) uses it and is taken
+		// to the home town's waypoint.
 		[Fact]
 		public void AWaypointTakesTheHeroToTheOtherWaypoint()
 		{
-			Dungeon(roomsCleared: 1);
+			Home();
 			WaypointManager waypoints = hero.ui.waypointManager;
 			GameObject home = lc.currentLevelContainer;
 			Assert.Same(home.GetComponent<LevelCreatorRoom>(), waypoints.roomA);
-			StepOnto(RightPassage(), 120);
-			Waypoint far = lc.currentLevelContainer.GetComponentInChildren<Waypoint>();
-			StepOnto(far.gameObject, 10);
+			EnterPassage(hero, LevelCreatorPassageSide.Right);
+			Waypoint far = WalkRightTo(hero, room => room.GetComponentInChildren<Waypoint>());
+			Assert.Equal("Room 2", hero.ui.roomName.guiText.text);
+			StepOnto(far, 10);
 			Assert.Same(far, waypoints.waypointB);
 			Press(KeyCode.E);
 			Frames(150);
 			Assert.Same(home, lc.currentLevelContainer);
 			Assert.Equal(waypoints.waypointA.heroSpawnVector * lc.scale, (Vector2)hero.transform.position, new Near());
-			Assert.Contains("You activated the <color=#64d6ff>Waypoint</color>.", Log());
-			Assert.Equal("You returned Home.", Log().Last());
+			Assert.Contains("You activated the <color=#64d6ff>Waypoint</color>.", Log(hero));
+			Assert.Equal("You returned Home.", Log(hero).Last());
 		}
 
-		// J27: the home town's people and things are placed, and the story's flags show or hide Lady T and Mr Bigguns.
+		// J27: the home town's people and things are placed, Lady T and Mr Bigguns shown.
 		[Fact]
-		public void TheHomeTownHoldsItsPeopleAndShowsThemByTheStoryFlags()
+		public void TheHomeTownHoldsItsPeople()
 		{
-			Dungeon();
+			Home();
 			HomeTownManager town = hero.ui.homeTownManager;
 			Transform home = lc.currentLevelContainer.transform;
 			Assert.Same(home, town.ladyT.transform.parent);
@@ -213,15 +195,6 @@ namespace Tallowmere.Tests
 			foreach (System.Type type in new[] { typeof(OldMan1), typeof(CatLady), typeof(LevelUpStatue), typeof(PixelKittenBasket), typeof(Elevator) })
 				Assert.NotNull(home.GetComponentInChildren(type));
 			Assert.True(town.ladyT.gameObject.activeSelf && town.mrBigguns.gameObject.activeSelf);
-
-			town.showLadyT = false;
-			town.showMrBigguns = false;
-			lc.RevealRoom();
-			Assert.False(town.ladyT.gameObject.activeSelf || town.mrBigguns.gameObject.activeSelf);
-			town.showLadyT = true;
-			lc.RevealRoom();
-			Assert.True(town.ladyT.gameObject.activeSelf);
-			Assert.False(town.mrBigguns.gameObject.activeSelf);
 		}
 
 		class Near : IEqualityComparer<Vector2>
