@@ -48,6 +48,7 @@ namespace Host
 			Versionia teller = conversation.gameObject.AddComponent<Versionia>();
 			teller.conversation = conversation;
 			teller.talkingPoint = talkingPoint;
+			talkingPoint.enabled = false;	// Her neck bobs once she talks (Conversation enables it).
 			ui.prefabMaster.versionia = versionia;
 		}
 

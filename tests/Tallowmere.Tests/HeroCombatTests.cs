@@ -38,8 +38,8 @@ namespace Tallowmere.Tests
 		public void RaisedShieldBlocksHitsFromTheFacingSide()
 		{
 			Hero hero = Home();
-			Hold(KeyCode.D, 40);	// past Mr Bigguns, whom the mage can't see through
-			Spawn(hero, "FireMage", 4);
+			Hold(KeyCode.D, 55);	// past Mr Bigguns and Versionia, whom the mage can't see through
+			Spawn(hero, "FireMage", 3);
 			Engine.Press(KeyCode.RightArrow);
 			Frames(2);
 			Assert.True(hero.shield.IsRaised());

@@ -14,17 +14,17 @@ namespace Tallowmere.Tests
 		// J48: each kind of monster sees the hero and hurts them in its own way (flail, bottle, flame ball, blades,
 		// buzzsaw, lightning), each with its line in the combat log.
 		[Theory]
-		[InlineData("FlailKnight", 4, "Flail Knight's Flail")]
-		[InlineData("Ogre", 6, "Ogre's Stun Bottle")]
-		[InlineData("FireMage", 6, "Fire Mage's Flame Ball</color> blasted you")]
-		[InlineData("Leaper", 5, "Leaper's Blades")]
-		[InlineData("Zaerie", 4, "Zaerie's Buzzsaw")]
-		[InlineData("Conductor", 6, "Conductor's Lightning</color> blasted you")]
-		public void EachMonsterSeesTheHeroAndAttacksInItsOwnWay(string name, float dx, string attack)
+		[InlineData("FlailKnight", "Flail Knight's Flail")]
+		[InlineData("Ogre", "Ogre's Stun Bottle")]
+		[InlineData("FireMage", "Fire Mage's Flame Ball</color> blasted you")]
+		[InlineData("Leaper", "Leaper's Blades")]
+		[InlineData("Zaerie", "Zaerie's Buzzsaw")]
+		[InlineData("Conductor", "Conductor's Lightning</color> blasted you")]
+		public void EachMonsterSeesTheHeroAndAttacksInItsOwnWay(string name, string attack)
 		{
 			Hero hero = Home();
-			Hold(KeyCode.D, 20);	// past Mr Bigguns, whose body would block a monster's sight
-			Monster monster = Spawn(hero, name, dx);
+			Hold(KeyCode.D, 55);	// past Mr Bigguns and Versionia, whose bodies would block a monster's sight
+			Monster monster = Spawn(hero, name, 3);
 			Assert.True(monster.health > 0 && monster.health == monster.maxHealth);
 			for (int i = 0; i < 60 && hero.health == hero.maxHealth; i++) Frames(10);
 			Assert.True(hero.health < hero.maxHealth, name + " never hurt the hero");

@@ -457,6 +457,7 @@ namespace Tallowmere.Tests
 			StandAt(hero, far.transform.position);
 			Press(KeyCode.E);
 			Frames(240);	// the waypoint's journey
+			Assert.False(story.ladyT.gameObject.activeSelf || story.mrBigguns.gameObject.activeSelf);	// kidnapped: the town shows neither
 			Interact(hero, "OldMan1");
 			Assert.Equal(new[] { "...  Mr Bigguns needs a laxative?", "Again?", "What's he eaten this time?", "...  Oh bother, nevermind.", "Give this elixir to him; usually does the trick." }, Listen(hero));
 			Assert.Equal(new[] { "You got the laxative!", "Hopefully this will help Mr Bigguns." }, Watch(hero).Select(l => l.line));
