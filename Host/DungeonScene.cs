@@ -188,6 +188,7 @@ namespace Host
 			hud.itemPopUp.playerHud = hud;
 			hud.itemPopUp.gameObject.AddComponent<GUIText>();
 			hud.isShaking = hud.gameObject.AddComponent<PlayerHudIsShaking>();
+			hud.isShaking.hud = hud;
 			hud.isShaking.enabled = false;
 			hud.soul = Kit.Go("Soul", t);
 			hud.backgroundGreen = Kit.Rgb(30, 110, 30, 0.8f);

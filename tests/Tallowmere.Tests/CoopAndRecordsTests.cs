@@ -70,6 +70,9 @@ namespace Tallowmere.Tests
 			Assert.Same(heroes[1], hud.hero);
 			Assert.Equal(new[] { "bob", "60 / 100", "0 / 15", "0", "12" }, new[] { hud.nameText.text, hud.healthText.text, hud.soulText.text, hud.keyText.text, hud.coinText.text });
 			Assert.Equal("100 / 100", ui.playerHudManager.huds[0].healthText.text);
+			heroes[1].ShakeScreen();	// as at the elevator's stop: the HUD shakes, then comes back to rest
+			Frames(30);
+			Assert.False(hud.isShaking.enabled);
 
 			Press(KeyCode.Escape);	// bob, on the keyboard, opens the menu and his column from it
 			Frames(20);
