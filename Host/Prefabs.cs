@@ -599,6 +599,7 @@ namespace Host
 			chest.lid = Kit.Sprite(Kit.Go("Lid", chest.sprites.transform, null, 0, 0.5f), 5);
 			chest.contents = Kit.Go("Contents", chest.transform, "TreasureChestContents", 0, 1);
 			chest.unbossedGlow = Kit.Go("UnbossedGlow", chest.transform);
+			Kit.Sprite(chest.unbossedGlow, 3);	// Fades out once the chest is opened.
 			chest.unbossedGlow.SetActive(false);
 			chest.possibleLoot.Add(pm.axe);
 			chest.possibleLoot.Add(pm.defaultShield);
