@@ -212,7 +212,7 @@ namespace Host
 			leaper.catchingBreathSound = monster.gameObject.AddComponent<AudioSource>();
 			leaper.jumpSparks = Kit.Child<ParticleSystem>(monster.transform, "JumpSparks");
 			leaper.heroCheckPoint = Kit.Circle(Kit.Go("HeroCheckPoint", monster.transform, null, 3, 0), 6, true);
-			leaper.heroCheckPoint.gameObject.layer = MonsterLayer;
+			leaper.heroCheckPoint.enabled = false;	// Only its place and radius are read: no query finds it as a monster.
 			leaper.leftArm = LeaperArmPrefab(leaper, "LeftArm", -0.4f, out leaper.leftBlade);
 			leaper.rightArm = LeaperArmPrefab(leaper, "RightArm", 0.4f, out leaper.rightBlade);
 			leaper.monsterIsWalkingToTarget = monster.gameObject.AddComponent<MonsterIsWalkingToTarget>();

@@ -135,9 +135,11 @@ namespace Tallowmere.Tests
 			Hero hero = Home();
 			hero.health = 50;
 			int maxSouls = hero.maxSouls;
+			Monster leaper = Fight.Spawn(hero, -2, "Leaper");	// the level-up's blast slays it; its soul comes to the hero
 			for (int i = 0; i < maxSouls; i++) hero.ui.poolManager.PutSoulAtPosition(hero.transform.position + new Vector3(2 + i * 0.1f, 1, 0), hero);
 			Frames(120);
-			Assert.Equal((2, 0, maxSouls + Hero.maxSoulsIncrement, 100, 1), (hero.level, hero.souls, hero.maxSouls, hero.health, hero.soulGroups.Count));
+			Assert.Equal((2, 1, maxSouls + Hero.maxSoulsIncrement, 100, 1), (hero.level, hero.souls, hero.maxSouls, hero.health, hero.soulGroups.Count));
+			Assert.False(leaper);
 			Assert.Contains("You have earned enough souls to level up!  Find a demon statue to activate.", Log(hero));
 			int maxHealth = hero.maxHealth, damage = hero.baseDamage;
 			Interact(hero, "LevelUpStatue");
