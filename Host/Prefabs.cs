@@ -208,7 +208,6 @@ namespace Host
 			pm.defaultShield = DefaultShield(p);
 			pm.defaultHair = p.Make<Hair>("DefaultHair").gameObject;
 			pm.defaultHair.GetComponent<Hair>().spriteHitFlasher = Flasher(Kit.Sprite(pm.defaultHair, 14));
-			GarmentNames(pm.defaultHair, "Hair");
 			Outfit outfit = p.Make<Outfit>("TreasureHunterOutfit");
 			outfit.spriteHitFlasher = Flasher(Kit.Sprite(outfit.gameObject, 11));
 			GarmentNames(outfit.gameObject, "Treasure Hunter Outfit");

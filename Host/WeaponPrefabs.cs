@@ -50,11 +50,10 @@ namespace Host
 			loot.Add(RocketLauncher(p));
 			loot.Add(Flamethrower(p));
 
-			// The merchant's wares: every weapon, shield and garment the game has.
+			// The merchant's wares: every weapon, shield and outfit the game has (the hair is a cosmetic, not gear).
 			List<GameObject> wares = pm.wanderingMerchant.GetComponent<Merchant>().possibleItems;
 			wares.AddRange(loot.FindAll(item => item.GetComponent<Weapon2>() && !wares.Contains(item)));
 			wares.Add(pm.treasureHunterOutfit);
-			wares.Add(pm.defaultHair);
 		}
 
 		static T Weapon<T>(Prefabs p, string tag, string itemName, string flavour, params string[] names) where T : Weapon2
