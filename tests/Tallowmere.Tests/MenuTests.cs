@@ -97,11 +97,12 @@ namespace Tallowmere.Tests
 		{
 			LoadDungeon();
 			Open();
-			Select("Tips & Tricks... (2 new)");	// the first tip, selected as it is listed, counts as read
-			Press(KeyCode.Return);
+			Select("Tips & Tricks... (3 new)");
+			Press(KeyCode.Return);	// the first tip, shown, counts as read
 			Assert.Equal("Tips & Tricks", Gui.titleText.text);
 			Assert.Equal(new[] { "Weapon Wheel", "Souls", "Punishments" }, Gui.newsCat.items.Select(i => i.textOrig));
 			Assert.Equal("Hold Left Shift.", Gui.rightPanel.text.text);
+			Assert.Equal("Tips & Tricks... (2 new)", Gui.newsPanelItem.textOrig);
 			Press(KeyCode.DownArrow);
 			Assert.Equal("Tips & Tricks... (1 new)", Gui.newsPanelItem.textOrig);
 			Press(KeyCode.DownArrow);

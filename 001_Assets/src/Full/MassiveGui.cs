@@ -1452,6 +1452,10 @@ public class MassiveGui : MonoBehaviour
 			{
 				hero.ui.vm.PlaySoundEffect(leftPanel.itemSelectSound);
 				currentCategory.selectedItem.categoryToActivate.SetAsCurrentCategory();
+				if (currentCategory == newsCat && newsCat.selectedItem)
+				{
+					newsCat.SetSelectedItem(newsCat.selectedItem);	// the tip shown first counts as read
+				}
 				return;
 			}
 		}

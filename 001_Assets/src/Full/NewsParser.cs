@@ -30,10 +30,6 @@ public class NewsParser : MonoBehaviour
 				{
 					MassiveGuiPanelItem item = massiveGui.leftPanel.CreateItem(entry[2], "#ffffff", entry[3].Replace("\\n", "\n"), null, massiveGui.newsCat, null);
 					item.newsUpdateId = entry[1];
-					if (massiveGui.newsCat.selectedItem == item)
-					{
-						massiveGui.newsCat.SetSelectedItem(item);	// selected when made, before it had its id
-					}
 				}
 			}
 			massiveGui.UpdateUnreadNewsCount();
