@@ -29,7 +29,10 @@ namespace Host
 			zaeries.requiredObjects[zaeries.requiredObjects.Count - 1].GetComponent<LevelCreatorPassage>().startLocked = true;	// a zaerie holds its key
 			pm.attackOfTheZaeriesRoom = Fighting(zaeries);
 			pm.timeFluxRoom = Fighting(Rooms.Zone(p, "TimeFluxRoom", LevelCreatorRoomPrefab.TimeFlux, "Time Flux"));
-			pm.vialsRoom = Rooms.Zone(p, "VialsRoom", LevelCreatorRoomPrefab.Vials, "Vials", p.Make("VialsAreaPlaceholder", "VialsArea")).gameObject;
+			// The vials room holds Old Man Mazaar's three vials, each placed by the RoomCreator's last step on a floor spot of its
+			// own (beside him they could stand in its walls); the "VialsArea" step builds the home town.
+			List<GameObject> vials = lc.oldMan1Prefab.GetComponent<OldMan1>().vialsSpawned.ConvertAll(v => v.gameObject);
+			pm.vialsRoom = Rooms.Zone(p, "VialsRoom", LevelCreatorRoomPrefab.Vials, "Vials", vials.ToArray()).gameObject;
 			pm.treasureShopRoom = Rooms.Zone(p, "TreasureShopRoom", LevelCreatorRoomPrefab.TreasureShop, "Treasure Shop", p.Make("TreasureShopPlaceholder", "TreasureShopPlaceholder")).gameObject;
 
 			// The room sequences (LevelCreator.roomSequences; LevelCreatorRoom.Start and GameSaver.LoadGame know them by
