@@ -110,6 +110,7 @@ namespace Tallowmere.Tests
 		[Fact]
 		public void AnElitesDeathUnlocksItsChest()
 		{
+			UnityEngine.Random.seed = 5;	// a run with an elite in its second room
 			Hero hero = Home();
 			Monster monster = WalkRightTo(hero, room => room.GetComponentsInChildren<Monster>().FirstOrDefault(m => m.isElite));
 			EliteMonster elite = monster.GetComponent<EliteMonster>();
