@@ -208,7 +208,6 @@ namespace Host
 			pm.defaultShield = DefaultShield(p);
 			pm.defaultHair = p.Make<Hair>("DefaultHair").gameObject;
 			pm.defaultHair.GetComponent<Hair>().spriteHitFlasher = Flasher(Kit.Sprite(pm.defaultHair, 14));
-			GarmentNames(pm.defaultHair, "Hair");
 			Outfit outfit = p.Make<Outfit>("TreasureHunterOutfit");
 			outfit.spriteHitFlasher = Flasher(Kit.Sprite(outfit.gameObject, 11));
 			GarmentNames(outfit.gameObject, "Treasure Hunter Outfit");
@@ -599,6 +598,7 @@ namespace Host
 			chest.lid = Kit.Sprite(Kit.Go("Lid", chest.sprites.transform, null, 0, 0.5f), 5);
 			chest.contents = Kit.Go("Contents", chest.transform, "TreasureChestContents", 0, 1);
 			chest.unbossedGlow = Kit.Go("UnbossedGlow", chest.transform);
+			Kit.Sprite(chest.unbossedGlow, 3);	// Fades out once the chest is opened.
 			chest.unbossedGlow.SetActive(false);
 			chest.possibleLoot.Add(pm.axe);
 			chest.possibleLoot.Add(pm.defaultShield);
