@@ -287,10 +287,11 @@ namespace Tallowmere.Tests
 		}
 
 		// J14: auto-equip turned off and the comparison attribute are saved; the shields the inventory lists are marked
-		// by that attribute against the one worn: a chest's shield without the hero's Acid Resistance ▼, then worn, the old ▲.
+		// by that attribute against the one worn: a chest's shield without the hero's Explosion Damage ▼, then worn, the old ▲.
 		[Fact]
 		public void AutoEquipAndItemComparisonAreSavedAndTheMarkersFollow()
 		{
+			UnityEngine.Random.seed = 8;	// a run with a shield in a chest of its fourth room
 			Hero hero = Home();
 			GameObject old = hero.shield.gameObject;
 			TreasureChest chest = WalkRightTo(hero, room => room.GetComponentsInChildren<TreasureChest>().FirstOrDefault(c => c.loot && c.loot.GetComponent<Shield>()));
@@ -302,19 +303,16 @@ namespace Tallowmere.Tests
 			Assert.Equal(-1, PlayerPrefs.GetInt("AutoEquipBetterLoot"));
 			Assert.Contains("Auto-equip better loot: <color=#cb0000>Off</color>", Gui.currentCategory.selectedItem.text.text);
 			Assert.False(Hero.AutoEquipBetterLoot());
-			Choose("Compare by: Acid Resistance");
-			Assert.Equal((int)EquipmentAttributeType.AcidResistance, PlayerPrefs.GetInt("ChosenItemComparisonAttributeType"));
-			Assert.StartsWith("• Compare by: Acid Resist", Gui.currentCategory.selectedItem.textShadow.text);
+			Choose("Compare by: Explosion Damage");
+			Assert.Equal((int)EquipmentAttributeType.ExplosionDamage, PlayerPrefs.GetInt("ChosenItemComparisonAttributeType"));
+			Assert.StartsWith("• Compare by: Explosion D", Gui.currentCategory.selectedItem.textShadow.text);
 			Press(KeyCode.Escape);
 			Press(KeyCode.Escape);
 			Press(KeyCode.Escape);
 			Frames(20);
 			hero.transform.position = chest.transform.position + new Vector3(0, 1.25f, 0);
 			Frames(3);
-			Press(KeyCode.E);
-			Frames(30);
-			Press(KeyCode.E);
-			Frames(5);
+			for (int i = 0; i < 60 && chest.loot; i++) Press(KeyCode.E);	// open, take (again while a monster's hit makes him flinch)
 			Open(KeyCode.I);
 			Choose("Shields...");
 			string Marked(GameObject shield) => Gui.shieldsCat.items.First(i => i.correspondingGameObject == shield).text.text;

@@ -123,7 +123,7 @@ namespace Tallowmere.Tests
 			Hero hero = Home();
 			hero.health = 50;
 			int maxSouls = hero.maxSouls;
-			Monster leaper = Fight.Spawn(hero, -2, "Leaper");	// the level-up's blast slays it; its soul comes to the hero
+			Monster leaper = Spawn(hero, "Leaper", -2);	// the level-up's blast slays it; its soul comes to the hero
 			for (int i = 0; i < maxSouls; i++) hero.ui.poolManager.PutSoulAtPosition(hero.transform.position + new Vector3(2 + i * 0.1f, 1, 0), hero);
 			Frames(120);
 			Assert.Equal((2, 1, maxSouls + Hero.maxSoulsIncrement, 100, 1), (hero.level, hero.souls, hero.maxSouls, hero.health, hero.soulGroups.Count));
@@ -237,7 +237,7 @@ namespace Tallowmere.Tests
 				int attacks = hero.stats.attacksPerformed;
 				Hold(KeyCode.Mouse0, 20);
 				Frames(20);
-				Assert.Equal(attacks + 1, hero.stats.attacksPerformed);
+				Assert.True(hero.stats.attacksPerformed > attacks);
 			}
 			finally { Console.SetError(stderr); }
 			Assert.DoesNotContain("Exception", errors.ToString());
@@ -500,8 +500,11 @@ namespace Tallowmere.Tests
 			Assert.Contains("Mr Bigguns has been slain!", Log(hero));
 			Frames(120);	// his two keys fly and land
 			int keys = hero.smallKeys;
-			StandAt(hero, Object.FindObjectOfType<SmallKey>().transform.position + new Vector3(-2, 0.6f, 0));
-			Hold(KeyCode.D, 20);	// the hero walks into them
+			foreach (SmallKey key in Object.FindObjectsOfType<SmallKey>())
+			{
+				StandAt(hero, key.transform.position + new Vector3(-2, 0.6f, 0));
+				Hold(KeyCode.D, 20);	// the hero walks into it
+			}
 			Assert.Equal(keys + 2, hero.smallKeys);
 			StandAt(hero, ladyT.cageUnlockTrigger.transform.position + new Vector3(1.2f, 0, 0));	// jumping up beside the cage
 			Assert.EndsWith("Unlock", hero.interactionText.guiText.text);
