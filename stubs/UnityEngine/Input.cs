@@ -54,9 +54,9 @@ namespace UnityEngine
 		internal static void SetAxis(string name, float value) { s_axes[name] = value; }
 		internal static void SetMousePosition(Vector3 position) { s_mouse = position; }
 
-		// A finger put down at a screen point (Began) or moved there (Moved); a
-		// finger left in place is Stationary the next frame, a lifted one Ended for one frame. The first finger down
-		// holds mouse button 0 at its position, as Unity simulates the mouse with touches.
+		// A finger put down at a screen point (Began) or moved there (Moved); a finger left in place is Stationary the
+		// next frame, a lifted one Ended for one frame. The first finger down holds mouse button 0 at its position, as
+		// Unity simulates the mouse with touches.
 		internal static void SetTouch(int fingerId, Vector2 position)
 		{
 			int i = s_touches.FindIndex(t => t.fingerId == fingerId);

@@ -1,5 +1,6 @@
 // A fresh engine world for each test: its own data folder, the host's scenes registered.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -133,14 +134,14 @@ namespace Tallowmere.Tests
 			return UnityEngine.Object.FindObjectsOfType<FloatingText>().Any(t => t.text.text == text);
 		}
 
-		protected static System.Collections.Generic.List<string> Log(Hero hero)
+		protected static List<string> Log(Hero hero)
 		{
 			return hero.ui.combatLog.events.Select(e => e.description).ToList();
 		}
 
 		protected static bool Logged(Hero hero, string part)
 		{
-			return hero.ui.combatLog.events.Any(e => e.description.Contains(part));
+			return Log(hero).Any(e => e.Contains(part));
 		}
 
 		public void Dispose()
