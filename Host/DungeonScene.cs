@@ -443,7 +443,7 @@ namespace Host
 			Camera camera = Kit.Child<Camera>(go.transform, "Main Camera");
 			camera.gameObject.tag = "MainCamera";
 			camera.transform.localPosition = new Vector3(0, 0, -10);
-			camera.orthographicSize = 9;
+			camera.orthographicSize = 12;
 			container.cameras.Add(camera);
 			container.targetSize = camera.orthographicSize;
 			container.coopTargetSize = camera.orthographicSize;

@@ -205,11 +205,12 @@ namespace Host
 			return room.gameObject;
 		}
 
-		// A room of the story: its set piece placed by the room creator from a placeholder of that tag.
+		// A room of the story: its set piece placed by the room creator from a placeholder of that tag, before the
+		// passages, so that the exit lands at the far end of what the set piece builds.
 		static GameObject StoryRoom(Prefabs p, string name, LevelCreatorRoomPrefab prefab, string tag)
 		{
 			LevelCreatorRoom room = Room(p, name, prefab);
-			room.requiredObjects.Add(p.Make(tag + "Placeholder", tag));
+			room.requiredObjects.Insert(0, p.Make(tag + "Placeholder", tag));
 			return room.gameObject;
 		}
 

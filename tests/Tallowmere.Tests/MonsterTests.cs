@@ -76,7 +76,7 @@ namespace Tallowmere.Tests
 				facing = -facing;
 			}
 			Assert.True(walls >= 1 && ledges >= 1, walls + " walls, " + ledges + " ledges");
-			Assert.Equal(hero.maxHealth, hero.health);
+			Assert.False(Logged(hero, "Flail Knight's Flail"));	// it never saw the hero (the room's own leaper may)
 		}
 
 		// J48: an elite (one monster of a room in twenty) glows with its eyes lit, and its death unlocks the chest the
@@ -179,13 +179,14 @@ namespace Tallowmere.Tests
 			Assert.Contains("Your stun wore off.", Log(hero));
 		}
 
-		// J52: sneaking up for a stealth kill zooms the camera in; it zooms back out afterwards.
+		// J52: sneaking up for a stealth kill zooms the camera in; it zooms back out to the view it started from.
 		[Fact]
 		public void TheStealthKillZoomNarrowsAndWidensTheView()
 		{
 			Hero hero = Home();
 			StealthKillZoom zoom = hero.ui.cameraContainer.stealthKillZoom;
 			Camera camera = hero.ui.cameraContainer.cameras[0];
+			Assert.Equal(12, camera.orthographicSize);	// the view the game returns to
 			zoom.Zoom(true);
 			Frames(95);
 			Assert.Equal(zoom.zoomedInCameraSize, camera.orthographicSize, 2);

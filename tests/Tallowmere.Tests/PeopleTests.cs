@@ -101,7 +101,7 @@ namespace Tallowmere.Tests
 			Assert.Equal((940, potions), (hero.coins, Potions(hero)));
 		}
 
-		// J32
+		// J32; with all nine sacrificed the basket offers no more, in this run and in the resumed one.
 		[Fact]
 		public void SacrificingAKittenGivesTenMaxHealthAndIsCounted()
 		{
@@ -113,6 +113,16 @@ namespace Tallowmere.Tests
 			Assert.Equal(8, basket.topRowKittens.Count + basket.bottomRowKittens.Count);
 			Assert.Equal((110, 110, 1), (hero.maxHealth, hero.health, hero.kittensSacrificed));
 			Assert.Contains("You sacrificed a kitten and gained +10 maximum health.", Log(hero));
+			for (int i = 0; i < 20 && hero.kittensSacrificed < 9; i++) { Press(KeyCode.E); Frames(30); }
+			Assert.Equal((190, 9), (hero.maxHealth, hero.kittensSacrificed));
+			Assert.False(hero.interactionText.gameObject.activeSelf);
+			EnterPassage(hero, LevelCreatorPassageSide.Right);
+			EnterPassage(hero, LevelCreatorPassageSide.Right);	// the run is saved
+
+			hero = Home();
+			Interact(hero, "PixelKittenBasket");
+			Assert.False(hero.interactionText.gameObject.activeSelf);
+			Assert.Equal((190, 9), (hero.maxHealth, hero.kittensSacrificed));
 		}
 
 		// J30: the souls of a full bar level the hero up into a soul group; the statue turns it into max health,
@@ -442,7 +452,19 @@ namespace Tallowmere.Tests
 			HomeTownManager story = hero.ui.homeTownManager;
 			GameObject bossRoom = hero.levelCreator.currentLevelContainer;
 			GoGetLaxativeFromTownCC investigation = Object.FindObjectOfType<GoGetLaxativeFromTownCC>();
-			StandAt(hero, investigation.trigger.transform.position);
+			Vector3 mrBiggunsSpot = investigation.trigger.transform.position;
+			// From the room's entrance the hero heads for Mr Bigguns as a player does, hopping while below him: along
+			// the corridor, up the shaft into the chamber; the exit lies beyond it.
+			for (int i = 0; i < 200 && !(hero.interactionText.gameObject.activeSelf && hero.interactionText.guiText.text.EndsWith("Investigate")); i++)
+			{
+				KeyCode toward = hero.transform.position.x < mrBiggunsSpot.x ? KeyCode.D : KeyCode.A;
+				Engine.Press(toward);
+				if (hero.transform.position.y < mrBiggunsSpot.y && i % 3 == 0) Press(KeyCode.Space);
+				Frames(5);
+				Engine.Release(toward);
+			}
+			Assert.Same(bossRoom, hero.levelCreator.currentLevelContainer);
+			Assert.True(mrBiggunsSpot.x < bossRoom.GetComponent<LevelCreatorRoom>().passages.Find(p => p.side == LevelCreatorPassageSide.Right).fadeToBlack.transform.position.x);
 			Assert.EndsWith("Investigate", hero.interactionText.guiText.text);
 			Press(KeyCode.E);
 			var lines = Watch(hero);

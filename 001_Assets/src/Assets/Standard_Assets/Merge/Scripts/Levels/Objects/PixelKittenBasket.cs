@@ -30,6 +30,10 @@ public class PixelKittenBasket : MonoBehaviour {
                 bottomRowKittens.RemoveAt(0);
             }
         }
+        if (bottomRowKittens.Count == 0)
+        {
+            ((BoxCollider2D)GetComponent(typeof(BoxCollider2D))).enabled = false;
+        }
     }
 
     public virtual void Init(Hero newHero)
