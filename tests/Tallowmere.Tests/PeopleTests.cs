@@ -464,7 +464,7 @@ namespace Tallowmere.Tests
 				Engine.Release(toward);
 			}
 			Assert.Same(bossRoom, hero.levelCreator.currentLevelContainer);
-			Assert.True(mrBiggunsSpot.x < bossRoom.GetComponent<LevelCreatorRoom>().passages.Find(p => p.side == LevelCreatorPassageSide.Right).fadeToBlack.transform.position.x);
+			Assert.True(mrBiggunsSpot.x < Passage(hero, LevelCreatorPassageSide.Right).fadeToBlack.transform.position.x);
 			Assert.EndsWith("Investigate", hero.interactionText.guiText.text);
 			Press(KeyCode.E);
 			var lines = Watch(hero);

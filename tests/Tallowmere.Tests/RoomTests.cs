@@ -95,7 +95,7 @@ namespace Tallowmere.Tests
 			MonsterStats[] monsters = { lc.ogreStats, lc.archerStats, lc.zaerieStats, lc.hydraStats }, traps = { lc.spikeTrapStats, lc.poisonTrapStats };
 			System.Func<int[]> stats = () => monsters.SelectMany(s => new[] { s.health, s.damage }).Concat(traps.Select(s => s.damage)).ToArray();
 			int[] before = stats();
-			StepOnto(lc.currentLevelContainer.GetComponent<LevelCreatorRoom>().passages.Find(p => p.side == LevelCreatorPassageSide.Right).fadeToBlack, 60);
+			StepOnto(Passage(hero, LevelCreatorPassageSide.Right).fadeToBlack, 60);
 			Assert.True(hero.ui.intermissionText.text.enabled);
 			Assert.Equal("Your enemies grow stronger...", hero.ui.intermissionText.text.text);
 			Assert.Equal(2, lc.numberOfTimesEnemiesHaveLevelledUp);

@@ -89,13 +89,19 @@ namespace Tallowmere.Tests
 			return found;
 		}
 
+		// The current room's passage on that side.
+		protected static LevelCreatorPassage Passage(Hero hero, LevelCreatorPassageSide side)
+		{
+			return hero.levelCreator.currentLevelContainer.GetComponent<LevelCreatorRoom>().passages.Find(p => p.side == side);
+		}
+
 		// The hero walks up to the current room's passage on that side (watching through a cutscene that starts on the
 		// way, a key for each line), steps into it and waits for the next room to be shown.
 		protected static void EnterPassage(Hero hero, LevelCreatorPassageSide side)
 		{
 			LevelCreator lc = hero.levelCreator;
 			GameObject before = lc.currentLevelContainer;
-			LevelCreatorPassage passage = before.GetComponent<LevelCreatorRoom>().passages.Find(p => p.side == side);
+			LevelCreatorPassage passage = Passage(hero, side);
 			hero.transform.position = passage.heroSpawnVector * lc.scale;
 			Frames(10);
 			if (hero.cutsceneController && hero.cutsceneController.isRunning)
