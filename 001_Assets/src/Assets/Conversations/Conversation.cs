@@ -110,7 +110,10 @@ public class Conversation : MonoBehaviour
 		}
 		if (flag2)
 		{
-			this.currentSpeechBubble.gameObject.SetActive(false);
+			if (this.currentSpeechBubble)
+			{
+				this.currentSpeechBubble.gameObject.SetActive(false);
+			}
 			this.EndImmediately();
 		}
 	}
