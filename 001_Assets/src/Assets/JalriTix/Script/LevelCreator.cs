@@ -443,7 +443,7 @@ public class LevelCreator : MonoBehaviour
         if (!(currentLevelContainer.activeSelf))
             currentLevelContainer.SetActive(true);
         ApplyHomeTownManagerSettings();
-        if (hero.GetComponent<Rigidbody2D>().isKinematic)
+        if (hero.GetComponent<Rigidbody2D>().isKinematic && !audio.isPlaying)
             hero.GetComponent<Rigidbody2D>().isKinematic = false;
         if ((!quickRestartGO && !currentLevelContainer.audio.isPlaying))
         {
@@ -592,6 +592,7 @@ public class LevelCreator : MonoBehaviour
                 int i = levelCreatorRoom.introSpeechClips.IndexOf(audio.clip);
                 if (i == levelCreatorRoom.introSpeechClips.Count - 1)
                 {
+                    if (i >= 0) hero.rigidbody2D.isKinematic = false;
                     ((LevelCreator) GetComponent(typeof (LevelCreator))).enabled = false;
                 }
                 else
