@@ -49,7 +49,7 @@ public class IceWand : WeaponWithAutoaim
 			{
 				if (col.gameObject.layer == 8 && !col.GetComponent(typeof(Monster)))
 				{
-					break;
+					continue;
 				}
 				else
 				{
