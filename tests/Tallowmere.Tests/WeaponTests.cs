@@ -42,6 +42,10 @@ namespace Tallowmere.Tests
 			Press(KeyCode.LeftArrow);
 			Assert.Equal(16, ogre.health);
 			Assert.True(Shows("-4 Health"));
+			Give(hero, "RocketLauncher");	// a rocket's blast crits once: 3 becomes 6
+			Frames(30);
+			Hold(KeyCode.LeftArrow, 20);
+			Assert.Equal(10, ogre.health);
 			hero.passives.critChance = 0;
 			hero.passives.gear_critChance = 0;
 			Assert.Equal(3, hero.GetAdjustedDamage(3));

@@ -72,7 +72,7 @@ public class RocketLauncherRocket : MonoBehaviour
 			((RocketLauncherRocket)GetComponent(typeof(RocketLauncherRocket))).enabled = false;
 			hero.ui.prefabMaster.CreateScorchMark(transform.position);
 			int rawDamage;
-			rawDamage = hero.GetAdjustedDamage(hero.baseDamage + rocketLauncher.baseDamage + hero.passives.gear_rocketLauncherDamage + hero.passives.gear_baseDamage + hero.passives.gear_explosionDamage);
+			rawDamage = hero.baseDamage + rocketLauncher.baseDamage + hero.passives.gear_rocketLauncherDamage + hero.passives.gear_baseDamage + hero.passives.gear_explosionDamage;
 			int damage;
 			damage = hero.GetAdjustedDamage(rawDamage);
 			bool armorPierce;
