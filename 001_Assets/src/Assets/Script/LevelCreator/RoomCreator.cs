@@ -234,7 +234,8 @@ public class RoomCreator : MonoBehaviour
 						var createdObject = (GameObject)o;
 						if (lc.spawnableVectors.Count == 0)
 							Debug.LogWarning ("Can't spawn " + createdObject.name);
-						spawnableVector = lc.spawnableVectors[UnityEngine.Random.Range (0, lc.spawnableVectors.Count)];
+						else
+							spawnableVector = lc.spawnableVectors[UnityEngine.Random.Range (0, lc.spawnableVectors.Count)];
 						var tag = createdObject.tag;
 						if (tag == "LevelUpStatue") {
 							var spawnStatue = false;
