@@ -154,6 +154,26 @@ public class MassiveGuiAlert : MonoBehaviour
                     Color color10 = fadeBottom.color = color9;
                     break;
                 }
+                case AlertColor.Orange:
+                {
+                    float num27 = Mathf.SmoothStep(0, backgroundColorOrange.a, ssh.GetPercentage());
+                    Color color45 = background.color;
+                    float a23 = color45.a = num27;
+                    Color color46 = background.color = color45;
+                    float num28 = Mathf.SmoothStep(0, glowColorOrange.a, ssh.GetPercentage());
+                    Color color47 = glow.color;
+                    float a24 = color47.a = num28;
+                    Color color48 = glow.color = color47;
+                    float num29 = Mathf.SmoothStep(0, fadeColorOrange.a, ssh.GetPercentage());
+                    Color color49 = fadeTop.color;
+                    float a25 = color49.a = num29;
+                    Color color50 = fadeTop.color = color49;
+                    float num30 = Mathf.SmoothStep(0, fadeColorOrange.a, ssh.GetPercentage());
+                    Color color51 = fadeBottom.color;
+                    float a26 = color51.a = num30;
+                    Color color52 = fadeBottom.color = color51;
+                    break;
+                }
                 case AlertColor.Red:
                 {
                     float num6 = Mathf.SmoothStep(0, backgroundColorRed.a, ssh.GetPercentage());
@@ -227,6 +247,26 @@ public class MassiveGuiAlert : MonoBehaviour
                     Color color31 = fadeBottom.color;
                     float a16 = color31.a = num18;
                     Color color32 = fadeBottom.color = color31;
+                    break;
+                }
+                case AlertColor.Orange:
+                {
+                    float num31 = Mathf.SmoothStep(backgroundColorOrange.a, 0, ssh.GetPercentage());
+                    Color color53 = background.color;
+                    float a27 = color53.a = num31;
+                    Color color54 = background.color = color53;
+                    float num32 = Mathf.SmoothStep(glowColorOrange.a, 0, ssh.GetPercentage());
+                    Color color55 = glow.color;
+                    float a28 = color55.a = num32;
+                    Color color56 = glow.color = color55;
+                    float num33 = Mathf.SmoothStep(fadeColorOrange.a, 0, ssh.GetPercentage());
+                    Color color57 = fadeTop.color;
+                    float a29 = color57.a = num33;
+                    Color color58 = fadeTop.color = color57;
+                    float num34 = Mathf.SmoothStep(fadeColorOrange.a, 0, ssh.GetPercentage());
+                    Color color59 = fadeBottom.color;
+                    float a30 = color59.a = num34;
+                    Color color60 = fadeBottom.color = color59;
                     break;
                 }
                 case AlertColor.Red:
