@@ -54,7 +54,10 @@ public class BossBodyOnFire : UnityEngine.MonoBehaviour
 		{
 			if ( flamesOn )
 			{
-				InvokeFlameOff();
+				if ( !IsInvoking("FlameOff") )
+				{
+					InvokeFlameOff();
+				}
 			}
 			else
 			{
