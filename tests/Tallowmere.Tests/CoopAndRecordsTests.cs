@@ -51,6 +51,14 @@ namespace Tallowmere.Tests
 			Assert.Equal(new[] { LocalCoopSetupInputType.Xbox, LocalCoopSetupInputType.Keyboard }, heroes.Select(h => h.player.gamepadInputType));
 			Assert.Equal(new[] { LocalCoopSetupInputType.Xbox, LocalCoopSetupInputType.Keyboard }, heroes.Select(h => h.GetPlayerInputType()));
 			Assert.Equal("bob", PlayerPrefs.GetString("PreviousPlayerName2"));
+			Camera camera = heroes[0].ui.cameraContainer.cameras[0];	// the camera widens to keep both heroes in view, and closes in again
+			heroes[1].transform.position = heroes[0].transform.position + new Vector3(30, 0);
+			Frames(300);
+			float wide = camera.orthographicSize;
+			Assert.True(wide > 12);
+			heroes[1].transform.position = heroes[0].transform.position;
+			Frames(600);
+			Assert.True(camera.orthographicSize < wide);
 		}
 
 		// J6: each player's HUD shows that hero's name, health, souls, keys and coins; in a player's column the

@@ -83,6 +83,7 @@ public class CameraContainer : UnityEngine.MonoBehaviour
 				if ( allValid )
 				{
 					done = false;
+					coopTargetSize = cameras[ 0 ].orthographicSize;
 					SetSize(lastSize);
 					continue;
 				}
