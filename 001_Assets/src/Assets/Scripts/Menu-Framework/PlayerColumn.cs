@@ -406,6 +406,10 @@ public class PlayerColumn : MonoBehaviour
                 {
                     SetReadyState( ( (currentOption.choice.text == "Ready!") ? 1 : 0) != 0, currentOption );
                 }
+                else if(optionType == PlayerColumnOptionType.Gender)
+                {
+                    SetGender( ( (currentOption.choice.text == "Female") ? PlayerGender.Female : PlayerGender.Male ), currentOption );
+                }
             }
         }
         float panelTop = (hero.ui.playerHudManager.huds[0]).background.pixelInset.height;
