@@ -134,6 +134,7 @@ public class HydraHeadFlinch : MonoBehaviour
 	{
 		((HydraBody) GetComponent(typeof(HydraBody))).boss.isFlinching = false;
 		head.enabled = true;
+		head.CancelInvoke( "VomitPhase1" );
 		head.Invoke( "VomitPhase1", UnityEngine.Random.Range( 0.25F, 1.0F ) );
 
 		((HydraHeadFlinch) GetComponent(typeof(HydraHeadFlinch))).enabled = false;
