@@ -45,7 +45,7 @@ public class Shield : MonoBehaviour
     {
       transform.parent = hero.transform;
       string description = !equipment ? "It's a shield." : equipment.detailedDescription;
-      MassiveGuiPanelItem item = hero.ui.massiveGui.leftPanel.CreateItem(equipment.equipmentName, "#ffffff", description, gameObject, hero.ui.massiveGui.shieldsCat, hero);
+      MassiveGuiPanelItem item = hero.ui.massiveGui.leftPanel.CreateItem(!equipment ? gameObject.name : equipment.equipmentName, "#ffffff", description, gameObject, hero.ui.massiveGui.shieldsCat, hero);
       item.ResizeForEquipment();
     }
     Shield shield = (Shield) GetComponent(typeof(Shield));
