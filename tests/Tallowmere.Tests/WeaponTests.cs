@@ -126,6 +126,10 @@ namespace Tallowmere.Tests
 				Frames(60);
 				Assert.True(ogre.health < health);	// still burning
 				Assert.True(Logged(hero, "was burnt for 2 damage"));
+				ogre.maxHealth = ogre.health = 100;	// outlasts the fire, which goes out within 5 s of catching
+				Frames(360);
+				Assert.False(ogre.onFire);
+				Assert.True(ogre.isAlive);
 			}
 		}
 

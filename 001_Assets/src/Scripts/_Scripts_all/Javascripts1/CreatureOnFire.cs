@@ -64,7 +64,7 @@ public class CreatureOnFire : MonoBehaviour
         {
             if (flamesOn)
             {
-                InvokeFlameOff();
+                if (!IsInvoking("FlameOff")) InvokeFlameOff();
             }
             else
             {
