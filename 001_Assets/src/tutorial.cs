@@ -265,14 +265,14 @@ public class Tutorial : MonoBehaviour
 					if (HeroInput.GetActionDown(MimAction.ShowInventory, hero) || (hero.mobileButtonArea && hero.mobileButtonArea.showInventoryDown) || (inventoryHasBeenShown && hero.ui.massiveGui.slidingDown))
 					{
 						Advance();
-						if (hero.ui.gameInfo.heroes.Count > 1)
+						if (position == instructions.Count - 1)
 						{
 							Invoke("BeginFadingOut", 2.5f);
 						}
 					}
 					break;
 				case 6:
-					if (hero.ui.weaponWheel.hiding)
+					if (position < instructions.Count - 1 && hero.ui.weaponWheel.hiding)
 					{
 						Advance();
 						Invoke("BeginFadingOut", 2.5f);

@@ -259,6 +259,33 @@ namespace Tallowmere.Tests
 			Assert.False(text.gameObject.activeSelf);
 		}
 
+		// J18 on the touch build: its list ends at the inventory (no weapon wheel), so the tutorial finishes there.
+		[Fact]
+		public void TheTouchBuildsTutorialFinishesAfterTheInventory()
+		{
+			Engine.Platform = RuntimePlatform.IPhonePlayer;
+			Hero hero = Home();
+			GUIText text = hero.ui.tutorial.instructionText;
+			string[] steps = { "Welcome", "To jump", "Blocking", "To attack", "To switch", "Lastly" };
+			Vector2[] taps = { new Vector2(200, 200), new Vector2(1200, 100), new Vector2(1200, 300), new Vector2(1000, 100), new Vector2(50, 680), new Vector2(640, 360) };
+			for (int step = 0; step < steps.Length; step++)
+				for (int i = 0; i < 10 && text.text.StartsWith(steps[step]); i++)
+				{
+					Engine.Touch(1, taps[step]);
+					Frames(1);
+					if (step == 0) { Engine.Touch(1, taps[step] + new Vector2(i % 2 == 0 ? -60 : 60, 0)); Frames(5); }	// a swipe
+					Engine.Lift(1);
+					Frames(20);
+				}
+			Assert.Equal("Great, you're all set.  Good luck!", text.text);
+			Frames(60);
+			Engine.Touch(1, new Vector2(128, 680));	// the inventory's X closes it
+			Frames(1);
+			Engine.Lift(1);
+			Frames(240);
+			Assert.Equal(1, PlayerPrefs.GetInt("FinishedTutorial"));
+		}
+
 		// Frames until Ixre Nex has finished saying the current sentence; returns it.
 		static string Said(Conversation conversation)
 		{
