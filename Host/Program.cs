@@ -20,7 +20,11 @@ namespace Host
 			string line;
 			while (!Finished && (line = Console.ReadLine()) != null)
 			{
-				Run(line.Trim(), screen);
+				try { Run(line.Trim(), screen); }
+				catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException || e is OverflowException)
+				{
+					Console.WriteLine("? bad command: " + e.Message);
+				}
 			}
 			if (Engine.QuitRequested) Console.WriteLine("Application.Quit()");
 			return 0;

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +18,21 @@ namespace Tallowmere.Tests
 			Assert.Equal("START", GameObject.Find("START").guiText.text);
 			Press(KeyCode.Return);
 			Assert.True(Engine.QuitRequested);
+		}
+
+		// The host answers a mistyped command and keeps reading: here it goes on to quit from the title.
+		[Fact]
+		public void TheHostReportsABadCommandAndGoesOn()
+		{
+			var output = new StringWriter();
+			TextReader stdin = Console.In;
+			TextWriter stdout = Console.Out;
+			Console.SetIn(new StringReader("press Dwon\nhold\npress DownArrow\npress Return\n"));
+			Console.SetOut(output);
+			try { Assert.Equal(0, Host.Program.Main(new string[0])); }
+			finally { Console.SetIn(stdin); Console.SetOut(stdout); }
+			Assert.Contains("? bad command", output.ToString());
+			Assert.EndsWith("Application.Quit()" + Environment.NewLine, output.ToString());
 		}
 
 		[Fact]
