@@ -14,57 +14,45 @@ public class MassiveGuiPanelItemSelector : MonoBehaviour
 
     public virtual void UpdatePosition()
     {
-        int num = 2;
+        int margin = 2;
         MassiveGuiPanelItem massiveGuiPanelItem = panel.massiveGui.currentCategory.selectedItem;
         if (massiveGuiPanelItem) {
-            float num2 = massiveGuiPanelItem.background.pixelInset.x - num;
             Rect pixelInset = top.pixelInset;
-            float num3 = pixelInset.x = num2;
-            Rect pixelInset2 = top.pixelInset = pixelInset;
-            float num4 = massiveGuiPanelItem.background.pixelInset.y + massiveGuiPanelItem.background.pixelInset.height + num;
+            pixelInset.x = massiveGuiPanelItem.background.pixelInset.x - margin;
+            top.pixelInset = pixelInset;
             pixelInset = top.pixelInset;
-            float num5 = pixelInset.y = num4;
-            pixelInset2 = top.pixelInset = pixelInset;
-            float num6 = massiveGuiPanelItem.background.pixelInset.width + num * 2;
+            pixelInset.y = massiveGuiPanelItem.background.pixelInset.y + massiveGuiPanelItem.background.pixelInset.height + margin;
+            top.pixelInset = pixelInset;
             pixelInset = top.pixelInset;
-            float num7 = pixelInset.width = num6;
-            pixelInset2 = top.pixelInset = pixelInset;
-            float num8 = massiveGuiPanelItem.background.pixelInset.x + massiveGuiPanelItem.background.pixelInset.width + num;
+            pixelInset.width = massiveGuiPanelItem.background.pixelInset.width + margin * 2;
+            top.pixelInset = pixelInset;
             pixelInset = right.pixelInset;
-            float num9 = pixelInset.x = num8;
-            pixelInset2 = right.pixelInset = pixelInset;
-            float num10 = massiveGuiPanelItem.background.pixelInset.y - num;
+            pixelInset.x = massiveGuiPanelItem.background.pixelInset.x + massiveGuiPanelItem.background.pixelInset.width + margin;
+            right.pixelInset = pixelInset;
             pixelInset = right.pixelInset;
-            float num11 = pixelInset.y = num10;
-            pixelInset2 = right.pixelInset = pixelInset;
-            float num12 = massiveGuiPanelItem.background.pixelInset.height + num * 2 + 1;
+            pixelInset.y = massiveGuiPanelItem.background.pixelInset.y - margin;
+            right.pixelInset = pixelInset;
             pixelInset = right.pixelInset;
-            float num13 = pixelInset.height = num12;
-            pixelInset2 = right.pixelInset = pixelInset;
-            float x = top.pixelInset.x;
+            pixelInset.height = massiveGuiPanelItem.background.pixelInset.height + margin * 2 + 1;
+            right.pixelInset = pixelInset;
             pixelInset = bottom.pixelInset;
-            float num14 = pixelInset.x = x;
-            pixelInset2 = bottom.pixelInset = pixelInset;
-            float num15 = massiveGuiPanelItem.background.pixelInset.y - num;
+            pixelInset.x = top.pixelInset.x;
+            bottom.pixelInset = pixelInset;
             pixelInset = bottom.pixelInset;
-            float num16 = pixelInset.y = num15;
-            pixelInset2 = bottom.pixelInset = pixelInset;
-            float width = top.pixelInset.width;
+            pixelInset.y = massiveGuiPanelItem.background.pixelInset.y - margin;
+            bottom.pixelInset = pixelInset;
             pixelInset = bottom.pixelInset;
-            float num17 = pixelInset.width = width;
-            pixelInset2 = bottom.pixelInset = pixelInset;
-            float num18 = massiveGuiPanelItem.background.pixelInset.x - num;
+            pixelInset.width = top.pixelInset.width;
+            bottom.pixelInset = pixelInset;
             pixelInset = left.pixelInset;
-            float num19 = pixelInset.x = num18;
-            pixelInset2 = left.pixelInset = pixelInset;
-            float y = right.pixelInset.y;
+            pixelInset.x = massiveGuiPanelItem.background.pixelInset.x - margin;
+            left.pixelInset = pixelInset;
             pixelInset = left.pixelInset;
-            float num20 = pixelInset.y = y;
-            pixelInset2 = left.pixelInset = pixelInset;
-            float height = right.pixelInset.height;
+            pixelInset.y = right.pixelInset.y;
+            left.pixelInset = pixelInset;
             pixelInset = left.pixelInset;
-            float num21 = pixelInset.height = height;
-            pixelInset2 = left.pixelInset = pixelInset;
+            pixelInset.height = right.pixelInset.height;
+            left.pixelInset = pixelInset;
         }
     }
 
