@@ -51,8 +51,7 @@ public class Conversation : MonoBehaviour
 
 	public virtual void CheckForImportance()
 	{
-		bool flag = this.exclamationMark;
-		if (flag)
+		if (this.exclamationMark)
 		{
 			GameObject gameObject = this.exclamationMark.gameObject;
 			UnityEngine.Object.Destroy(gameObject);
@@ -73,42 +72,38 @@ public class Conversation : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		bool flag = !this.hero;
-		if (flag)
+		if (!this.hero)
 		{
 			this.hero = Hero.GetHero();
 		}
-		bool flag3 = HeroInput.AnyActionDown(this.hero);
-		if (!flag3)
+		bool anyActionDown = HeroInput.AnyActionDown(this.hero);
+		if (!anyActionDown)
 		{
-			flag3 = this.hero.mobileButtonArea != null;
-			if (flag3)
+			anyActionDown = this.hero.mobileButtonArea != null;
+			if (anyActionDown)
 			{
-				flag3 = MobileButtonArea.AnyTouchDown();
+				anyActionDown = MobileButtonArea.AnyTouchDown();
 			}
 		}
-		bool flag4 = flag3;
-		if (flag4 && !this.eventBeingExecuted && !this.controllerSetup)
+		if (anyActionDown && !this.eventBeingExecuted && !this.controllerSetup)
 		{
-			bool flag5 = this.hero.currentConversation == (Conversation)base.GetComponent(typeof(Conversation)) && this.currentSpeechBubble && this.currentSpeechBubble.text.text.Length > 1 && this.currentSpeechBubble.text.text.Length < this.currentSpeechBubble.words.Length;
-			if (flag5)
+			if (this.hero.currentConversation == (Conversation)base.GetComponent(typeof(Conversation)) && this.currentSpeechBubble && this.currentSpeechBubble.text.text.Length > 1 && this.currentSpeechBubble.text.text.Length < this.currentSpeechBubble.words.Length)
 			{
 				this.currentSpeechBubble.hurryUp = true;
 				this.CancelInvoke();
 			}
 			this.Advance();
 		}
-		bool flag2 = true;
+		bool allHeroesAreDead = true;
 		foreach (Hero anyHero in this.hero.ui.gameInfo.heroes)
 		{
-			bool flag8 = anyHero.isAlive;
-			if (flag8)
+			if (anyHero.isAlive)
 			{
-				flag2 = false;
+				allHeroesAreDead = false;
 				break;
 			}
 		}
-		if (flag2)
+		if (allHeroesAreDead)
 		{
 			if (this.currentSpeechBubble)
 			{
@@ -122,8 +117,7 @@ public class Conversation : MonoBehaviour
 	{
 		if (this.nextSentence < this.sentences.Count && !this.endingImmediately)
 		{
-			bool flag9 = this.exclamationMark && this.exclamationMark.gameObject.activeSelf;
-			if (flag9)
+			if (this.exclamationMark && this.exclamationMark.gameObject.activeSelf)
 			{
 				GameObject gameObject2 = this.exclamationMark.gameObject;
 				UnityEngine.Object.Destroy(gameObject2);
@@ -138,15 +132,11 @@ public class Conversation : MonoBehaviour
 			this.currentSentence.talkingPoint.lookAtTarget = this.currentSentence.lookAtTarget;
 			this.currentSpeechBubble.AppendText();
 			this.currentSentence.talkingPoint.lookAtTarget = this.currentSentence.lookAtTarget;
-			bool enabled = ((TalkingPointCharacterIsLookingAtTarget)this.currentSentence.talkingPoint.gameObject.GetComponent(typeof(TalkingPointCharacterIsLookingAtTarget))).enabled = true;
-			bool flag10 = this.currentSentence.talkingPoint.vocalSource && this.currentSentence.vocalPlays > 0;
-			if (flag10)
+			((TalkingPointCharacterIsLookingAtTarget)this.currentSentence.talkingPoint.gameObject.GetComponent(typeof(TalkingPointCharacterIsLookingAtTarget))).enabled = true;
+			if (this.currentSentence.talkingPoint.vocalSource && this.currentSentence.vocalPlays > 0)
 			{
-				bool flag11 = this.currentSentence.talkingPoint.enabled = true;
-				if (flag11)
-				{
-					flag11 = (this.currentSentence.talkingPoint.vocalSource.enabled = true);
-				}
+				this.currentSentence.talkingPoint.enabled = true;
+				this.currentSentence.talkingPoint.vocalSource.enabled = true;
 				for (int j = 0; j < this.currentSentence.vocalPlays; j++)
 				{
 					this.Invoke("PlayVocalSource", (float)j * 0.095f);
@@ -157,11 +147,10 @@ public class Conversation : MonoBehaviour
 		else
 		{
 			this.nextSentence = 0;
-			bool enabled = ((TalkingPointCharacterIsLookingAtTarget)this.currentSentence.talkingPoint.gameObject.GetComponent(typeof(TalkingPointCharacterIsLookingAtTarget))).enabled = false;
+			((TalkingPointCharacterIsLookingAtTarget)this.currentSentence.talkingPoint.gameObject.GetComponent(typeof(TalkingPointCharacterIsLookingAtTarget))).enabled = false;
 			this.hasBeenPlayed = true;
 			this.hero.currentConversation = null;
-			bool flag12 = this.ending && !this.endingImmediately;
-			if (flag12)
+			if (this.ending && !this.endingImmediately)
 			{
 				this.ending.DoEnding();
 			}
@@ -171,31 +160,25 @@ public class Conversation : MonoBehaviour
 
 	public virtual void Advance()
 	{
-		bool flag13 = this.exclamationMark;
-		if (flag13)
+		if (this.exclamationMark)
 		{
 			GameObject gameObject3 = this.exclamationMark.gameObject;
 			UnityEngine.Object.Destroy(gameObject3);
 			this.exclamationMark = null;
 		}
-		bool flag14 = this.currentSpeechBubble;
-		if (flag14)
+		if (this.currentSpeechBubble)
 		{
-			bool flag15 = this.currentSpeechBubble.text.text.Length == this.currentSpeechBubble.words.Length || this.endingImmediately;
-			if (flag15)
+			if (this.currentSpeechBubble.text.text.Length == this.currentSpeechBubble.words.Length || this.endingImmediately)
 			{
-				bool flag16 = this.currentSpeechBubble.text.text.Length == this.currentSpeechBubble.words.Length && transform.parent;
-				if (flag16)
+				if (this.currentSpeechBubble.text.text.Length == this.currentSpeechBubble.words.Length && transform.parent)
 				{
 					NPC npc = (NPC)transform.parent.gameObject.GetComponent(typeof(NPC));
-					bool flag17 = npc;
-					if (flag17)
+					if (npc)
 					{
 						string talker = CombatLog.FormatStringWithColorTag(npc.npcName);
 						Texture emblemToUse = null;
 						string name = this.gameObject.name;
-						bool flag18 = name == ("Conversation QuestGiver");
-						if (flag18)
+						if (name == ("Conversation QuestGiver"))
 						{
 							emblemToUse = hero.ui.combatLog.questGiverTexture;
 						}
@@ -205,8 +188,7 @@ public class Conversation : MonoBehaviour
 				GameObject gameObject4 = this.currentSpeechBubble.gameObject;
 				UnityEngine.Object.Destroy(gameObject4);
 				this.currentSpeechBubble = null;
-				bool flag19 = this.currentSentence.@event;
-				if (flag19)
+				if (this.currentSentence.@event)
 				{
 					this.eventBeingExecuted = this.currentSentence.@event;
 					this.currentSentence.@event.ExecuteEvent(this.hero);

@@ -9,8 +9,7 @@ public class OldMan1PrepareConvo : ConversationEnding
 	public override void DoEnding()
 	{
 		this.oldMan.PrepareConversation(false);
-		bool flag = this.oldMan.conversation.exclamationMark && this.oldMan.conversation.exclamationMark.gameObject.activeSelf && this.oldMan.hero.ui.homeTownManager.biggunsNeedsLaxative && !this.oldMan.hero.ui.homeTownManager.heroHasLaxativeForBigguns;
-		if (flag)
+		if (this.oldMan.conversation.exclamationMark && this.oldMan.conversation.exclamationMark.gameObject.activeSelf && this.oldMan.hero.ui.homeTownManager.biggunsNeedsLaxative && !this.oldMan.hero.ui.homeTownManager.heroHasLaxativeForBigguns)
 		{
 			this.oldMan.hero.ui.collectablesText.SetInstructionText("Tell Old Man Mazaar about Mr Bigguns.");
 			this.oldMan.hero.ui.heroCollectablesInstructions.ChangeBackgroundFromBlueToBlack();

@@ -9,11 +9,9 @@ public class ShowPunishments : ConversationEnding
 
 	public override void DoEnding()
 	{
-		bool flag = !this.hero;
-		if (flag)
+		if (!this.hero)
 		{
-			bool flag2 = this.punisher.hero;
-			if (flag2)
+			if (this.punisher.hero)
 			{
 				this.hero = this.punisher.hero;
 			}

@@ -15,15 +15,12 @@ public class AwardSouls : ConversationEvent
 		this.hero = commandingHero;
 		FlagBanner component = (FlagBanner)this.hero.inventory.equippedItem.GetComponent(typeof(FlagBanner));
 		component.hasBeenTurnedIn = true;
-		bool flag = this.hero.mobileButtonArea || ((bool)this.hero.ui.steamManager);
-		if (flag)
+		if (this.hero.mobileButtonArea || ((bool)this.hero.ui.steamManager))
 		{
-			bool flag2 = !this.hero.ui.devConsole.cheatLines.gameObject.activeSelf && this.hero.kittensSacrificed == 0;
-			if (flag2)
+			if (!this.hero.ui.devConsole.cheatLines.gameObject.activeSelf && this.hero.kittensSacrificed == 0)
 			{
 				this.hero.ui.achievementHelper.SendMessage("FlagFetched");
-				bool flag3 = component.respawnsTriggered == 1;
-				if (flag3)
+				if (component.respawnsTriggered == 1)
 				{
 					Debug.Log("FlagRunner Get");
 					this.hero.ui.achievementHelper.SendMessage("FlagRunner");
@@ -32,8 +29,7 @@ public class AwardSouls : ConversationEvent
 		}
 		this.hero.inventory.Equip(this.hero.inventory.items[0].gameObject, true);
 		this.hero.flagsTurnedIn++;
-		bool flag4 = component;
-		if (flag4)
+		if (component)
 		{
 			int i = 0;
 			Component[] componentsInChildren = component.transform.GetComponentsInChildren(typeof(SpriteRenderer));

@@ -21,8 +21,7 @@ public class CollectSouls : ConversationEvent
 	public override void ExecuteEvent(Hero commandingHero)
 	{
 		this.hero = commandingHero;
-		bool flag = this.soulsTransferred > 0;
-		if (flag)
+		if (this.soulsTransferred > 0)
 		{
 			this.TransferSoulsToDoor();
 		}
@@ -43,8 +42,7 @@ public class CollectSouls : ConversationEvent
 		HeroCollectablesText.UpdateSoulText(this.hero);
 		this.soulsToTransfer--;
 		this.soulsTransferred++;
-		bool flag = this.soulsToTransfer > 0;
-		if (flag)
+		if (this.soulsToTransfer > 0)
 		{
 			base.Invoke("CollectSoulFromHero", this.GetSeconds() / (float)this.hero.maxSouls);
 		}
@@ -57,8 +55,7 @@ public class CollectSouls : ConversationEvent
 	public virtual float GetSeconds()
 	{
 		float num2;
-		bool flag = this.hero.maxSouls <= 30;
-		if (flag)
+		if (this.hero.maxSouls <= 30)
 		{
 			float num = 0.1f;
 			num2 = num * (float)this.hero.maxSouls;
@@ -76,8 +73,7 @@ public class CollectSouls : ConversationEvent
 		this.soulsTransferred = 0;
 		this.objectAlwaysFacesHero = false;
 		this.SetObjectAlwaysFacesHero();
-		bool flag = this.oldMan.transform.localScale.x >= 0;
-		if (flag)
+		if (this.oldMan.transform.localScale.x >= 0)
 		{
 			ObjectIsFlipping component = (ObjectIsFlipping)this.oldMan.GetComponent(typeof(ObjectIsFlipping));
 			component.FlipToNegative();
@@ -96,8 +92,7 @@ public class CollectSouls : ConversationEvent
 		component.target = this.keyhole;
 		this.soulsToTransfer--;
 		this.soulsTransferred++;
-		bool flag = this.soulsToTransfer > 0;
-		if (flag)
+		if (this.soulsToTransfer > 0)
 		{
 			base.Invoke("TransferSoulToDoor", this.GetSeconds() / (float)this.hero.maxSouls);
 		}
@@ -124,7 +119,7 @@ public class CollectSouls : ConversationEvent
 
 	public virtual void SetObjectAlwaysFacesHero()
 	{
-		bool enabled = ((ObjectAlwaysFacesHero)this.oldMan.GetComponent(typeof(ObjectAlwaysFacesHero))).enabled = this.objectAlwaysFacesHero;
+		((ObjectAlwaysFacesHero)this.oldMan.GetComponent(typeof(ObjectAlwaysFacesHero))).enabled = this.objectAlwaysFacesHero;
 	}
 
 	public virtual void Advance()

@@ -40,7 +40,7 @@ public class GiveLaxativeToHero : ConversationEvent
 			this.heroGotLaxativeCC.laxative = this.laxative;
 			this.ssh = SmoothStepHelper.CreateWithDuration(0.5f);
 			this.hero.levelCreator.AddToCurrentLevel(this.laxative.gameObject);
-			bool enabled = ((GiveLaxativeToHero)base.GetComponent(typeof(GiveLaxativeToHero))).enabled = true;
+			((GiveLaxativeToHero)base.GetComponent(typeof(GiveLaxativeToHero))).enabled = true;
 			break;
 		}
 		case 1:
@@ -88,7 +88,7 @@ public class GiveLaxativeToHero : ConversationEvent
 			if (this.ssh.IsDone())
 			{
 				this.Invoke("IncreaseAndDoNextPhase", 0.5f);
-				bool enabled = ((GiveLaxativeToHero)base.GetComponent(typeof(GiveLaxativeToHero))).enabled = false;
+				((GiveLaxativeToHero)base.GetComponent(typeof(GiveLaxativeToHero))).enabled = false;
 			}
 			break;
 		case 1:

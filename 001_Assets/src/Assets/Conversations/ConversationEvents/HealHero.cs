@@ -11,8 +11,7 @@ public class HealHero : ConversationEvent
 	public override void ExecuteEvent(Hero commandingHero)
 	{
 		this.hero = commandingHero;
-		bool flag = this.hero.ui.gameInfo.SomeoneIsInjured();
-		if (flag)
+		if (this.hero.ui.gameInfo.SomeoneIsInjured())
 		{
 			HealHero.GiveSuperHeart(this.hero);
 		}
@@ -22,17 +21,15 @@ public class HealHero : ConversationEvent
 	public static void GiveSuperHeart(Hero newHero)
 	{
 		Hero hero = newHero;
-		bool flag = hero.mobileButtonArea || hero.ui.steamManager;
-		if (flag)
+		if (hero.mobileButtonArea || hero.ui.steamManager)
 		{
-			bool flag3 = !hero.ui.devConsole.cheatLines.gameObject.activeSelf && hero.health == 1;
-			if (flag3)
+			if (!hero.ui.devConsole.cheatLines.gameObject.activeSelf && hero.health == 1)
 			{
 				hero.ui.achievementHelper.SendMessage("HealPlease");
 			}
 		}
 		Heart heart = hero.ui.poolManager.PutHeartAtPosition(new Vector3(-1000f, -1000f, 0f));
-		bool enabled = heart.physicalCircleCollider.enabled = false;
+		heart.physicalCircleCollider.enabled = false;
 		heart.isSuperHeart = true;
 		heart.transform.position = hero.transform.position;
 	}
@@ -42,15 +39,14 @@ public class HealHero : ConversationEvent
 		bool isForApparition = this.isForApparition;
 		if (isForApparition)
 		{
-			bool enabled = ((CircleCollider2D)this.transform.parent.GetComponent(typeof(CircleCollider2D))).enabled = false;
-			bool hasBeenTalkedTo = ((QuestGiverApparition)this.transform.parent.parent.GetComponent(typeof(QuestGiverApparition))).hasBeenTalkedTo = true;
+			((CircleCollider2D)this.transform.parent.GetComponent(typeof(CircleCollider2D))).enabled = false;
+			((QuestGiverApparition)this.transform.parent.parent.GetComponent(typeof(QuestGiverApparition))).hasBeenTalkedTo = true;
 			this.transform.parent.parent.rigidbody2D.gravityScale = -0.4f;
-			bool flag = ((BoxCollider2D)this.transform.parent.parent.GetComponent(typeof(BoxCollider2D))).enabled = false;
+			((BoxCollider2D)this.transform.parent.parent.GetComponent(typeof(BoxCollider2D))).enabled = false;
 			this.hero.ui.vm.PlaySoundEffect(((QuestGiverApparition)this.transform.parent.parent.GetComponent(typeof(QuestGiverApparition))).fadeSound);
 		}
 		Conversation conversation;
-		bool flag2 = this.hero && this.hero.currentConversation;
-		if (flag2)
+		if (this.hero && this.hero.currentConversation)
 		{
 			conversation = this.hero.currentConversation;
 		}
