@@ -49,19 +49,15 @@ public class RhinoCatHead : MonoBehaviour
 	{
 		if (isMovingUp)
 		{
-			float num = Mathf.SmoothStep(yDown, yUp, ssh.GetPercentage());
 			Vector3 vector = transform.localPosition;
-			float num2 = (vector.y = num);
-			Vector3 localPosition;
-			transform.localPosition = localPosition = vector;
+			vector.y = Mathf.SmoothStep(yDown, yUp, ssh.GetPercentage());
+			transform.localPosition = vector;
 		}
 		else
 		{
-			float num3 = Mathf.SmoothStep(yUp, yDown, ssh.GetPercentage());
 			Vector3 vector2 = transform.localPosition;
-			float num4 = (vector2.y = num3);
-			Vector3 localPosition2;
-			transform.localPosition = localPosition2 = vector2;
+			vector2.y = Mathf.SmoothStep(yUp, yDown, ssh.GetPercentage());
+			transform.localPosition = vector2;
 		}
 		if (ssh.IsDone())
 		{

@@ -56,8 +56,7 @@ public class Creature : MonoBehaviour
 	{
 		foreach (SpriteRenderer spriteRenderer in this.icicles)
 		{
-			bool flag = spriteRenderer;
-			if (flag)
+			if (spriteRenderer)
 			{
 				spriteRenderer.gameObject.SetActive(true);
 			}
@@ -67,11 +66,9 @@ public class Creature : MonoBehaviour
 
 	public virtual void ShatterIcicles()
 	{
-		bool flag = this.iciclesAreActive;
-		if (flag)
+		if (this.iciclesAreActive)
 		{
-			bool flag2 = !this.hero;
-			if (flag2)
+			if (!this.hero)
 			{
 				this.hero = Hero.GetHero();
 			}

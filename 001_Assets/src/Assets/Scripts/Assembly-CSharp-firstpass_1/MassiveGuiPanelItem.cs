@@ -47,10 +47,9 @@ public class MassiveGuiPanelItem : MonoBehaviour
     {
         text.lineSpacing = 1.05f;
         textShadow.lineSpacing = 1.05f;
-        float num = background.pixelInset.height + 12;
         Rect pixelInset = background.pixelInset;
-        float num2 = pixelInset.height = num;
-        Rect pixelInset2 = background.pixelInset = pixelInset;
+        pixelInset.height = background.pixelInset.height + 12;
+        background.pixelInset = pixelInset;
     }
 
     public virtual void SetText(string newText, string color)
