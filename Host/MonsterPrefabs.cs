@@ -76,7 +76,7 @@ namespace Host
 			{
 				Gib gib = Kit.Child<Gib>(gibs.transform, "Gib" + (i + 1), (i - 1) * 0.3f, 0);
 				Kit.Sprite(gib.gameObject, 7);
-				gib.gameObject.layer = 9;
+				gib.gameObject.layer = ProjectSettings.Gib;
 				gib.gameObject.AddComponent<Rigidbody2D>().gravityScale = 4;
 				Kit.Circle(gib.gameObject, 0.2f);
 			}
