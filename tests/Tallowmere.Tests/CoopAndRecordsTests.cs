@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tallowmere.Tests
 {
-	// G2: local co-op setup and HUDs, gamepad setup, saving a run, the death screen, high scores, the tutorial.
+	// Local co-op setup and HUDs, gamepad setup, saving a run, the death screen, high scores, the tutorial.
 	public class CoopAndRecordsTests : World
 	{
 		static void Type(string text)

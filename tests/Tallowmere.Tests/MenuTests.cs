@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tallowmere.Tests
 {
-	// G1: the in-game menu (MassiveGui) and what it opens: news, new game, quit, input type, controls, options;
+	// The in-game menu (MassiveGui) and what it opens: news, new game, quit, input type, controls, options;
 	// the combat log, warnings and the developer console.
 	public class MenuTests : World, IDisposable
 	{
